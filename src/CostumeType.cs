@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Implicitly numbered from 0; reordering changes any serialized values.
+/// </summary>
+public enum CostumeType {
+    DressUp,
+    MakeUp,
+    CreateCharacter
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DebugClearDataButton : MonoBehaviour {
+
+    /// <summary>
+    /// Invoked by NGUI's OnClick message on this object.
+    /// </summary>
+    private void OnClick () {
+        Main.SaveManager.Reset();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class DebugError : MonoBehaviour
+{
+    public void Log()
+    {
+        Debug.LogError("ERROR");
+    }
+}

@@ -1,0 +1,3 @@
+public class EastSceneController : OutdoorSceneInstance<EastSceneController>
+{
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Implicitly numbered from 0; reordering changes any serialized values.
+/// </summary>
+public enum EquipmentType {
+    Hair,
+    Face,
+    Body,
+    Prop
+}

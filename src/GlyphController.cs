@@ -1,0 +1,6 @@
+/// <summary>
+/// Glyph pickup that behaves exactly like ItemDropController.
+/// </summary>
+public class GlyphController : ItemDropController
+{
+}

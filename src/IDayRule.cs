@@ -1,0 +1,10 @@
+using System;
+using UnityEngine;
+using UnityEngine.Rendering;
+
+/// <summary>
+/// Judges a day-light component against a given DateTime.
+/// </summary>
+public interface IDayRule {
+    bool IsHandle(DayLightColorComponet dlComponent, DateTime t);
+}

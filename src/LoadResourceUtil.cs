@@ -1,0 +1,26 @@
+using System;
+using System.Linq;
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// This wraps Unity's Resources loading. Paths are relative to a Resources folder, and a missing
+/// asset gives null or an empty list.
+/// </summary>
+public class LoadResourceUtil : MonoSingleton<LoadResourceUtil>
+{
+    public T LoadResource<T>(string path) where T : UnityEngine.Object
+    {
+        var resource = Resources.Load<T>(path);
+
+        return resource;
+    }
+
+    public List<T> LoadResourceAll<T>(string path) where T : UnityEngine.Object
+    {
+        var resourceArray = Resources.LoadAll<T>(path)
+            .ToList();
+
+        return resourceArray;
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class MiniGameNpcController : MonoBehaviour
+{
+    [SerializeField]
+    protected MiniGameNpcBubbleViewController miniGameNpcBubbleViewController;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Value can only be assigned inside this class.
+/// </summary>
+public class NavigationState
+{
+    public string Value { get; private set; }
+}

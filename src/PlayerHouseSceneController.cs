@@ -1,0 +1,3 @@
+public class PlayerHouseSceneController : OutdoorSceneInstance<PlayerHouseSceneController>
+{
+}

@@ -1,0 +1,7 @@
+public class PlayerLivingRoomSceneController : IndoorSceneInstance<PlayerLivingRoomSceneController>
+{
+    protected override void Start()
+    {
+        base.Start();
+    }
+}

@@ -1,0 +1,69 @@
+using UnityEngine;
+
+/// <summary>
+/// Selling pays out for what the player moved onto the shop side (npcItemList), not for the
+/// player's own list.
+/// </summary>
+public class SaleItemController : TradeItemController
+{
+	[SerializeField] UILabel priceLabel;
+	[SerializeField] UILabel noItemLabel;
+	[SerializeField] AudioClip tradeSound;
+
+	protected override bool CheckIsOnTradeSuccess()
+	{
+		// The trade counts as a success once at least one item sits on the shop side. The price is
+		// not checked.
+		return npcItemList.Count > 0;
+	}
+
+	protected override void OnTradeSuccess()
+	{
+		Main.JallalixSoundManager.PlaySound(tradeSound);
+
+		var finalPriceOfItemList = this.GetSumFinalSalePrice();
+		Main.PlayerManager.Player.PlayerBean.Coin += finalPriceOfItemList;
+
+		this.UpdatePlayerCoinLabel();
+
+		// The amounts are taken off the player's own ItemBean objects, which the trade beans point
+		// to.
+		Main.TradeManager.RemoveItemTrade(this.npcItemList);
+
+		Main.SaveManager.Save(true);
+	}
+
+	protected override void OnTradeFail()
+	{
+		base.OnTradeFail();
+
+		this.noItemLabel.enabled = true;
+	}
+
+	protected override void OnChange()
+	{
+		var buyShopCommand = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
+		// The "before -> after" text is shown only while the overcharge buff is held. Otherwise
+		// only the final total appears.
+		var finalPriceText = !buyShopCommand.IsHave ? string.Empty : GetSumSalePrice().ToCurrency() + " -> ";
+
+		var buyPriceText = GetSumFinalSalePrice().ToCurrency();
+		this.priceLabel.text = finalPriceText + buyPriceText;
+	}
+
+	private int GetSumSalePrice()
+	{
+		var calculator = new SaleItemPriceCalculator();
+		var sum = calculator.CalculateSalePrice(this.npcItemList);
+
+		return sum;
+	}
+	
+	private int GetSumFinalSalePrice()
+	{
+		var calculator = new SaleItemPriceCalculator();
+		var sum = calculator.CalculateFinalSalePrice(this.npcItemList);
+
+		return sum;
+	}
+}

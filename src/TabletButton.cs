@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TabletButton : MonoBehaviour
+{
+    public TabletButtonType buttonType;
+}

@@ -1,0 +1,43 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+
+public class TradeManager : MonoBehaviour
+{
+	/// <summary>
+	/// This constant is not read here.
+	/// </summary>
+	const int NPC_ITEM_AMOUNT = 99;
+
+	public List<ItemTradeBean> ConvertPlayerItemBeanToItemTradeBeanList(List<ItemBean> itemList)
+	{
+		var itemTradeBeanList = itemList.Select(itemBean => new ItemTradeBean(itemBean, amount: itemBean.Amount, isPlayerItem: true)).ToList();
+
+		return itemTradeBeanList;
+	}
+
+	public List<ItemTradeBean> ConvertItemIDToItemTradeBeanList(List<int> itemIDs, int amountOfAll = 1)
+	{
+		var itemTradeBeanList = itemIDs.Select(id => ItemTradeBean.CreateTradeBeanFromID(id, amountOfAll)).ToList();
+
+		return itemTradeBeanList;
+	}
+
+	public void AddItemTrade(List<ItemTradeBean> itemTradeBeanList)
+	{
+		// Bought amounts are added straight onto the shared ItemBean. Then the item pod is
+		// rebuilt.
+		itemTradeBeanList.ForEach(itemTrade => { itemTrade.ItemBean.Amount += itemTrade.Amount; });
+
+		Main.SetupItemPod();
+	}
+
+	public void RemoveItemTrade(List<ItemTradeBean> itemTradeBeanList)
+	{
+		// Nothing here stops an amount from going below zero. The caller only sells what was moved
+		// from the player's own stock.
+		itemTradeBeanList.ForEach(itemTrade => { itemTrade.ItemBean.Amount -= itemTrade.Amount; });
+
+		Main.SetupItemPod();
+	}
+}
