@@ -20,7 +20,7 @@ public class BedCutscene : MonoBehaviour
     public void Show(System.Action callback = null)
     {
         this.callback = callback;
-        Main.MirynSoundManager.PlayMusic(audioClip, false);
+        Main.JallalixSoundManager.PlayMusic(audioClip, false);
         // After 10 seconds, the scene controller that is active at that moment is asked to resume
         // its own music.
         MonoInstance<CoroutineUtil>.Instance.Wait(BGM_TRIGGER_DURATION, new Routine.RoutineCallback(routine =>

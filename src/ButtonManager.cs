@@ -1,14 +1,5 @@
 using UnityEngine;
 
-public enum ButtonType
-{
-    Positive,
-    Negative,
-    Dismiss,
-    Default
-}
-
-
 /// <summary>
 /// Also runs in edit mode, so these values are live in the editor.
 /// </summary>

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using Assets.Extensions.FindMatch;
-using Extensions;
 using System.Collections.Generic;
 
 /// <summary>

@@ -34,7 +34,7 @@ public class ClockManager : MonoBehaviour
     /// <summary>
     /// Uses CurrentTime's time of day. Morning and night transitions use the same range.
     /// </summary>
-    public bool IsDay => JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(CurrentTime.TimeOfDay);
+    public bool IsDay => MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(CurrentTime.TimeOfDay);
 
     #endregion
 
@@ -79,15 +79,15 @@ public class ClockManager : MonoBehaviour
 
     public static bool IsChangeToMorning(DateTime currentTime, DateTime oldTime)
     {
-        var isCurrentTimeIsDay = JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(currentTime.TimeOfDay);
-        var isOldTimeNotDay = !JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(oldTime.TimeOfDay);
+        var isCurrentTimeIsDay = MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(currentTime.TimeOfDay);
+        var isOldTimeNotDay = !MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(oldTime.TimeOfDay);
         return isCurrentTimeIsDay && isOldTimeNotDay;
     }
 
     public static bool IsChangeToNight(DateTime currentTime, DateTime oldTime)
     {
-        var isCurrentTimeIsNotDay = !JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(currentTime.TimeOfDay);
-        var isOldTimeIsDay = JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(oldTime.TimeOfDay);
+        var isCurrentTimeIsNotDay = !MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(currentTime.TimeOfDay);
+        var isOldTimeIsDay = MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(oldTime.TimeOfDay);
         return isCurrentTimeIsNotDay && isOldTimeIsDay;
     }
     #endregion
@@ -110,7 +110,7 @@ public class ClockManager : MonoBehaviour
 
     #region public
 
-    public IObservable<Unit> WaitSetFinishObsevable()
+    public UniRx.IObservable<Unit> WaitSetFinishObsevable()
     {
         return Observable.FromCoroutine(() => WaitSetupFinish());
     }

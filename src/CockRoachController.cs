@@ -1,6 +1,5 @@
 using DG.Tweening;
 using PixelCrushers.DialogueSystem;
-using SMS;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UniRx;

@@ -1,5 +1,4 @@
 using System.Text.RegularExpressions;
-using LTExtensions;
 using UnityEngine;
 
 public class CreateCharacterSceneController : SceneInstance<CreateCharacterSceneController>
@@ -18,7 +17,7 @@ public class CreateCharacterSceneController : SceneInstance<CreateCharacterScene
 
     public override void Init()
     {
-        Main.MirynSoundManager.PlayMusic(BGM);
+        Main.JallalixSoundManager.PlayMusic(BGM);
         Main.UIManager.SetActiveMainUIPanel(false);
         Main.ClockManager.IsTimeStop = true;
         Main.DayNightManager.Init(false);

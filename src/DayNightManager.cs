@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DG.Tweening;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 public class DayNightManager : MonoSingleton<DayNightManager>
 {
@@ -44,7 +43,7 @@ public class DayNightManager : MonoSingleton<DayNightManager>
 
     public void SetSkyBox(System.DateTime dateTime)
     {
-        bool isDay = JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(dateTime.TimeOfDay);
+        bool isDay = MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(dateTime.TimeOfDay);
         RenderSettings.skybox = isDay ? daySkybox : nightSkybox;
     }
 

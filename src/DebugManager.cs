@@ -1,13 +1,11 @@
 using System.Linq;
 using LunarConsolePlugin;
-using Pixeye.Actors;
 using PixelCrushers.DialogueSystem;
 using TMPro;
 using UniRx;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Developer hotkeys; every key in Update is ignored unless the "isDebug" Dialogue System variable

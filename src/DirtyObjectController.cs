@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Routine;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

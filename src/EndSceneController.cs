@@ -21,7 +21,7 @@ public class EndSceneController : SceneInstance<EndSceneController>
 
     public override void Init()
     {
-        Main.MirynSoundManager.PlayMusic(audioClipBGM);
+        Main.JallalixSoundManager.PlayMusic(audioClipBGM);
         var timeDifference = new TimeSpan(11, 00, 00);
         // Moves the clock ahead eleven hours.
         Main.ClockManager.CurrentTime += timeDifference;
@@ -61,7 +61,7 @@ public class EndSceneController : SceneInstance<EndSceneController>
             // Saves after the quest and items change so they persist, and with the bedroom as the
             // resume scene.
             Main.SaveManager.Save();
-            Main.MirynSoundManager.StopAllMusic();
+            Main.JallalixSoundManager.StopAllMusic();
             Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.Login);
         });
     }

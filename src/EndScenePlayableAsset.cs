@@ -1,6 +1,5 @@
 using System;
 using UnityEngine.Playables;
-using UnityEngine.Timeline;
 
 [Serializable]
 public class EndScenePlayableAsset : PlayableAsset

@@ -8,7 +8,7 @@ public class EnvironmentController : MonoBehaviour
     public void Init(DateTime t)
     {
         // Day and night groups are always opposites, so exactly one of them is active.
-        var isDay = JallalixConstants.RANGE_OF_DAY_NIGHT.IsIn(t.TimeOfDay);
+        var isDay = MirynConstants.RANGE_OF_DAY_NIGHT.IsIn(t.TimeOfDay);
         dayGroup.SetActive(isDay);
         nightGroup.SetActive(!isDay);
     }

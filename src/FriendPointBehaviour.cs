@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Adds friend points to the character and shows them with an emoticon spawned as a child.

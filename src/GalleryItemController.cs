@@ -31,7 +31,7 @@ public class GalleryItemController : MonoBehaviour
         // logged and the sprite stays unset.
         ObservableWWW.GetWWW(GalleryBean.ImageUrl())
                      .Retry(3)
-                     .Timeout(JallalixConstants.defaultTimeoutTimeSpan)
+                     .Timeout(MirynConstants.defaultTimeoutTimeSpan)
                      .Subscribe(
                          (www) =>
                          {

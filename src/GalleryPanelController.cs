@@ -1,10 +1,6 @@
-using FluentBehaviourTree;
-using Sirenix.OdinInspector;
 using System.Collections.Generic;
 using System.Linq;
-using UI;
 using UnityEngine;
-using UnityEngine.UI;
 using UniRx;
 using System;
 

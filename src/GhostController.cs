@@ -6,7 +6,6 @@ using UniRx;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Ghost that chases the player each frame; when it catches them it haunts them, warps them away
@@ -154,7 +153,7 @@ public class GhostController : MonoBehaviour
         Main.CharacterManager.PlayerMovement.handleInput = false;
         Main.CharacterManager.PlayerMovement.agent.isStopped = true;
         MonoSingleton<GameObjectUtil>.Instance.AddChild(Main.CharacterManager.PlayerMovement.gameObject, playerDieParticlePrefab).GetComponent<ParticleSystem>().Play();
-		Main.MirynSoundManager.PlaySound(hauntAudioClip);
+		Main.JallalixSoundManager.PlaySound(hauntAudioClip);
         // After 1.5 s the warp runs first, then the ghost returns to spawn and the clock skips 8
         // hours.
         MonoInstance<CoroutineUtil>.Instance.Wait(1.5f, r =>

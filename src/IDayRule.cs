@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.Rendering;
 
 /// <summary>
 /// Judges a day-light component against a given DateTime.

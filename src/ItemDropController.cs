@@ -2,7 +2,6 @@ using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Serialization;
-using UnityEngine.UI;
 
 public class ItemDropController : InteractableObject, IPointerClickHandler
 {

@@ -48,7 +48,7 @@ public class JallalixSoundManager : MonoBehaviour
         }
     }
 
-    public void PlayMusic(AudioClip clip, bool isPersist)
+    public void PlayMusic(AudioClip clip, bool isPersist = false)
     {
         PlayMusic(clip, DEFAULT_VOLUME, isPersist);
     }

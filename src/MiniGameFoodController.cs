@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 using PixelCrushers.DialogueSystem;
 using DG.Tweening;
 

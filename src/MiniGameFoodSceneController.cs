@@ -75,7 +75,7 @@ public class MiniGameFoodSceneController : OutdoorMiniGameSceneInstance<MiniGame
             
         };
         timeController.OnTimeUp += () => {
-            Main.MirynSoundManager.PlaySound(soundTimeOut);
+            Main.JallalixSoundManager.PlaySound(soundTimeOut);
             EndTurn();
         };
 
@@ -156,7 +156,7 @@ public class MiniGameFoodSceneController : OutdoorMiniGameSceneInstance<MiniGame
     }
     public void ServeFoodTurn()
     {
-        Main.MirynSoundManager.PlaySound(soundServingTurn);
+        Main.JallalixSoundManager.PlaySound(soundServingTurn);
 
         foodState = MiniGameFoodState.Serve;
 

@@ -75,7 +75,7 @@ public class MiniGameFoodShopNpcCustomerController : MiniGameNpcController
 
     public void CorrectBubble()
     {
-        Main.MirynSoundManager.PlaySound(audioCorrect);
+        Main.JallalixSoundManager.PlaySound(audioCorrect);
 
         if (miniGameNpcBubbleViewController)
         {
@@ -86,7 +86,7 @@ public class MiniGameFoodShopNpcCustomerController : MiniGameNpcController
 
     public void WrongBubble()
     {
-        Main.MirynSoundManager.PlaySound(audioWrong);
+        Main.JallalixSoundManager.PlaySound(audioWrong);
 
         if (miniGameNpcBubbleViewController)
         {

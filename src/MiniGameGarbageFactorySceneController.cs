@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using TypeUI.NoteMiniGame.NoteScoreCalculator;
 
 /// <summary>
 /// Runs the garbage sorting game: pools garbage, feeds it to the trough on a timer, tracks score

@@ -1,7 +1,5 @@
 using System.Collections.Generic;
-using TypeUI.NoteMiniGame.NoteScoreCalculator;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class MiniGameGarbageFactoryStarResultCalculator : MonoInstance<MiniGameGarbageFactoryStarResultCalculator>
 {

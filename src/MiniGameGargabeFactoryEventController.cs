@@ -59,11 +59,11 @@ public class MiniGameGargabeFactoryEventController : MonoBehaviour, IDragHandler
                 {
                     MonoInstance<MiniGameGarbageFactorySceneController>.Instance.CorrectScore++;
                     
-                    Main.MirynSoundManager.PlaySound(audioCorrect);
+                    Main.JallalixSoundManager.PlaySound(audioCorrect);
                 }
                 else
                 {
-                    Main.MirynSoundManager.PlaySound(audioWrong);
+                    Main.JallalixSoundManager.PlaySound(audioWrong);
                 }
             }
             else

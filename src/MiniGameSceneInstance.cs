@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using LTExtensions;
 using PixelCrushers.DialogueSystem;
 using ProjectMiryn.SceneInstance;
 using UnityEngine;

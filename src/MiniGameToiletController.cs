@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Linq.Extensions;
-using Routine;
 using UniRx;
 using UnityEngine;
 using Random = UnityEngine.Random;

@@ -6,7 +6,6 @@ using PixelCrushers.DialogueSystem;
 using UniRx;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using UnityEngine.UI;
 
 /// <summary>
 /// Manages scene navigation.

@@ -76,7 +76,7 @@ public class NewsManager : MonoBehaviour
         ObservableWWW
             .GetWWW(URL_NEWS)
             .Retry(3) // max retry count is 3. 
-            .Timeout(JallalixConstants.defaultTimeoutTimeSpan) // throws TimeoutException, it is Observable<WWW> Timeout(this IObservable<WWW>, TimeSpan) extension
+            .Timeout(MirynConstants.defaultTimeoutTimeSpan) // throws TimeoutException, it is Observable<WWW> Timeout(this IObservable<WWW>, TimeSpan) extension
             .Subscribe(
                 onNext: (www) =>
                 {
@@ -148,7 +148,7 @@ public class NewsManager : MonoBehaviour
             ObservableWWW
             .GetWWW(newsData.ImageUrl())
             .Retry(3)
-            .Timeout(JallalixConstants.defaultTimeoutTimeSpan)
+            .Timeout(MirynConstants.defaultTimeoutTimeSpan)
             .Subscribe(
                 onNext: (www) => { newsData.texture2D = this.CreateTextureFromWWW(www); },
                 onError: (ex) => { Debug.LogError(ex); })
@@ -163,7 +163,7 @@ public class NewsManager : MonoBehaviour
             ObservableWWW
             .GetWWW(billboardData.ImageUrl())
             .Retry(3)
-            .Timeout(JallalixConstants.defaultTimeoutTimeSpan)
+            .Timeout(MirynConstants.defaultTimeoutTimeSpan)
             .Subscribe(
                 onNext: (www) => { billboardData.texture2D = this.CreateTextureFromWWW(www); },
                 onError: (ex) => { Debug.LogError(ex); })

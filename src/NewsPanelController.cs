@@ -1,6 +1,5 @@
 using System.Linq;
 using UnityEngine;
-using UnityEngine.Assertions;
 
 public class NewsPanelController : MonoBehaviour
 {

@@ -4,7 +4,6 @@ using UnityEngine.AI;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.UI;
 using UniRx;
 
 public class NpcController : InteractableObject {
@@ -147,11 +146,11 @@ public class NpcController : InteractableObject {
     Avatar.GetComponent<Animator>().SetFloat("Speed", speed);
   }
 
-  public IObservable<Unit> WaitToFinishConversation() {
+  public UniRx.IObservable<Unit> WaitToFinishConversation() {
     return Observable.FromMicroCoroutine(WaitFinishConversationEnumulator);
   }
 
-  public IObservable<Unit> WaitToFinishTrade() {
+  public UniRx.IObservable<Unit> WaitToFinishTrade() {
     return Observable.FromMicroCoroutine(WaitFinishTrade);
   }
 
@@ -181,7 +180,7 @@ public class NpcController : InteractableObject {
       .AddTo(this);
   }
 
-  IObservable<Unit> Walk() {
+  UniRx.IObservable<Unit> Walk() {
     return Observable.FromCoroutine(DoWalk);
   }
 

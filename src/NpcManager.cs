@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Meldera;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.AI;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LTExtensions;
 using UnityEngine;
 
 /// <summary>
@@ -43,8 +42,8 @@ public class OutdoorSceneInstance<T> : SceneInstance<T>, ISceneLight where T : M
 
         // Both intervals share one handler that reads only the new time.
         Action<DateTime, DateTime> doChangeFromMorning = (currentTime, oldTime) => { CheckDayNight(currentTime); };
-        checkMorningActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Morning);
-        checkNightActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Night);
+        checkMorningActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Morning, true);
+        checkNightActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Night, true);
 
         Main.ClockManager.AddActionClock(checkMorningActionClockBean);
         Main.ClockManager.AddActionClock(checkNightActionClockBean);
@@ -74,7 +73,7 @@ public class OutdoorSceneInstance<T> : SceneInstance<T>, ISceneLight where T : M
         // playing.
         if (audioClipBGMDay != null && audioClipBGMNight != null)
         {
-            Main.MirynSoundManager.PlayMusic(Main.ClockManager.IsDay ? audioClipBGMDay : audioClipBGMNight);
+            Main.JallalixSoundManager.PlayMusic(Main.ClockManager.IsDay ? audioClipBGMDay : audioClipBGMNight);
         }
     }
 }

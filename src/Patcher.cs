@@ -1,4 +1,3 @@
-using Model.DataAccess;
 using PixelCrushers.DialogueSystem;
 
 public class Patcher

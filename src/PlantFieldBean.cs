@@ -1,11 +1,6 @@
 using UnityEngine;
 using PixelCrushers.DialogueSystem;
 
-public enum PlantFieldState
-{
-    NonWatering,
-    Watering
-}
 /// <summary>
 /// Per-cell plant data kept in Dialogue System Lua variables, with a key suffix made from the cell
 /// ID.

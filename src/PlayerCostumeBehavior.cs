@@ -1,8 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Cinemachine;
-using Fungus;
-using Sirenix.OdinInspector;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Extensions;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using Constant;
-using Enums;
 using UnityEngine;
 
 /// <summary>

@@ -1,4 +1,3 @@
-using Constant;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 
@@ -19,7 +18,7 @@ public class SaveManager : MonoBehaviour
         gameSaver.LoadGame();
     }
 
-    public void Save(bool isShowUI)
+    public void Save(bool isShowUI = false)
     {
         if (Main.DebugManager.isDebugNotSave)
             return;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using LTExtensions;
 using ProjectMiryn.SceneInstance;
 using UnityEngine;
 
@@ -90,7 +89,7 @@ public abstract class SceneInstance<T> : SceneInstanceBase<T> where T : MonoBeha
     public virtual void PlayBgm()
     {
         if (audioClipBGM != null)
-            Main.MirynSoundManager.PlayMusic(audioClipBGM);
+            Main.JallalixSoundManager.PlayMusic(audioClipBGM);
     }
 
     #endregion

@@ -1,5 +1,3 @@
-using Assets.Extensions.FindMatch;
-using Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
-using Enums;
 
 /// <summary>
 /// Looks sprites up by name from the current scene set merged with a shared set, and caches costume

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Extensions;
 using UnityEngine;
 
 /// <summary>
@@ -54,7 +53,7 @@ public class TabletMenuController : MonoBehaviour
                 break;
 
             case TabletButtonType.Map:
-                townmapController.OpenFromTablet(default(MapMarkerBean));
+                townmapController.OpenFromTablet();
                 break;
 
             case TabletButtonType.Message:

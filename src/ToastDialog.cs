@@ -1,4 +1,3 @@
-using Extensions;
 using System;
 using System.Collections.Generic;
 using PixelCrushers.DialogueSystem;

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Constant;
-using UI.HomePage;
 using UnityEngine;
 using Object = UnityEngine.Object;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using Constant;
 using UnityEngine;
 
 public class WarpPortalManager : MonoBehaviour

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Constant;
 using UnityEngine;
 
 public class WeatherManager : MonoSingleton<WeatherManager>

@@ -1,0 +1,20 @@
+/// <summary>
+/// Plain C# singleton, made with new T() on first use and kept for the whole run.
+/// </summary>
+public abstract class Singleton<T> where T : class, new()
+{
+    private static T instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new T();
+            }
+
+            return instance;
+        }
+    }
+}

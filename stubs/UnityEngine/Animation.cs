@@ -1,0 +1,181 @@
+// Stand-in for UnityEngine's animation types: an Animator keeps its parameters and the state last played;
+// clips keep their events; curves evaluate linearly between keys. Nothing is animated.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class Animator : Behaviour
+    {
+        private readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        private readonly HashSet<string> triggers = new HashSet<string>();
+        private string stateName = "";
+        private float stateStart;
+
+        public float speed { get; set; } = 1f;
+        public bool applyRootMotion { get; set; }
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+
+        /// <summary>The state last given to Play.</summary>
+        public string CurrentStateName => stateName;
+
+        public static int StringToHash(string name) => name == null ? 0 : name.GetHashCode();
+
+        public void SetBool(string name, bool value) => parameters[name] = value;
+        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
+        public void SetFloat(string name, float value) => parameters[name] = value;
+        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
+        public void SetInteger(string name, int value) => parameters[name] = value;
+        public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
+        public void SetTrigger(string name) => triggers.Add(name);
+        public void ResetTrigger(string name) => triggers.Remove(name);
+
+        /// <summary>True while a trigger is set and not reset (there is no state machine to consume it).</summary>
+        public bool IsTriggerSet(string name) => triggers.Contains(name);
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
+        {
+            this.stateName = stateName;
+            stateStart = Time.time - normalizedTime * StateLength(stateName) / Math.Max(speed, 1e-4f);
+        }
+
+        public void Rebind()
+        {
+            parameters.Clear();
+            triggers.Clear();
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
+        {
+            float length = StateLength(stateName);
+            return new AnimatorStateInfo(stateName, length, (Time.time - stateStart) * speed / length);
+        }
+
+        private float StateLength(string state)
+        {
+            AnimationClip clip = runtimeAnimatorController?.animationClips.FirstOrDefault(c => c != null && c.name == state);
+            return clip != null && clip.length > 0f ? clip.length : 1f;
+        }
+    }
+
+    public struct AnimatorStateInfo
+    {
+        private readonly string stateName;
+
+        public AnimatorStateInfo(string stateName, float length, float normalizedTime)
+        {
+            this.stateName = stateName;
+            this.length = length;
+            this.normalizedTime = normalizedTime;
+        }
+
+        public float length { get; }
+        public float normalizedTime { get; }
+        public int shortNameHash => Animator.StringToHash(stateName);
+        public bool IsName(string name) => name == stateName || (stateName != null && name.EndsWith("." + stateName));
+    }
+
+    public class RuntimeAnimatorController : Object
+    {
+        public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length { get; set; }
+        public float frameRate { get; set; } = 60f;
+        public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
+
+        public void AddEvent(AnimationEvent evt) => events = events.Append(evt).OrderBy(e => e.time).ToArray();
+    }
+
+    public class AnimationEvent
+    {
+        public string functionName { get; set; }
+        public string stringParameter { get; set; }
+        public float floatParameter { get; set; }
+        public int intParameter { get; set; }
+        public Object objectReferenceParameter { get; set; }
+        public float time { get; set; }
+    }
+
+    [Serializable]
+    public struct Keyframe
+    {
+        public float time;
+        public float value;
+        public float inTangent;
+        public float outTangent;
+
+        public Keyframe(float time, float value)
+        {
+            this.time = time;
+            this.value = value;
+            inTangent = 0f;
+            outTangent = 0f;
+        }
+
+        public Keyframe(float time, float value, float inTangent, float outTangent) : this(time, value)
+        {
+            this.inTangent = inTangent;
+            this.outTangent = outTangent;
+        }
+    }
+
+    [Serializable]
+    public class AnimationCurve
+    {
+        public Keyframe[] keys;
+
+        public AnimationCurve(params Keyframe[] keys)
+        {
+            this.keys = keys ?? new Keyframe[0];
+        }
+
+        public AnimationCurve() : this(new Keyframe[0])
+        {
+        }
+
+        public int length => keys.Length;
+
+        public Keyframe this[int index] => keys[index];
+
+        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
+
+        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
+            Linear(timeStart, valueStart, timeEnd, valueEnd);
+
+        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) =>
+            Linear(timeStart, value, timeEnd, value);
+
+        public int AddKey(float time, float value)
+        {
+            keys = keys.Append(new Keyframe(time, value)).OrderBy(k => k.time).ToArray();
+            return Array.FindIndex(keys, k => k.time == time);
+        }
+
+        /// <summary>Linear between keys; the end values hold outside them.</summary>
+        public float Evaluate(float time)
+        {
+            if (keys.Length == 0)
+            {
+                return 0f;
+            }
+            if (time <= keys[0].time)
+            {
+                return keys[0].value;
+            }
+            for (int i = 1; i < keys.Length; i++)
+            {
+                if (time <= keys[i].time)
+                {
+                    Keyframe a = keys[i - 1], b = keys[i];
+                    return b.time > a.time ? a.value + (b.value - a.value) * (time - a.time) / (b.time - a.time) : b.value;
+                }
+            }
+            return keys[keys.Length - 1].value;
+        }
+    }
+}

@@ -1,0 +1,93 @@
+// Stand-in for UnityEngine.Input: keys, mouse and touches are state the host or a test sets;
+// a Down/Up is seen only during the frame (Time.frameCount) in which it was set.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Input
+    {
+        private static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
+        private static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
+        private static readonly Dictionary<KeyCode, int> upFrame = new Dictionary<KeyCode, int>();
+        private static readonly List<Touch> touchList = new List<Touch>();
+        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        public static Vector3 mousePosition { get; set; }
+
+        public static bool anyKey => held.Count > 0;
+
+        public static bool anyKeyDown
+        {
+            get
+            {
+                foreach (int f in downFrame.Values)
+                {
+                    if (f == Time.frameCount)
+                    {
+                        return true;
+                    }
+                }
+                return false;
+            }
+        }
+
+        public static int touchCount => touchList.Count;
+
+        public static Touch[] touches => touchList.ToArray();
+
+        public static Touch GetTouch(int index) => touchList[index];
+
+        /// <summary>Replaces the current touches.</summary>
+        public static void SetTouches(params Touch[] touches)
+        {
+            touchList.Clear();
+            touchList.AddRange(touches);
+        }
+
+        /// <summary>Presses or releases a key; the change shows in GetKeyDown/GetKeyUp during the current frame.</summary>
+        public static void SetKey(KeyCode key, bool pressed)
+        {
+            if (pressed && held.Add(key))
+            {
+                downFrame[key] = Time.frameCount;
+            }
+            else if (!pressed && held.Remove(key))
+            {
+                upFrame[key] = Time.frameCount;
+            }
+        }
+
+        public static void SetMouseButton(int button, bool pressed) => SetKey(KeyCode.Mouse0 + button, pressed);
+
+        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
+
+        public static bool GetKey(KeyCode key) => held.Contains(key);
+        public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
+        public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == Time.frameCount;
+        public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
+        public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
+        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
+
+        /// <summary>Clean state (Engine.Reset).</summary>
+        public static void ResetState()
+        {
+            held.Clear();
+            downFrame.Clear();
+            upFrame.Clear();
+            touchList.Clear();
+            axes.Clear();
+            mousePosition = Vector3.zero;
+        }
+    }
+
+    public struct Touch
+    {
+        public int fingerId { get; set; }
+        public Vector2 position { get; set; }
+        public Vector2 deltaPosition { get; set; }
+        public float deltaTime { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
+    }
+}

@@ -1,0 +1,110 @@
+// Stand-in for UnityEngine.Renderer and its kinds (MeshRenderer, SkinnedMeshRenderer, ParticleSystemRenderer):
+// they keep their materials and settings; nothing is drawn.
+namespace UnityEngine
+{
+    public class Renderer : Component
+    {
+        private Material[] mats;
+
+        public bool enabled { get; set; } = true;
+        public bool isVisible => enabled && gameObject.activeInHierarchy;
+        public string sortingLayerName { get; set; } = "Default";
+        public int sortingOrder { get; set; }
+        public bool receiveShadows { get; set; } = true;
+
+        /// <summary>A unit box at the object's position, scaled by its world scale.</summary>
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
+
+        public Material[] materials
+        {
+            get
+            {
+                mats ??= new[] { new Material((Shader)null) { name = name } };
+                return mats;
+            }
+            set => mats = value;
+        }
+
+        public Material[] sharedMaterials
+        {
+            get => materials;
+            set => materials = value;
+        }
+
+        public Material material
+        {
+            get => materials.Length > 0 ? materials[0] : null;
+            set
+            {
+                if (mats == null || mats.Length == 0)
+                {
+                    mats = new Material[1];
+                }
+                mats[0] = value;
+            }
+        }
+
+        public Material sharedMaterial
+        {
+            get => material;
+            set => material = value;
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class SkinnedMeshRenderer : Renderer
+    {
+        public Mesh sharedMesh { get; set; }
+        public Transform[] bones { get; set; } = new Transform[0];
+        public Transform rootBone { get; set; }
+    }
+
+    public class ParticleSystemRenderer : Renderer
+    {
+    }
+
+    public class MeshFilter : Component
+    {
+        private Mesh meshValue;
+
+        public Mesh mesh
+        {
+            get => meshValue ??= new Mesh { name = name };
+            set => meshValue = value;
+        }
+
+        public Mesh sharedMesh
+        {
+            get => meshValue;
+            set => meshValue = value;
+        }
+    }
+
+    public class Mesh : Object
+    {
+        public Vector3[] vertices { get; set; } = new Vector3[0];
+        public int[] triangles { get; set; } = new int[0];
+        public Vector2[] uv { get; set; } = new Vector2[0];
+        public Color[] colors { get; set; } = new Color[0];
+        public int vertexCount => vertices.Length;
+
+        public void Clear()
+        {
+            vertices = new Vector3[0];
+            triangles = new int[0];
+            uv = new Vector2[0];
+            colors = new Color[0];
+        }
+
+        public void RecalculateBounds()
+        {
+        }
+
+        public void RecalculateNormals()
+        {
+        }
+    }
+}

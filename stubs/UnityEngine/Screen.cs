@@ -1,0 +1,21 @@
+// Stand-in for UnityEngine.Screen and SystemInfo: sizes and facts the host or a test may set.
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 1920;
+        public static int height { get; set; } = 1080;
+        public static float dpi { get; set; } = 96f;
+        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
+        public static bool fullScreen { get; set; } = true;
+        public static int sleepTimeout { get; set; }
+    }
+
+    public static class SystemInfo
+    {
+        public static int systemMemorySize { get; set; } = 4096;
+        public static string deviceUniqueIdentifier { get; set; } = "headless-device";
+        public static string deviceModel { get; set; } = "Headless";
+        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
+    }
+}
