@@ -20,7 +20,9 @@ public static class Program
         Engine.RunInitializeOnLoadMethods(typeof(Main).Assembly);
         SceneManager.LoadScene(firstScene);
         Engine.Run(seconds);
-        Console.WriteLine($"[host] {Time.time:0.0} s of game time, scene {SceneManager.GetActiveScene().name}");
+        DateTime clock = global::Main.ClockManager.CurrentTime;
+        Console.WriteLine($"[host] {Time.time:0.0} s of game time, scene {SceneManager.GetActiveScene().name}, " +
+            $"game clock {clock:yyyy-MM-dd HH:mm}");
         return 0;
     }
 
@@ -38,9 +40,8 @@ public static class Program
         }
 
         var prefab = (Component)Resources.Load("Scenes/" + scene.name, type);
-        var controller = UnityEngine.Object.Instantiate(prefab);
-        controller.gameObject.name = scene.name;
-        controller.gameObject.tag = MirynConstants.TAG_SCENE_CONTROLLER;
+        prefab.gameObject.tag = MirynConstants.TAG_SCENE_CONTROLLER;
+        UnityEngine.Object.Instantiate(prefab).gameObject.name = scene.name;
     }
 
     private static Type FindControllerType(string sceneName)

@@ -30,12 +30,6 @@ public class UIButtonColor : UIWidgetContainer
         set { mTweenTarget = value; }
     }
 
-    public State state
-    {
-        get { return mState; }
-        set { SetState(value, false); }
-    }
-
     protected virtual void Awake()
     {
         if (!mInitDone)

@@ -11,9 +11,6 @@ public class UICamera : MonoBehaviour
     /// <summary>World position of the last touch or click.</summary>
     public static Vector3 lastWorldPosition;
 
-    /// <summary>The object under the pointer.</summary>
-    public static GameObject hoveredObject;
-
     /// <summary>Whether the pointer is over a UI object.</summary>
     public static bool isOverUI { get; set; }
 

@@ -31,7 +31,7 @@ namespace UnityEngine
             GameObject root;
             try
             {
-                root = CopyTree(src, map, true);
+                root = CopyTree(src, map, null);
             }
             finally
             {
@@ -65,10 +65,15 @@ namespace UnityEngine
             return original is GameObject ? root : map[original];
         }
 
-        private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, bool isRoot)
+        /// <summary>Each copy is put under its parent's copy at once, so nothing wakes before the inactive root is done.</summary>
+        private static GameObject CopyTree(GameObject src, Dictionary<Object, Object> map, Transform parent)
         {
             var go = new GameObject(src.name) { tag = src.tag, layer = src.layer };
-            go.activeSelfFlag = !isRoot && src.activeSelfFlag;
+            go.activeSelfFlag = !(parent is null) && src.activeSelfFlag;
+            if (!(parent is null))
+            {
+                go.transform.SetParent(parent, false);
+            }
             map[src] = go;
             map[src.transform] = go.transform;
             go.transform.localPosition = src.transform.localPosition;
@@ -83,7 +88,7 @@ namespace UnityEngine
             }
             foreach (Transform child in src.transform.children)
             {
-                CopyTree(child.gameObject, map, false).transform.SetParent(go.transform, false);
+                CopyTree(child.gameObject, map, go.transform);
             }
             return go;
         }

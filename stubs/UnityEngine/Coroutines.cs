@@ -310,8 +310,10 @@ namespace UnityEngine
                     case WaitForSeconds w:
                         co.waitUntil = Time.time + w.seconds;
                         return;
+                    case WaitForFixedUpdate _:
+                        return;
                     case YieldInstruction yi:
-                        if (yi.keepWaiting)
+                        if (yi.keepWaiting || yi.GetType() == typeof(YieldInstruction))
                         {
                             return;
                         }

@@ -39,6 +39,11 @@ namespace UnityEngine
                     DestroyNow(g);
                 }
             }
+            foreach (GameObject g in live)
+            {
+                g.destroyed = true;
+                g.components.ForEach(c => c.destroyed = true);
+            }
             live.Clear();
             enabledList.Clear();
             startQueue.Clear();

@@ -10,7 +10,6 @@ namespace UnityEngine
         private static readonly Dictionary<KeyCode, int> downFrame = new Dictionary<KeyCode, int>();
         private static readonly Dictionary<KeyCode, int> upFrame = new Dictionary<KeyCode, int>();
         private static readonly List<Touch> touchList = new List<Touch>();
-        private static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition { get; set; }
 
@@ -59,15 +58,12 @@ namespace UnityEngine
 
         public static void SetMouseButton(int button, bool pressed) => SetKey(KeyCode.Mouse0 + button, pressed);
 
-        public static void SetAxis(string axisName, float value) => axes[axisName] = value;
-
         public static bool GetKey(KeyCode key) => held.Contains(key);
         public static bool GetKeyDown(KeyCode key) => downFrame.TryGetValue(key, out int f) && f == Time.frameCount;
         public static bool GetKeyUp(KeyCode key) => upFrame.TryGetValue(key, out int f) && f == Time.frameCount;
         public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
         public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-        public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 
         /// <summary>Clean state (Engine.Reset).</summary>
         public static void ResetState()
@@ -76,7 +72,6 @@ namespace UnityEngine
             downFrame.Clear();
             upFrame.Clear();
             touchList.Clear();
-            axes.Clear();
             mousePosition = Vector3.zero;
         }
     }

@@ -85,7 +85,7 @@ namespace UnityEngine
             var chain = new List<Type>();
             for (Type t = type; t != null && t != typeof(object) && t != typeof(ValueType); t = t.BaseType)
             {
-                if (typeof(Object).IsAssignableFrom(t) && t.Assembly == typeof(Object).Assembly)
+                if (typeof(Object).IsAssignableFrom(t) && (t.Namespace ?? "").StartsWith("UnityEngine"))
                 {
                     break;
                 }

@@ -87,24 +87,6 @@ namespace UnityEngine
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
         public int vertexCount => vertices.Length;
-
-        public void Clear()
-        {
-            vertices = new Vector3[0];
-            triangles = new int[0];
-            uv = new Vector2[0];
-            colors = new Color[0];
-        }
-
-        public void RecalculateBounds()
-        {
-        }
-
-        public void RecalculateNormals()
-        {
-        }
     }
 }

@@ -7,15 +7,10 @@ namespace UnityEngine
         public static int height { get; set; } = 1080;
         public static float dpi { get; set; } = 96f;
         public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool fullScreen { get; set; } = true;
-        public static int sleepTimeout { get; set; }
     }
 
     public static class SystemInfo
     {
         public static int systemMemorySize { get; set; } = 4096;
-        public static string deviceUniqueIdentifier { get; set; } = "headless-device";
-        public static string deviceModel { get; set; } = "Headless";
-        public static string operatingSystem => System.Runtime.InteropServices.RuntimeInformation.OSDescription;
     }
 }
