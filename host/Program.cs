@@ -30,7 +30,7 @@ public static class Program
     /// A scene file is not written: its root controller comes in as a blank prefab of the scene's
     /// controller class, tagged SceneController.
     /// </summary>
-    private static void PutSceneController(Scene scene)
+    public static void PutSceneController(Scene scene)
     {
         Type type = FindControllerType(scene.name);
         if (type == null)

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -17,6 +18,17 @@ public static class Game
             Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
         Engine.Reset();
         DialogueManager.ResetAll();
+        Engine.SceneLoading += Program.PutSceneController;
         Engine.RunInitializeOnLoadMethods(typeof(Main).Assembly);
+    }
+
+    /// <summary>
+    /// Loads a scene as the host does (its controller put in) and steps one frame, so that the
+    /// controller has started.
+    /// </summary>
+    public static void LoadScene(string sceneName)
+    {
+        SceneManager.LoadScene(sceneName);
+        Engine.Step();
     }
 }
