@@ -17,8 +17,9 @@ public static class Program
         SceneManager.activeSceneChanged += (oldScene, newScene) =>
             Console.WriteLine($"[host] scene: {oldScene.name} -> {newScene.name}");
 
-        Engine.RunInitializeOnLoadMethods(typeof(Main).Assembly);
+        // As in Unity, the game's start runs once the first scene has loaded.
         SceneManager.LoadScene(firstScene);
+        Engine.RunInitializeOnLoadMethods(typeof(Main).Assembly);
         Engine.Run(seconds);
         DateTime clock = global::Main.ClockManager.CurrentTime;
         Console.WriteLine($"[host] {Time.time:0.0} s of game time, scene {SceneManager.GetActiveScene().name}, " +

@@ -107,8 +107,11 @@ public class CarController : MonoBehaviour {
         // Clear disposes a pending start timer so it cannot re-enable the car later.
         timerDisposable.Clear();
         Main.CarManager.carActive.Remove( this);
-        Main.CarManager.GetCar(startPoint, endPoint);
+        // The points are cleared before they are handed on, since the free car taken may be this one.
+        var start = startPoint;
+        var end = endPoint;
         startPoint = endPoint = null;
+        Main.CarManager.GetCar(start, end);
     }
 
     public void DestroyCar() {

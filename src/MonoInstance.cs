@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public abstract class MonoInstance<T> : MonoBehaviour where T : MonoBehaviour
 {
-    private static T instance;
+    protected static T instance;
 
     /// <summary>
     /// A destroyed instance counts as missing, so a new scene finds or makes a fresh one.

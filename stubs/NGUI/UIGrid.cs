@@ -3,7 +3,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : UIWidgetContainer
+public class UIGrid : UILayout
 {
     public delegate void OnReposition();
 
@@ -18,38 +18,10 @@ public class UIGrid : UIWidgetContainer
     public int maxPerLine;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool hideInactive = true;
     public OnReposition onReposition;
 
-    protected virtual void Start()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    protected virtual void Update()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    /// <summary>The children that take a cell, in child order.</summary>
-    public List<Transform> GetChildList()
-    {
-        List<Transform> children = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform child = transform.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
-            {
-                children.Add(child);
-            }
-        }
-        return children;
-    }
-
     /// <summary>Puts each child at (column * cellWidth, -row * cellHeight).</summary>
-    public virtual void Reposition()
+    public override void Reposition()
     {
         List<Transform> children = GetChildList();
         for (int i = 0; i < children.Count; i++)

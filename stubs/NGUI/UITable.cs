@@ -3,47 +3,20 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UITable : UIWidgetContainer
+public class UITable : UILayout
 {
     public delegate void OnReposition();
 
     /// <summary>Children per row; 0 is one column.</summary>
     public int columns;
     public Vector2 padding = Vector2.zero;
-    public bool hideInactive = true;
     public OnReposition onReposition;
-
-    protected virtual void Start()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    protected virtual void Update()
-    {
-        Reposition();
-        enabled = false;
-    }
-
-    public List<Transform> GetChildList()
-    {
-        List<Transform> children = new List<Transform>();
-        for (int i = 0; i < transform.childCount; i++)
-        {
-            Transform child = transform.GetChild(i);
-            if (!hideInactive || child.gameObject.activeSelf)
-            {
-                children.Add(child);
-            }
-        }
-        return children;
-    }
 
     /// <summary>
     /// Stacks rows downwards: each child takes its UIWidget's size (0 without one) plus padding on
     /// both sides; a row is as tall as its tallest child.
     /// </summary>
-    public virtual void Reposition()
+    public override void Reposition()
     {
         List<Transform> children = GetChildList();
         float x = 0f;

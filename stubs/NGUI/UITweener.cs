@@ -175,7 +175,8 @@ public abstract class UITweener : MonoBehaviour
 
     /// <summary>
     /// The tween of type T on the object (added if missing), set to play once forward from its
-    /// start over duration seconds; with no duration it jumps to its end at once.
+    /// start over duration seconds; with no duration it jumps to its end at once. The game's callers
+    /// add the finish actions of each play after Begin, so those of an earlier play are dropped.
     /// </summary>
     protected static T Begin<T>(GameObject go, float duration) where T : UITweener
     {
@@ -184,6 +185,7 @@ public abstract class UITweener : MonoBehaviour
         {
             comp = go.AddComponent<T>();
         }
+        comp.onFinished.Clear();
         comp.mStarted = false;
         comp.duration = duration;
         comp.delay = 0f;

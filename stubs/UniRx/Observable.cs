@@ -12,11 +12,20 @@ namespace UniRx
     public static class Observable
     {
         /// <summary>
-        /// Runs the coroutine on the hidden runner from subscription; sends one Unit and completes when it ends.
+        /// Runs the coroutine on the hidden runner, taking its first step after the frame's Update rather than at
+        /// subscription (as UniRx's dispatcher does); sends one Unit and completes when it ends.
         /// </summary>
         public static IObservable<Unit> FromMicroCoroutine(Func<IEnumerator> coroutine)
         {
-            return FromCoroutine(coroutine);
+            return Run<Unit>(observer => UntilDone(AfterUpdate(coroutine), observer));
+        }
+
+        private static IEnumerator AfterUpdate(Func<IEnumerator> coroutine)
+        {
+            // Not ready when first asked (at subscription); ready at the runner's next pass after Update.
+            int asked = 0;
+            yield return new WaitUntil(() => asked++ > 0);
+            yield return coroutine();
         }
 
         public static IObservable<Unit> FromCoroutine(Func<IEnumerator> coroutine)

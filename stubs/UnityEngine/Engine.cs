@@ -28,7 +28,7 @@ namespace UnityEngine
         internal static event Action AfterFixedUpdate;
 
         /// <summary>Clean state: destroys every object (DontDestroyOnLoad ones too), unloads scenes, sets time and frame to 0,
-        /// clears PlayerPrefs, Input, the Resources cache and the handlers of SceneLoading and of SceneManager's events.</summary>
+        /// clears PlayerPrefs, Input, a requested quit, the Resources cache and the handlers of SceneLoading and of SceneManager's events.</summary>
         public static void Reset()
         {
             InFrame = false;
@@ -54,6 +54,7 @@ namespace UnityEngine
             SceneManager.ResetScenes();
             PlayerPrefs.DeleteAll();
             Input.ResetState();
+            Application.QuitRequested = false;
             SceneLoading = null;
         }
 

@@ -43,16 +43,18 @@ namespace UnityEngine
             touchList.AddRange(touches);
         }
 
-        /// <summary>Presses or releases a key; the change shows in GetKeyDown/GetKeyUp during the current frame.</summary>
+        /// <summary>Presses or releases a key; the change shows in GetKeyDown/GetKeyUp during the current frame,
+        /// or the next one when set between frames.</summary>
         public static void SetKey(KeyCode key, bool pressed)
         {
+            int frame = Engine.InFrame ? Time.frameCount : Time.frameCount + 1;
             if (pressed && held.Add(key))
             {
-                downFrame[key] = Time.frameCount;
+                downFrame[key] = frame;
             }
             else if (!pressed && held.Remove(key))
             {
-                upFrame[key] = Time.frameCount;
+                upFrame[key] = frame;
             }
         }
 

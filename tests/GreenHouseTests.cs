@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class GreenHouseTests
+{
+    [Fact]
+    public void ChooseASeedPlantWaterAndHarvest()
+    {
+        Game.Boot();
+        ItemPod items = Main.ItemManager.ItemPod;
+        List<PlantFieldBean> fields = Main.GreenHouseManager.plantFieldList;
+        // The second plot holds a tomato grown to its harvest day.
+        fields[1].SetNewSeed(items.SeedBeanDict[40]);
+        fields[1].GrowthDay = 3;
+        Game.LoadScene("MiniGameGreenHouse");
+        var scene = MonoInstance<GreenHouseSceneController>.Instance;
+
+        scene.transform.Find("seedBagButton").gameObject.SendMessage("OnClick");
+        scene.seedBagController.grid.transform.GetChild(0).gameObject.SendMessage("OnClick");
+        PointAt(scene, "Field1");
+        scene.transform.Find("wateringButton").gameObject.SendMessage("OnClick");
+        PointAt(scene, "Field1");
+        scene.transform.Find("handButton").gameObject.SendMessage("OnClick");
+        PointAt(scene, "Field2");
+
+        Assert.Equal(40, fields[0].SeedID);
+        Assert.Equal(2, items.SeedBeanDict[40].Amount);
+        Assert.Equal(PlantFieldState.Watering, fields[0].PlantFieldState);
+        Assert.Equal(0, fields[1].SeedID);
+        Assert.Equal(1, items.ItemBeanIdDict[31].Amount);
+    }
+
+    [Fact]
+    public void WateredPlantsGrowEachDayAndTheBuffWatersThem()
+    {
+        Game.Boot();
+        Engine.SceneLoading += scene =>
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
+        Game.LoadScene("PlayerLivingRoom");
+        List<PlantFieldBean> fields = Main.GreenHouseManager.plantFieldList;
+        SeedBean tomato = Main.ItemManager.ItemPod.SeedBeanDict[40];
+        fields[0].SetNewSeed(tomato);
+        fields[0].PlantFieldState = PlantFieldState.Watering;
+        fields[1].SetNewSeed(tomato);
+        PassMidnight();
+
+        Assert.Equal(new[] { 1, 0 }, new[] { fields[0].GrowthDay, fields[1].GrowthDay });
+        Assert.Equal(PlantFieldState.NonWatering, fields[0].PlantFieldState);
+
+        // Getting the auto-water tool waters the planted plots at once, and again after each night.
+        Main.ItemManager.ItemPod.ItemBeanIdDict[11].Amount = 1;
+        PassMidnight();
+
+        Assert.Equal(new[] { 2, 1, 0 }, new[] { fields[0].GrowthDay, fields[1].GrowthDay, fields[2].GrowthDay });
+        Assert.Equal(PlantFieldState.Watering, fields[1].PlantFieldState);
+        Assert.Equal(PlantFieldState.NonWatering, fields[2].PlantFieldState);
+    }
+
+    private static void PointAt(GreenHouseSceneController scene, string field)
+    {
+        scene.OnOverPlantField(new PointerEventData(null) { pointerEnter = scene.transform.Find(field).gameObject });
+    }
+
+    private static void PassMidnight()
+    {
+        Main.ClockManager.CurrentTime = Main.ClockManager.CurrentTime.Date.AddDays(1).AddSeconds(-30);
+        Engine.Run(2f);
+    }
+}

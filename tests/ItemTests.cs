@@ -1,0 +1,134 @@
+using System;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class ItemTests
+{
+    /// <summary>
+    /// A room with a portal for the player to arrive at; the general UI root is shown, as while the
+    /// player walks around, and the login input lock has passed.
+    /// </summary>
+    private static PlayerMovement EnterRoom()
+    {
+        Action<Scene> putPortal = scene =>
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
+        Engine.SceneLoading += putPortal;
+        Game.LoadScene("PlayerBedRoom");
+        Engine.SceneLoading -= putPortal;
+        Engine.Run(1.5f);
+        Main.UIManager.SetActiveGeneralRoot(true);
+        return Main.PlayerManager.PlayerMovement;
+    }
+
+    /// <summary>
+    /// A quest item lying in the room, whose Lua trigger gives the player an item.
+    /// </summary>
+    private static ItemQuestController PutQuestItem(Vector3 position, string luaCode)
+    {
+        var item = Object.Instantiate(Resources.Load<ItemQuestController>("Prefabs/World/QuestItem"), position, Quaternion.identity);
+        item.gameObject.AddComponent<LuaTrigger>().luaCode = luaCode;
+        item.distance = 1f;
+        return item;
+    }
+
+    private static int Amount(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item].Amount;
+
+    [Fact]
+    public void ObtainingThePermanentKeyItemSwitchesItsBuffOn()
+    {
+        Game.Boot();
+        PlayerMovement player = EnterRoom();
+        Assert.Equal(3.5f, player.agent.speed);
+
+        Lua.Run("ItemAmountChange('tool_item_superboots', 1)");
+
+        Assert.True(Main.BuffManager.BuffBeanDict[BuffType.IncreaseMoveSpeed].IsHave);
+        Assert.Equal(3.5f * 1.5f, player.agent.speed);
+    }
+
+    [Fact]
+    public void AClickedQuestItemIsWalkedToPickedUpAndHidden()
+    {
+        Game.Boot();
+        PlayerMovement player = EnterRoom();
+        ItemQuestController letter = PutQuestItem(new Vector3(4, 0, 0), "ItemAmountChange('key_item_letter', 1)");
+        Engine.Step(2);
+        Assert.Contains(letter, Main.GT200Manager.ItemQuestControllerList);
+
+        letter.OnPointerClick(new PointerEventData(EventSystem.current));
+        Engine.Run(0.2f);
+        Assert.Equal(0, Amount("key_item_letter"));
+        Engine.Run(3f);
+
+        Assert.InRange(Vector3.Distance(player.transform.position, letter.transform.position), 0f, 1f);
+        Assert.Equal(1, Amount("key_item_letter"));
+        Assert.False(letter.gameObject.activeSelf);
+        Assert.DoesNotContain(letter, Main.GT200Manager.ItemQuestControllerList);
+    }
+
+    [Fact]
+    public void TheGT200ArrowPointsAtTheNearestQuestItemOnceItIsHeld()
+    {
+        Game.Boot();
+        PlayerMovement player = EnterRoom();
+        ItemQuestController near = PutQuestItem(new Vector3(3, 0, 0), "ItemAmountChange('key_item_letter', 1)");
+        ItemQuestController far = PutQuestItem(new Vector3(0, 0, -8), "ItemAmountChange('food_item_bread', 1)");
+        Transform arrow = Main.GT200Manager.transform.Find("lookerTransform");
+        Engine.Step(2);
+        Assert.False(arrow.gameObject.activeSelf);
+
+        Lua.Run("ItemAmountChange('tool_item_gt200', 1)");
+        Engine.Step(2);
+        Assert.True(arrow.gameObject.activeSelf);
+        Assert.Equal(player.transform.position + Vector3.up * 3f, arrow.position);
+        Assert.Equal(90f, arrow.eulerAngles.y, 1);
+
+        near.OnPointerClick(new PointerEventData(EventSystem.current));
+        Engine.Run(3f);
+        Vector3 toFar = far.transform.position - player.transform.position;
+        Assert.Equal(Quaternion.LookRotation(new Vector3(toFar.x, 0, toFar.z)).eulerAngles.y, arrow.eulerAngles.y, 1);
+    }
+
+    [Fact]
+    public void ToastsTellWhatWasObtainedOneAfterAnother()
+    {
+        Game.Boot();
+        EnterRoom();
+
+        Lua.Run("ItemAmountChange('food_item_bread', 3)");
+        Lua.Run("AddRemoveMoney(50)");
+        Engine.Step();
+        var toast = Main.UIManager.generalRoot.GetComponentInChildren<ToastController>();
+        UILabel label = toast.transform.Find("label").GetComponent<UILabel>();
+        Assert.Equal("Got [FF7900]food_item_bread[-] x3", label.text);
+
+        Engine.Run(2f);
+        Assert.Equal("Got [FF7900]food_item_bread[-] x3", label.text);
+        Engine.Run(1f);
+        Assert.Equal("Got [FFF468]coins[-] x50", label.text);
+        Engine.Run(3f);
+        Assert.False(toast.isAnimating);
+        Assert.False(toast.transform.Find("containerWidget").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ThePlayersSpeedFollowsTheDebugMultiplierTheSlowestFollowerAndTheBuff()
+    {
+        Game.Boot();
+        PlayerMovement player = EnterRoom();
+        Assert.Equal(3.5f, player.agent.speed);
+
+        Main.CharacterManager.DebugMovementSpeedMultiply.Value = 2f;
+        Assert.Equal(7f, player.agent.speed);
+
+        Lua.Run("StartFollow('neng')");
+        Assert.Equal(7f * 3f, player.agent.speed);
+
+        Lua.Run("ItemAmountChange('tool_item_superboots', 1)");
+        Assert.Equal(7f * 3f * 1.5f, player.agent.speed);
+    }
+}

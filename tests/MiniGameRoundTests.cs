@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using Xunit;
+
+public class MiniGameRoundTests
+{
+    /// <summary>
+    /// Closes the mini-game tutorial shown on first entry, which starts the ready-set-go countdown,
+    /// then sends the countdown animation's "Go" event, as the animator would.
+    /// </summary>
+    private static void CloseTutorialAndGo()
+    {
+        MiniGameReadySetGo readySetGo = Object.FindObjectOfType<MiniGameReadySetGo>();
+        Animator countdown = readySetGo.GetComponentInChildren<Animator>();
+        Assert.False(countdown.enabled);
+        GameObject tutorial = Object.FindObjectOfType<TutorialViewController>().gameObject;
+        tutorial.transform.Find("closeButton").gameObject.SendMessage("OnClick");
+        Assert.True(countdown.enabled);
+        readySetGo.SendMessage("Go");
+    }
+
+    /// <summary>
+    /// A press or release whose ray hit the target (and was pressed on it).
+    /// </summary>
+    private static PointerEventData PointerOn(GameObject target)
+    {
+        var hit = new RaycastResult { gameObject = target };
+        return new PointerEventData(null) { pointerCurrentRaycast = hit, pointerPressRaycast = hit };
+    }
+
+    private static T Blank<T>() where T : Component
+    {
+        return Object.Instantiate(Resources.Load<T>("Blank/" + typeof(T).Name));
+    }
+
+    [Fact]
+    public void FitnessPlayerRepeatsTheTrainersMovesAndGetsTheResult()
+    {
+        Game.Boot();
+        Game.LoadScene("MiniGameFitness");
+        MiniGameFitnessSceneController scene = MiniGameFitnessSceneController.Instance;
+        CloseTutorialAndGo();
+
+        // The player watches the trainer: each move is a trigger on the trainer's animator.
+        Animator trainer = Object.FindObjectOfType<TrainerController>().GetComponentInChildren<FitnessCharactorView>().animator;
+        var moves = new List<TrainerType>();
+        for (int frame = 0; frame < 300 && scene.fitnessState != FitnessState.Player; frame++)
+        {
+            Engine.Step();
+            foreach (TrainerType move in new[] { TrainerType.Left, TrainerType.Right })
+            {
+                if (trainer.IsTriggerSet(move.ToString()))
+                {
+                    moves.Add(move);
+                    trainer.ResetTrigger(move.ToString());
+                }
+            }
+        }
+        Assert.Equal(FitnessState.Player, scene.fitnessState);
+        Assert.Equal(2, moves.Count);
+        Engine.Step(); // the buttons come on with the player's turn
+
+        GameObject buttons = scene.transform.Find("Buttons").gameObject;
+        foreach (TrainerType move in moves)
+        {
+            buttons.transform.Find(move.ToString()).gameObject.SendMessage("OnClick");
+        }
+        Engine.Run(3f);
+
+        Assert.Equal(FitnessState.Gameover, scene.fitnessState);
+        Assert.Equal("X2", scene.GetComponentInChildren<MiniGameFitnessView>().transform.Find("comboLabal").GetComponent<UILabel>().text);
+        Transform result = scene.transform.Find("View/Result");
+        Assert.Equal("SUCCESS!", result.Find("Header/titleLabel").GetComponent<UILabel>().text);
+        Assert.True(result.Find("Header/Star1").gameObject.activeSelf);
+        Assert.False(result.Find("Header/Star2").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FoodPlayerServesTheOrderedDishAndScores()
+    {
+        Game.Boot();
+        Game.LoadScene("MiniGameFood");
+        MiniGameFoodSceneController scene = MiniGameFoodSceneController.Instance;
+        CloseTutorialAndGo();
+        Engine.Run(1f);
+        Assert.Equal(MiniGameFoodState.Order, scene.foodState);
+        MiniGameFoodType order = scene.npcQueueController.currentGroupCustomer[0].requireFoodType;
+        Engine.Run(2.5f);
+        Assert.Equal(MiniGameFoodState.Serve, scene.foodState);
+
+        var trays = scene.transform.Find("Trays").GetComponent<MiniGameFoodTrayEventController>();
+        trays.OnPointerDown(PointerOn(trays.transform.Find(order.ToString()).gameObject));
+        trays.OnPointerUp(PointerOn(scene.transform.Find("DropArea").gameObject));
+        Engine.Step();
+
+        Assert.Equal(MiniGameFoodState.Gameover, scene.foodState);
+        Assert.Equal("1", scene.view.resultScoreLabel.text);
+        Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GarbageSortedIntoTheRightBinScoresAndTheRoundEndsWithTheClock()
+    {
+        Game.Boot();
+        Game.LoadScene("MiniGameGarbageFactory");
+        MiniGameGarbageFactorySceneController scene = MiniGameGarbageFactorySceneController.Instance;
+        CloseTutorialAndGo();
+        Engine.Run(1.5f);
+
+        var bins = scene.transform.Find("Bins").GetComponent<MiniGameGargabeFactoryEventController>();
+        GarbageController[] onTrough = System.Array.FindAll(scene.GetComponentsInChildren<GarbageController>(), g => g.gameObject.activeInHierarchy);
+        Assert.Equal(2, onTrough.Length);
+        bins.OnPointerDown(PointerOn(onTrough[0].gameObject));
+        bins.OnPointerUp(PointerOn(bins.transform.Find("Bin" + onTrough[0].GarbageType).gameObject));
+        string wrongBin = onTrough[1].GarbageType == GarbageType.Metal ? "BinPaper" : "BinMetal";
+        bins.OnPointerDown(PointerOn(onTrough[1].gameObject));
+        bins.OnPointerUp(PointerOn(bins.transform.Find(wrongBin).gameObject));
+        Assert.Equal(1, scene.CorrectScore);
+
+        Engine.Run(10f);
+        Assert.True(scene.IsGameOver);
+        Assert.Equal("1", scene.transform.Find("resultLabel").GetComponent<UILabel>().text);
+        Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void GroceryCustomerGivenEverythingOnTheListLeavesHappyAndScores()
+    {
+        Game.Boot();
+        Game.LoadScene("MiniGameGrocery");
+        GrocerySceneController scene = GrocerySceneController.Instance;
+        CloseTutorialAndGo();
+        Engine.Run(1f);
+
+        // The list the customer's bubble shows (its icons are art, which is not shipped).
+        GroceryNpcController customer = scene.npcQueueCtrl.currentNpc;
+        var wanted = (List<GroceryRequreItemBean>)typeof(GroceryNpcController)
+            .GetField("requireItemList", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(customer);
+        var shelves = scene.transform.Find("Shelves").GetComponent<GroceryShelfEventController>();
+        foreach (GroceryRequreItemBean item in wanted.ToArray())
+        {
+            for (int i = item.Value; i > 0; i--)
+            {
+                shelves.OnPointerDown(PointerOn(shelves.transform.Find(item.GroceryItemType.ToString()).gameObject));
+                shelves.OnPointerUp(PointerOn(scene.transform.Find("DropArea").gameObject));
+            }
+        }
+        Engine.Run(1f);
+        Assert.Equal(1f / 15f, scene.scoreSlider.BarValue);
+
+        Engine.Run(8f);
+        Assert.False(scene.npcQueueCtrl.gameObject.activeSelf);
+        Assert.Equal("1", scene.uiCtrl.scoreLabel.text);
+        Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void FlowerShopBeeMixesTheOrderedColourAndTheCustomerTakesTheFlower()
+    {
+        Game.Boot();
+        Game.LoadScene("MiniGameFlowerShop");
+        MiniGameFlowerShopSceneController scene = MiniGameFlowerShopSceneController.Instance;
+        CloseTutorialAndGo();
+        Engine.Run(1f);
+
+        // The colour the customer's bubble shows (its picture is art, which is not shipped).
+        Transform customer = scene.transform.Find("Queue/Customer");
+        var wanted = (MiniGameFlowerColorType)typeof(FlowerShopCustomerController)
+            .GetField("requireFlowerColorType", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .GetValue(customer.GetComponent<FlowerShopCustomerController>());
+        var flowers = scene.transform.Find("FlowerGroup").GetComponent<MiniGameFlowerGroupEventController>();
+        foreach (MiniGameFlowerColorType primary in new[] { MiniGameFlowerColorType.Red, MiniGameFlowerColorType.Blue, MiniGameFlowerColorType.Yellow })
+        {
+            if ((wanted & primary) != 0)
+            {
+                flowers.OnPointerDown(PointerOn(flowers.transform.Find(primary.ToString()).gameObject));
+            }
+        }
+        Engine.Run(1.5f);
+        Assert.Equal(wanted, scene.transform.Find("CustomerFlower").GetComponent<MiniGameFlowerComponent>().ColorType);
+
+        var drag = scene.transform.Find("Drag").GetComponent<MiniGameFlowerShopEventController>();
+        drag.OnPointerDown(PointerOn(scene.transform.Find("CustomerFlower").gameObject));
+        drag.OnPointerUp(PointerOn(customer.gameObject));
+        Assert.Equal(0.1f, scene.transform.Find("barView").GetComponent<MiniGameBarView>().BarValue);
+
+        Engine.Run(10f);
+        Assert.Equal("1", scene.transform.Find("Score").GetComponent<UILabel>().text);
+        Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void EachRoundsStarsFollowItsScoreThresholds()
+    {
+        Game.Boot();
+        var fitness = Blank<MiniGameFitnessResultCalculator>();
+        var flower = Blank<MiniGameFlowerShopResultCalculator>();
+        var food = Blank<MiniGameFoodResultCalculator>();
+        var garbage = Blank<MiniGameGarbageFactoryStarResultCalculator>();
+        var grocery = Blank<MiniGameGroceryFactoryStarResultCalculator>();
+
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 6, 7, 17, 18 }.Select(fitness.CalculateResult));
+        Assert.Equal(new[] { 0, 1, 1, 2, 2, 3 }, new[] { 0, 1, 3, 4, 8, 9 }.Select(flower.CalculateResult));
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 4, 5, 11, 12 }.Select(food.CalculateResult));
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 7, 8, 19, 20 }.Select(garbage.CalculateStar));
+        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 4, 5, 11, 12 }.Select(grocery.CalculateStar));
+    }
+}

@@ -1,0 +1,143 @@
+using System;
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using PixelCrushers.DialogueSystem.NGUI;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class NpcTests
+{
+    /// <summary>
+    /// The game's first scene (Login here, as after the splash), then the named scene holding two warp
+    /// portals, so the player spawns at one and the NPCs of the hour are placed.
+    /// </summary>
+    private static void LoadSceneWithPortals(string sceneName)
+    {
+        Game.LoadScene("Login");
+        Action<Scene> putPortal = scene =>
+        {
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), new Vector3(0, 0, -6), Quaternion.identity);
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), new Vector3(10, 0, -6), Quaternion.identity);
+        };
+        Engine.SceneLoading += putPortal;
+        Game.LoadScene(sceneName);
+        Engine.SceneLoading -= putPortal;
+        Engine.Run(1.5f);
+    }
+
+    private static NpcController InScene(string npcName)
+    {
+        return Main.NpcManager.NpcControllerInSceneList.Find(npc => npc.name == npcName);
+    }
+
+    /// <summary>Moves the game clock an hour on; the next tick runs the hour's actions.</summary>
+    private static void NextHour(int hours = 1)
+    {
+        Main.ClockManager.TimeSkip(hours);
+        Engine.Run(1.1f);
+    }
+
+    [Fact]
+    public void ScheduledNpcsComeInTheirHoursAndWalkOffAfterwardsWhilePassersByWalk()
+    {
+        Game.Boot();
+        LoadSceneWithPortals("School");
+
+        // 07:00: the sister's school hours (08-16) have not begun; Neng, scheduled elsewhere,
+        // passes by from one portal to the other within a few seconds, then leaves.
+        Assert.Null(InScene("sister"));
+        NpcWalkController passerBy = MonoSingleton<WalkablePooling>.Instance
+            .GetComponentsInChildren<NpcWalkController>(true).Single(walker => walker.npcBean.Name == "neng");
+        for (int i = 0; i < 44 && !passerBy.gameObject.activeSelf; i++)
+        {
+            Engine.Run(0.25f);
+        }
+        Assert.True(passerBy.gameObject.activeSelf);
+        Vector3 from = passerBy.transform.position;
+        Vector3 to = passerBy.agent.destination;
+        Assert.NotEqual(from, to);
+        Engine.Run(8f);
+        Assert.False(passerBy.gameObject.activeSelf);
+        Assert.Equal(to, passerBy.transform.position);
+
+        NextHour();
+        NpcController sister = InScene("sister");
+        Assert.NotNull(sister);
+        Assert.Equal(new Vector3(4, 0, 4), sister.transform.position);
+
+        NextHour(8);
+        Assert.Null(InScene("sister"));
+        Assert.True(sister != null);
+        Engine.Run(12f);
+        Assert.True(sister == null);
+    }
+
+    [Fact]
+    public void TalkingToAnNpcRunsItsConversationWithItsMarkerOffMeanwhile()
+    {
+        Game.Boot();
+        LoadSceneWithPortals("PlayerLivingRoom");
+        NpcController mom = InScene("mom");
+        var marker = mom.transform.Find("TalkMarker").gameObject;
+        var moodMarker = mom.transform.Find("FriendMarker").gameObject;
+        // The player's talk range (a trigger round the player) meets her.
+        var talkTrigger = Object.Instantiate(Resources.Load<NpcTalkTrigger>("Prefabs/NpcTalkTrigger"));
+        talkTrigger.SendMessage("OnTriggerEnter", mom.GetComponent<Collider>());
+        Assert.True(marker.activeSelf);
+
+        mom.SendMessage("OnClick");
+        Engine.Run(2f);
+        Assert.True(DialogueManager.IsConversationActive);
+        Assert.False(marker.activeSelf);
+        Assert.False(moodMarker.activeSelf);
+        Assert.False(Main.PlayerManager.PlayerMovement.handleInput);
+        var ui = Object.FindObjectOfType<NGUIDialogueUI>();
+        Assert.Equal("dialogue_hello_mom", ui.subtitleLabel.text);
+
+        ui.continueButton.SendMessage("OnClick");
+        Engine.Step();
+        ui.ResponseButtons.Single().SendMessage("OnClick");
+        Engine.Step();
+        Assert.False(DialogueManager.IsConversationActive);
+        // Her goodbye made her a friend: her mood (5 points, a smile) now shows over her head.
+        Assert.False(marker.activeSelf);
+        Assert.True(moodMarker.activeSelf);
+        Assert.Equal("emo_smile", moodMarker.GetComponent<ParticleSystemRenderer>().material.name);
+        Assert.True(Main.PlayerManager.PlayerMovement.handleInput);
+    }
+
+    [Fact]
+    public void CompanionsFollowThePlayerInLineUntilReleased()
+    {
+        Game.Boot();
+        LoadSceneWithPortals("PlayerLivingRoom");
+        Transform player = Main.PlayerManager.PlayerMovement.transform;
+
+        // The sister keeps following while Mom's quest runs.
+        Lua.Run("StartQuest('quest_mom_3'); StartFollow('sister'); StartFollow('neng')");
+        NpcController neng = InScene("neng");
+        NpcController sister = InScene("sister");
+        Assert.Equal(new[] { neng, sister }, Main.NpcManager.NpcControllerOfFollowList);
+        Assert.Equal(player.gameObject, neng.GetComponent<NpcFollowController>().targetToChase);
+        Assert.Equal(neng.gameObject, sister.GetComponent<NpcFollowController>().targetToChase);
+        player.position = new Vector3(6, 0, 0);
+        Engine.Run(4f);
+        Assert.True(Vector3.Distance(neng.transform.position, player.position) < 4f);
+
+        Lua.Run("StopFollow('neng')");
+        Engine.Run(0.5f);
+        Assert.False(Main.NpcManager.NpcPod.NpcBeanDict["neng"].IsFollow);
+        Assert.True(neng == null);
+        Assert.Equal(new[] { sister }, Main.NpcManager.NpcControllerOfFollowList);
+        Assert.Equal(player.gameObject, sister.GetComponent<NpcFollowController>().targetToChase);
+
+        // Once the quest is over, the next day lets her go.
+        Lua.Run("EndQuest('quest_mom_3')");
+        Main.ClockManager.TimeSkip(24);
+        Engine.Run(1.5f);
+        Assert.False(Main.NpcManager.NpcPod.NpcBeanDict["sister"].IsFollow);
+        Assert.Empty(Main.NpcManager.NpcControllerOfFollowList);
+    }
+}

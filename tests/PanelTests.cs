@@ -1,0 +1,306 @@
+using System;
+using System.Linq;
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PanelTests
+{
+    /// <summary>
+    /// The component on the object at a path under a panel: a blank prefab names each child after
+    /// the field that holds it.
+    /// </summary>
+    private static T Child<T>(Component parent, string path) where T : Component
+    {
+        return parent.transform.Find(path).GetComponent<T>();
+    }
+
+    /// <summary>
+    /// Loads an indoor scene holding a warp portal, so the player spawns there, and waits out the
+    /// login input lock.
+    /// </summary>
+    private static void LoadRoomWithPlayer()
+    {
+        Action<Scene> putPortal = scene =>
+            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
+        Engine.SceneLoading += putPortal;
+        Game.LoadScene("PlayerBedRoom");
+        Engine.SceneLoading -= putPortal;
+        Engine.Run(1.5f);
+    }
+
+    [Fact]
+    public void TheWardrobeAndTheVanityDressThePlayerInWhatWasPicked()
+    {
+        Game.Boot();
+        LoadRoomWithPlayer();
+        var wardrobe = Object.Instantiate(Resources.Load<WardRobeNpcController>("Prefabs/World/WardRobe"), new Vector3(1, 0, 0), Quaternion.identity);
+        var vanity = Object.Instantiate(Resources.Load<VanityNpcController>("Prefabs/World/Vanity"), new Vector3(-1, 0, 0), Quaternion.identity);
+        Main.ItemManager.ItemPod.ItemBeanDict["body_school"].Amount = 1;
+        Main.ItemManager.ItemPod.ItemBeanDict["hair_punk"].Amount = 1;
+        Engine.Step();
+
+        wardrobe.SendMessage("OnClick");
+        Engine.Run(0.5f);
+        Assert.True(Main.ClockManager.IsTimeStop);
+        var panel = wardrobe.behaviour.costume.GetComponent<CostumePanelController>();
+        CostumeItemCell school = panel.mainItemGrid.GetComponentsInChildren<CostumeItemCell>()
+            .Single(cell => cell.equipment != null && cell.equipment.Name == "body_school");
+        school.button.SendMessage("OnClick");
+        Assert.NotNull(panel.previewCharacterController.playerCostume.fittingController.transform.Find("body_school(Clone)"));
+        school.button.SendMessage("OnClick");
+        panel.backButton.SendMessage("OnClick");
+        Engine.Step();
+        Assert.Equal("body_school", Main.ItemManager.ItemPod.PlayerEquipped.Body.Name);
+        Assert.False(Main.ClockManager.IsTimeStop);
+
+        vanity.SendMessage("OnClick");
+        Engine.Run(0.5f);
+        panel = vanity.behaviour.costume.GetComponent<CostumePanelController>();
+        Camera previewCamera = panel.previewCharacterController.previewCamera;
+        Assert.Equal(33f, previewCamera.fieldOfView);
+        panel.camToggleButton.SendMessage("OnClick");
+        Assert.Equal(50f, previewCamera.fieldOfView);
+        CostumeItemCell punk = panel.subItemGrid.GetComponentsInChildren<CostumeItemCell>()
+            .Single(cell => cell.equipment != null && cell.equipment.Name == "hair_punk");
+        punk.button.SendMessage("OnClick");
+        punk.button.SendMessage("OnClick");
+        panel.backButton.SendMessage("OnClick");
+        Engine.Step();
+        Assert.Equal("hair_punk", Main.ItemManager.ItemPod.PlayerEquipped.Hair.Name);
+        Assert.Equal("body_school", Main.ItemManager.ItemPod.PlayerEquipped.Body.Name);
+        Transform model = Main.PlayerManager.PlayerCharacterController.playerCostume.fittingController.transform;
+        Assert.NotNull(model.Find("hair_punk(Clone)"));
+    }
+
+    [Fact]
+    public void TheTabletOpensAnAppAndTheBagShowsOwnedItems()
+    {
+        Game.Boot();
+        GeneralRootController root = Main.UIManager.generalRoot;
+        TabletMenuController tablet = root.tabletController;
+        var app = Object.Instantiate(Resources.Load<TabletButton>("Prefabs/UI/TabletButton"), tablet.transform);
+        app.buttonType = TabletButtonType.Contact;
+        app.gameObject.AddComponent<TabletComponet>().toPos = new Vector3(0, 100, 0);
+        tablet.buttons.Add(app.gameObject.AddComponent<UIButton>());
+        root.gameObject.SetActive(true);
+        Engine.Step();
+
+        root.tabletButton.SendMessage("OnClick");
+        Engine.Run(1f);
+        Assert.Equal(1f, tablet.panel.alpha);
+        Assert.Equal(new Vector3(0, 100, 0), app.transform.localPosition);
+
+        app.SendMessage("OnClick");
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(Child<Transform>(tablet.contactController, "container").gameObject.activeSelf);
+
+        Main.ItemManager.ItemPod.ItemBeanDict["food_item_bread"].Amount = 2;
+        root.bagButton.SendMessage("OnClick");
+        Engine.Step();
+        var cells = Child<UIGrid>(root.bagController, "grid").GetComponentsInChildren<BagItemCell>();
+        Assert.Contains(cells, cell => cell.counterLabel.text == "x2");
+        Assert.True(root.bagController.gameObject.activeSelf);
+        Child<UIButton>(root.bagController, "closeButton").SendMessage("OnClick");
+        Assert.False(root.bagController.gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheTownMapPinsThePlayersPlaceAndTheContactPicked()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerBedRoom");
+        GeneralRootController root = Main.UIManager.generalRoot;
+        root.gameObject.SetActive(true);
+        TownMapController map = Object.Instantiate(Resources.Load<TownMapController>("Prefabs/UI/TownMap"), root.transform);
+        var contact = Object.Instantiate(Resources.Load<ContactCellController>("Prefabs/UI/ContactCell"), root.transform);
+        NpcBean neng = Main.NpcManager.NpcPod.NpcBeanDict["neng"];
+        contact.Init(map, neng);
+        Main.ClockManager.CurrentTime = new DateTime(2020, 1, 1, 10, 0, 0);
+        Engine.Step();
+
+        Child<UIButton>(contact, "button").SendMessage("OnClick");
+        Engine.Run(0.5f);
+
+        Assert.False(Main.UIManager.mainUIPanel.activeSelf);
+        Assert.Same(Child<UIGrid>(map, "Widget/PlayerBedRoom/Grid").transform, map.CurrentLocation.transform.parent);
+        Transform pin = map.transform.Find("Widget/PlayerHouse/Grid/NpcIcon");
+        Assert.True(pin.gameObject.activeSelf);
+
+        map.transform.Find("Widget/Close").SendMessage("OnClick");
+        Engine.Run(0.5f);
+        Assert.True(Main.UIManager.mainUIPanel.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+    }
+
+    [Fact]
+    public void TheContactListShowsTheTownsPeopleFriendsFirst()
+    {
+        Game.Boot();
+        GeneralRootController root = Main.UIManager.generalRoot;
+        root.gameObject.SetActive(true);
+        Engine.Step();
+        ContactController contacts = root.tabletController.contactController;
+        Main.NpcManager.NpcPod.NpcBeanDict["neng"].IsFriend = true;
+
+        contacts.Init();
+        Engine.Step();
+
+        UIGrid grid = Child<UIGrid>(contacts, "grid");
+        var cells = grid.GetComponentsInChildren<ContactCellView>().ToList();
+        var names = cells.Select(cell => Child<UILabel>(cell, "npcNameLabel").text).ToList();
+        Assert.Equal(DialogueManager.GetLocalizedText("neng"), names[0]);
+        Assert.False(Child<Transform>(cells[0], "dim").gameObject.activeSelf);
+        Assert.True(Child<Transform>(cells[1], "dim").gameObject.activeSelf);
+        Assert.Contains(DialogueManager.GetLocalizedText("sister"), names);
+        Assert.DoesNotContain(DialogueManager.GetLocalizedText("fern"), names);
+        Assert.Equal("1/" + names.Count, Child<UILabel>(contacts, "contactNpcCounterView/counterLabel").text);
+
+        Child<UIButton>(contacts, "closeButton").SendMessage("OnClick");
+        Engine.Step();
+        Assert.False(Child<Transform>(contacts, "container").gameObject.activeSelf);
+        Assert.Empty(grid.GetComponentsInChildren<ContactCellView>());
+    }
+
+    [Fact]
+    public void AColumnUnlockedFromDialogueShowsInTheCollection()
+    {
+        Game.Boot();
+        ColumnPanelController panel = Main.UIManager.columnPanel;
+        panel.gameObject.SetActive(true);
+        Main.UIManager.generalRoot.gameObject.SetActive(true);
+        Engine.Step();
+        Assert.False(Main.LocationManager.LocationPod.GlyphDict["column_1"].IsAvailable);
+
+        Lua.Run("AddRemoveColumn('column_1', true)");
+        Engine.Run(1f);
+
+        Assert.True(DialogueLua.GetLocationField("column_1", "isAvailable").AsBool);
+        Assert.True(Child<Transform>(panel, "container").gameObject.activeSelf);
+        Assert.Equal("1/1", Child<UILabel>(panel, "amountLabel").text);
+        Assert.Equal("column_1_title", Child<UILabel>(panel, "detailView/titleLabel").text);
+        Assert.False(Main.UIManager.mainUIPanel.activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+
+        Child<UIButton>(panel, "backButton").SendMessage("OnClick");
+        Engine.Step();
+        Assert.False(Child<Transform>(panel, "container").gameObject.activeSelf);
+        Assert.Empty(Child<UIGrid>(panel, "grid").GetComponentsInChildren<ColumnCellView>());
+        Assert.True(Main.UIManager.mainUIPanel.activeSelf);
+    }
+
+    [Fact]
+    public void APhotoUnlockedFromDialogueOpensInTheAlbum()
+    {
+        Game.Boot();
+        GeneralRootController root = Main.UIManager.generalRoot;
+        root.gameObject.SetActive(true);
+        Engine.Step();
+        PhotoController photos = root.tabletController.photoController;
+        GameObject bigPhoto = Child<Transform>(photos, "bigPhotoCtrl/container").gameObject;
+
+        Lua.Run("AddRemovePhoto('photo_1', true)");
+        Engine.Run(1f);
+
+        Assert.True(Main.LocationManager.LocationPod.PhotoDict["photo_1"].IsAvailable);
+        Assert.True(Child<Transform>(photos, "container").gameObject.activeSelf);
+        Assert.True(bigPhoto.activeSelf);
+        Assert.Equal(1f, Child<UI2DSprite>(photos, "bigPhotoCtrl/cell/image").alpha);
+
+        Child<UIButton>(photos, "backButton").SendMessage("OnClick");
+        Engine.Step();
+        Assert.False(Child<Transform>(photos, "container").gameObject.activeSelf);
+        root.tabletController.OpenPanel(TabletButtonType.Photo);
+        Assert.False(bigPhoto.activeSelf);
+        PhotoCell cell = Child<UIGrid>(photos, "grid").GetComponentsInChildren<PhotoCell>().Single();
+        Assert.Equal("photo_1", cell.photoData.Name);
+        cell.SendMessage("OnClick");
+        Assert.True(bigPhoto.activeSelf);
+    }
+
+    [Fact]
+    public void TheHelpButtonOpensTheTutorialGallery()
+    {
+        Game.Boot();
+        Transform help = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/Help")).transform;
+        Main.UIManager.generalRoot.gameObject.SetActive(true);
+        Engine.Step();
+        var gallery = help.Find("Gallery").GetComponent<GalleryPanelController>();
+        UILabel amount = Child<UILabel>(gallery, "Container/Amount");
+        Assert.True(help.Find("HelpButton").gameObject.activeSelf);
+
+        help.Find("HelpButton").GetComponent<HelpButtonController>().OpenHelpPanel();
+        Engine.Step();
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Equal("1/24", amount.text);
+        Assert.False(help.Find("Gallery/Container/Left").gameObject.activeSelf);
+
+        help.Find("Gallery/Container/Right").SendMessage("OnClick");
+        Assert.Equal("2/24", amount.text);
+        Assert.Equal(1, Child<UICenterOnChild>(gallery, "Container/Items").centeredObject.GetComponent<GalleryItemController>().Index);
+        Assert.True(help.Find("Gallery/Container/Left").gameObject.activeSelf);
+
+        gallery.Close();
+        Engine.Step();
+        Assert.False(help.Find("Gallery/Container").gameObject.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(Main.UIManager.mainUIPanel.activeSelf);
+
+        QuestLog.SetQuestState("quest_welcome_to_fs", QuestState.Success);
+        DialogueManager.StartConversation("mom");
+        DialogueManager.StopConversation();
+        Engine.Step();
+        Assert.False(help.Find("HelpButton").gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheSettingsSwitchSoundOffShowHelpAndOpenTheFanPage()
+    {
+        Game.Boot();
+        var settings = Object.Instantiate(Resources.Load<SettingController>("Prefabs/UI/SettingPanel"));
+        UIToggle musicOn = Child<UIToggle>(settings, "BGMOnToggle"), musicOff = Child<UIToggle>(settings, "BGMOffToggle");
+        UIToggle effectsOn = Child<UIToggle>(settings, "FXOnToggle"), effectsOff = Child<UIToggle>(settings, "FXOffToggle");
+        musicOn.group = musicOff.group = 1;
+        effectsOn.group = effectsOff.group = 2;
+        FacebookPanelController fanPage = Main.UIManager.facebookPanelController;
+        fanPage.gameObject.SetActive(true);
+        GameObject confirm = Child<Transform>(fanPage, "facebookConfirmContainerGameObject").gameObject;
+        confirm.SetActive(false);
+        var link = Object.Instantiate(Resources.Load<UILabelOpenURL>("Prefabs/UI/LinkLabel"));
+        Child<UILabel>(link, "label").text = "Like us: [url=https://fanpage.example/fs]here[/url]";
+        Main.UIManager.generalRoot.gameObject.SetActive(true);
+        Engine.Step();
+
+        settings.Open();
+        Assert.Equal(0f, Time.timeScale);
+        musicOff.SendMessage("OnClick");
+        effectsOff.SendMessage("OnClick");
+        Assert.True(DialogueLua.GetVariable("bgmOff").AsBool);
+        Assert.Equal(0f, Main.JallalixSoundManager.GlobalMusicVolume);
+        Assert.Equal(0f, Main.JallalixSoundManager.GlobalSoundsVolume);
+        effectsOn.SendMessage("OnClick");
+        Assert.False(DialogueLua.GetVariable("fxOff").AsBool);
+        Assert.Equal(1f, Main.JallalixSoundManager.GlobalSoundsVolume);
+
+        GameObject panel = Child<Transform>(settings, "container").gameObject;
+        settings.OpenHelpPanel();
+        Assert.False(panel.activeSelf);
+        Child<GalleryPanelController>(settings, "galleryPanelController").Close();
+        Assert.True(panel.activeSelf);
+
+        Child<UIButton>(settings, "FanPageButton").SendMessage("OnClick");
+        Assert.True(confirm.activeSelf);
+        Child<UIButton>(fanPage, "okButton").SendMessage("OnClick");
+        Assert.False(confirm.activeSelf);
+        Assert.Equal("https://www.facebook.com/ExampleGamePage/", Application.LastOpenedUrl);
+        link.SendMessage("OnClick");
+        Assert.Equal("https://fanpage.example/fs", Application.LastOpenedUrl);
+
+        Child<UIButton>(settings, "backButton").SendMessage("OnClick");
+        Assert.False(panel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
+    }
+}

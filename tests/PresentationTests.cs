@@ -1,0 +1,191 @@
+using System;
+using EazyTools.SoundManager;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+public class PresentationTests
+{
+    /// <summary>
+    /// A gesture handler as a widget's own script would be: it counts what it is sent.
+    /// </summary>
+    private class GestureLog : MonoBehaviour, IGestureSingleTapUp, IGestureDoubleTab, IGestureLongPress
+    {
+        public int taps, doubleTaps, longPresses;
+        public void OnGestureSingleTapUp(GameObject go) => taps++;
+        public void OnGestureDoubleTap(GameObject go) => doubleTaps++;
+        public void OnGestureLongPress(GameObject go) => longPresses++;
+    }
+
+    private static void Press(bool pressed, int frames = 1)
+    {
+        Input.SetMouseButton(0, pressed);
+        Engine.Step(frames);
+    }
+
+    private static T Make<T>(string path) where T : Component
+    {
+        return Object.Instantiate(Resources.Load<T>(path));
+    }
+
+    [Fact]
+    public void AWidgetTellsATapFromADoubleTapAndALongPress()
+    {
+        Game.Boot();
+        var uiCamera = new GameObject("UICamera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+        uiCamera.orthographic = true;
+        uiCamera.orthographicSize = Screen.height / 2f;
+        uiCamera.transform.position = new Vector3(0, 0, -10);
+        var card = Make<GestureDetector>("Prefabs/UI/GestureCard");
+        GestureLog log = card.gameObject.AddComponent<GestureLog>();
+        Engine.Step();
+        Input.mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f);
+
+        Press(true);
+        Press(false);
+        Engine.Run(0.5f);
+        Assert.Equal((1, 0, 0), (log.taps, log.doubleTaps, log.longPresses));
+
+        Press(true);
+        Press(false);
+        Press(true);
+        Press(false);
+        Engine.Run(0.5f);
+        Assert.Equal((1, 1, 0), (log.taps, log.doubleTaps, log.longPresses));
+
+        Press(true, 10);
+        Press(false);
+        Engine.Run(0.5f);
+        Assert.Equal((1, 1, 1), (log.taps, log.doubleTaps, log.longPresses));
+    }
+
+    [Fact]
+    public void AButtonTakesItsFeedbackFromTheButtonManagerAndADisabledOneIgnoresClicks()
+    {
+        Game.Boot();
+        var button = Make<JallalixButton>("Prefabs/UI/Button");
+        int clicks = 0;
+        EventDelegate.Add(button.onClick, () => clicks++);
+        Engine.Step();
+
+        Assert.Equal(Main.ButtonManager.positiveSound, button.clickSound);
+        Assert.Equal(0.8f, button.volume);
+        Assert.Equal(Main.ButtonManager.pressScale, button.GetComponent<UIButtonScale>().pressed);
+        button.gameObject.SendMessage("OnClick");
+        Assert.Equal(1, clicks);
+
+        button.SetState(false);
+        button.gameObject.SendMessage("OnClick");
+        Assert.Equal(1, clicks);
+        Assert.Equal(button.labelDisabledColor, button.label.color);
+    }
+
+    [Fact]
+    public void APopupGrowsInShrinksAwayAndGrowsInAgain()
+    {
+        Game.Boot();
+        var popup = Make<JallalixPopup>("Prefabs/UI/Popup");
+        JallalixPopupBase.PopupManager = popup.GetComponent<PopupManager>();
+        Transform content = popup.transform.Find("Content");
+        GameObject dim = popup.transform.Find("Dim").gameObject;
+        Engine.Step();
+
+        bool shown = false, dismissed = false;
+        popup.Show(() => shown = true);
+        Engine.Run(0.5f);
+        Assert.True(shown);
+        Assert.Equal(Vector3.one, content.localScale);
+        Assert.True(dim.activeSelf);
+        Assert.Equal(0.6f, dim.GetComponent<UIWidget>().alpha, 3);
+
+        popup.Dismiss(() => dismissed = true);
+        Engine.Run(0.5f);
+        Assert.True(dismissed);
+        Assert.Equal(Vector3.zero, content.localScale);
+        Assert.False(dim.activeSelf);
+
+        popup.Show();
+        Engine.Run(0.5f);
+        Assert.Equal(Vector3.one, content.localScale);
+    }
+
+    [Fact]
+    public void PersistentMusicResumesWhereItPausedAndSceneMusicStopsOnTheNextScene()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerBedRoom");
+        JallalixSoundManager sound = Main.JallalixSoundManager;
+        var theme = Resources.Load<AudioClip>("Sounds/Theme");
+        var sceneMusic = Resources.Load<AudioClip>("Sounds/Bedroom");
+
+        sound.PlayMusic(theme, true);
+        Audio themeAudio = SoundManager.GetMusicAudio(theme);
+        sound.PauseMusic(theme);
+        Assert.False(themeAudio.IsPlaying);
+        sound.PlayMusic(theme, true);
+        Assert.Same(themeAudio, SoundManager.GetMusicAudio(theme));
+        Assert.True(themeAudio.IsPlaying);
+
+        sound.PlayMusic(sceneMusic);
+        Assert.True(SoundManager.GetMusicAudio(sceneMusic).IsPlaying);
+        Game.LoadScene("West");
+        Assert.Null(SoundManager.GetMusicAudio(sceneMusic));
+
+        sound.PlayMusic(theme, true);
+        Assert.True(SoundManager.GetMusicAudio(theme).IsPlaying);
+        sound.StopMusic(theme);
+        Assert.Null(SoundManager.GetMusicAudio(theme));
+    }
+
+    [Fact]
+    public void TheCameraFollowsThePlayerClosesUpOnATraderAndFadesWhatBlocksIt()
+    {
+        Game.Boot();
+        var player = new GameObject("Player").transform;
+        var camera = Make<CameraController>("Prefabs/World/MainCamera");
+        camera.transform.position = new Vector3(0, 5, -5);
+        camera.player = player.gameObject;
+        camera.gameObject.SetActive(true);
+
+        player.position = new Vector3(3, 0, 0);
+        Engine.Step();
+        Assert.Equal(new Vector3(3, 5, -5), camera.transform.position);
+
+        var trader = new GameObject("Trader").transform;
+        trader.position = new Vector3(10, 0, 10);
+        var sequence = camera.GetComponent<CameraSequenceController>();
+        sequence.LookAt(trader.gameObject);
+        Engine.Step();
+        Assert.Equal(trader.position, camera.transform.position);
+        Assert.Same(camera.GetComponent<Camera>(), CameraUtil.Instance.MainCamera);
+
+        sequence.CancelLook();
+        Engine.Step();
+        Assert.Equal(new Vector3(3, 5, -5), camera.transform.position);
+
+        var wall = Make<CameraCullingTarget>("Prefabs/World/CullingWall");
+        Engine.Step();
+        var renderer = wall.GetComponent<MeshRenderer>();
+        Material[] solid = renderer.materials;
+        camera.cameraCulling.SendMessage("OnTriggerEnter", wall.GetComponent<Collider>());
+        Assert.Equal(0.1f, renderer.materials[0].GetColor("_Color").a, 3);
+        camera.cameraCulling.SetColliderActive(false);
+        Assert.Same(solid[0], renderer.materials[0]);
+    }
+
+    [Fact]
+    public void AnObjectIsShownOnlyWhileItsLocationConditionHolds()
+    {
+        Game.Boot();
+        Game.LoadScene("West");
+        Main.ClockManager.CurrentTime = new DateTime(2021, 3, 1, 20, 0, 0);
+        var night = Make<ConditionSwitchComponent>("Prefabs/World/NightStall");
+        Engine.Step();
+        Main.ClockManager.CurrentTime = new DateTime(2021, 3, 2, 7, 0, 0);
+        var morning = Make<ConditionSwitchComponent>("Prefabs/World/NightStall");
+        Engine.Step();
+
+        Assert.True(night.transform.Find("Stall").gameObject.activeSelf);
+        Assert.False(morning.transform.Find("Stall").gameObject.activeSelf);
+    }
+}

@@ -1,0 +1,119 @@
+using PixelCrushers.DialogueSystem;
+using UnityEngine;
+using UnityEngine.Playables;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+public class SystemTests
+{
+    [Fact]
+    public void ChoosingEnglishInTheSettingsAsksThenSwitchesTheLanguageAndGoesToLogin()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerLivingRoom");
+        Main.LocalizationManager.ChangeLanguage(SystemLanguage.Thai);
+        FontManager.Instance.LoadFont();
+        Assert.Equal("Thai", FontManager.Instance.Font.name);
+        SettingController settings = Object.Instantiate(Resources.Load<SettingController>("Settings"));
+        Engine.Step();
+        settings.Open();
+
+        settings.transform.Find("engToggle").gameObject.SendMessage("OnClick");
+        GameObject confirm = Main.UIManager.changeLanguageController.transform.Find("Confirm").gameObject;
+        Assert.True(confirm.activeSelf);
+        Assert.Equal("th", Main.LocalizationManager.CurrentLanguage);
+
+        Main.UIManager.changeLanguageController.transform.Find("Confirm/OK").gameObject.SendMessage("OnClick");
+        Engine.Run(2f);
+
+        Assert.False(confirm.activeSelf);
+        Assert.Equal("en", DialogueLua.GetVariable("currentLanguage").AsString);
+        Assert.Equal("English", Localization.language);
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        FontManager.Instance.LoadFont();
+        Assert.Equal("Default", FontManager.Instance.Font.name);
+    }
+
+    [Fact]
+    public void TheBedroomShowsItsTutorialOnceAndClosingItHidesTheDialog()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerBedRoom");
+
+        TutorialViewController dialog = Object.FindObjectOfType<TutorialViewController>();
+        Assert.True(dialog.gameObject.activeSelf);
+        Assert.Equal(TutorialType.WelcomeToFS21, Main.TutorialManager.currentType);
+        dialog.transform.Find("closeButton").gameObject.SendMessage("OnClick");
+        Assert.False(dialog.gameObject.activeSelf);
+
+        Game.LoadScene("PlayerBedRoom");
+        Engine.Step();
+        Assert.False(dialog.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void TheEndingRollsTheCreditsThenClosesNengsQuestAndGoesBackToLogin()
+    {
+        Game.Boot();
+        Main.ItemManager.ItemPod.ItemBeanDict["key_item_trash_neng"].Amount = 20;
+        Game.LoadScene("End");
+        EndSceneController end = EndSceneController.Instance;
+        Assert.False(end.transform.Find("Credit").gameObject.activeSelf);
+
+        // The timeline's credit clip starts.
+        PlayableGraph graph = PlayableGraph.Create();
+        ScriptableObject.CreateInstance<EndScenePlayableAsset>().CreatePlayable(graph, end.gameObject);
+        graph.Play();
+        Assert.True(end.transform.Find("Credit").gameObject.activeSelf);
+        end.transform.Find("skipButton").gameObject.SendMessage("OnClick");
+        Assert.Equal(2f, Time.timeScale);
+        Engine.Run(6f);
+
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(QuestState.Success, Main.QuestManager.QuestPod.QuestBeanDict["quest_neng_1"].QuestState);
+        Assert.Equal(0, Main.ItemManager.ItemPod.ItemBeanDict["key_item_trash_neng"].Amount);
+        Assert.Equal(SceneType.PlayerBedRoom, Main.NavigationManager.SaveScene);
+    }
+
+    [Fact]
+    public void TheCodePanelSwitchesDebugModeOnAndTheHotkeysThenWork()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerLivingRoom");
+        GameObject debug = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/DebugPanel"));
+        Engine.Step();
+        UIPanel panel = debug.transform.Find("Panel").GetComponent<UIPanel>();
+        panel.alpha = 0f; // the code panel starts hidden
+        int coin = Main.PlayerManager.Player.PlayerBean.Coin;
+
+        Input.SetKey(KeyCode.M, true);
+        Engine.Step();
+        Input.SetKey(KeyCode.M, false);
+        Assert.Equal(coin, Main.PlayerManager.Player.PlayerBean.Coin);
+
+        for (int i = 0; i < 5; i++)
+        {
+            debug.SendMessage("OnClick");
+        }
+        Assert.Equal(1f, panel.alpha);
+        foreach (char digit in "870044")
+        {
+            debug.transform.Find("Panel/Digit" + digit).gameObject.SendMessage("OnClick");
+        }
+        Assert.Equal("Debug", panel.transform.Find("numLabel").GetComponent<UILabel>().text);
+        Assert.True(Main.DebugManager.IsDebug);
+        Engine.Run(1.5f);
+        Assert.Equal(0f, panel.alpha);
+        Assert.True(debug.transform.Find("DebugLabel").gameObject.activeSelf);
+
+        Input.SetKey(KeyCode.M, true);
+        Engine.Step();
+        Input.SetKey(KeyCode.M, false);
+        Assert.Equal(coin + 1000000, Main.PlayerManager.Player.PlayerBean.Coin);
+        Input.SetKey(KeyCode.Space, true);
+        Engine.Step();
+        Input.SetKey(KeyCode.Space, false);
+        Assert.Equal(10f, Main.CharacterManager.DebugMovementSpeedMultiply.Value);
+    }
+}
