@@ -16,11 +16,7 @@ public class DialogueTests
     private static void LoadSceneWithPortal(string sceneName)
     {
         Game.LoadScene("Login");
-        Action<Scene> putPortal = scene =>
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), new Vector3(0, 0, -6), Quaternion.identity);
-        Engine.SceneLoading += putPortal;
-        Game.LoadScene(sceneName);
-        Engine.SceneLoading -= putPortal;
+        Game.LoadScene(sceneName, new Vector3(0, 0, -6));
         Engine.Run(1.5f);
     }
 

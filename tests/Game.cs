@@ -52,12 +52,22 @@ public static class Game
     }
 
     /// <summary>
-    /// Loads a scene as the host does (its controller put in) and steps one frame, so that the
-    /// controller has started.
+    /// Loads a scene as the host does (its controller put in), with warp portals standing at the
+    /// given places (where the player arrives and NPCs come and go), and steps one frame, so that
+    /// the controller has started.
     /// </summary>
-    public static void LoadScene(string sceneName)
+    public static void LoadScene(string sceneName, params Vector3[] portals)
     {
+        Action<Scene> putPortals = scene =>
+        {
+            foreach (Vector3 place in portals)
+            {
+                UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), place, Quaternion.identity);
+            }
+        };
+        Engine.SceneLoading += putPortals;
         SceneManager.LoadScene(sceneName);
+        Engine.SceneLoading -= putPortals;
         Engine.Step();
     }
 }

@@ -36,9 +36,7 @@ public class GreenHouseTests
     public void WateredPlantsGrowEachDayAndTheBuffWatersThem()
     {
         Game.Boot();
-        Engine.SceneLoading += scene =>
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
-        Game.LoadScene("PlayerLivingRoom");
+        Game.LoadScene("PlayerLivingRoom", Vector3.zero);
         List<PlantFieldBean> fields = Main.GreenHouseManager.plantFieldList;
         SeedBean tomato = Main.ItemManager.ItemPod.SeedBeanDict[40];
         fields[0].SetNewSeed(tomato);

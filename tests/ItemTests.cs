@@ -14,13 +14,8 @@ public class ItemTests
     /// </summary>
     private static PlayerMovement EnterRoom()
     {
-        Action<Scene> putPortal = scene =>
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
-        Engine.SceneLoading += putPortal;
-        Game.LoadScene("PlayerBedRoom");
-        Engine.SceneLoading -= putPortal;
+        Game.LoadScene("PlayerBedRoom", Vector3.zero);
         Engine.Run(1.5f);
-        Main.UIManager.SetActiveGeneralRoot(true);
         return Main.PlayerManager.PlayerMovement;
     }
 

@@ -191,7 +191,6 @@ public class NavigationTests
         Engine.Run(1f);
         Assert.Null(Object.FindObjectOfType<BusStopMapPanelController>());
 
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         Main.ItemManager.ItemPod.ItemBeanDict["tool_item_busticket"].Amount = 1;
         busStop.SendMessage("OnClick");
         Engine.Run(1f);

@@ -113,7 +113,6 @@ public class NewsTests
         StepUntil(() => Child<MeshRenderer>(billboard, "meshRender").material.mainTexture != null);
         Assert.Same(news.NewsPod.BillboardDict["b1"].texture2D, Child<MeshRenderer>(billboard, "meshRender").material.mainTexture);
 
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         Engine.Step();
         TabletMenuController tablet = Main.UIManager.generalRoot.tabletController;
         tablet.OpenPanel(TabletButtonType.News);

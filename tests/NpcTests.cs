@@ -16,14 +16,7 @@ public class NpcTests
     private static void LoadSceneWithPortals(string sceneName)
     {
         Game.LoadScene("Login");
-        Action<Scene> putPortal = scene =>
-        {
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), new Vector3(0, 0, -6), Quaternion.identity);
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), new Vector3(10, 0, -6), Quaternion.identity);
-        };
-        Engine.SceneLoading += putPortal;
-        Game.LoadScene(sceneName);
-        Engine.SceneLoading -= putPortal;
+        Game.LoadScene(sceneName, new Vector3(0, 0, -6), new Vector3(10, 0, -6));
         Engine.Run(1.5f);
     }
 

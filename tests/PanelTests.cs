@@ -23,11 +23,7 @@ public class PanelTests
     /// </summary>
     private static void LoadRoomWithPlayer()
     {
-        Action<Scene> putPortal = scene =>
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
-        Engine.SceneLoading += putPortal;
-        Game.LoadScene("PlayerBedRoom");
-        Engine.SceneLoading -= putPortal;
+        Game.LoadScene("PlayerBedRoom", Vector3.zero);
         Engine.Run(1.5f);
     }
 
@@ -81,17 +77,13 @@ public class PanelTests
         Game.Boot();
         GeneralRootController root = Main.UIManager.generalRoot;
         TabletMenuController tablet = root.tabletController;
-        var app = Object.Instantiate(Resources.Load<TabletButton>("Prefabs/UI/TabletButton"), tablet.transform);
-        app.buttonType = TabletButtonType.Contact;
-        app.gameObject.AddComponent<TabletComponet>().toPos = new Vector3(0, 100, 0);
-        tablet.buttons.Add(app.gameObject.AddComponent<UIButton>());
-        root.gameObject.SetActive(true);
+        UIButton app = tablet.buttons.Single(button => button.GetComponent<TabletButton>().buttonType == TabletButtonType.Contact);
         Engine.Step();
 
         root.tabletButton.SendMessage("OnClick");
         Engine.Run(1f);
         Assert.Equal(1f, tablet.panel.alpha);
-        Assert.Equal(new Vector3(0, 100, 0), app.transform.localPosition);
+        Assert.Equal(app.GetComponent<TabletComponet>().toPos, app.transform.localPosition);
 
         app.SendMessage("OnClick");
         Assert.Equal(0f, Time.timeScale);
@@ -114,7 +106,6 @@ public class PanelTests
         Game.Boot();
         Game.LoadScene("PlayerBedRoom");
         GeneralRootController root = Main.UIManager.generalRoot;
-        root.gameObject.SetActive(true);
         TownMapController map = Object.Instantiate(Resources.Load<TownMapController>("Prefabs/UI/TownMap"), root.transform);
         var contact = Object.Instantiate(Resources.Load<ContactCellController>("Prefabs/UI/ContactCell"), root.transform);
         NpcBean neng = Main.NpcManager.NpcPod.NpcBeanDict["neng"];
@@ -141,7 +132,6 @@ public class PanelTests
     {
         Game.Boot();
         GeneralRootController root = Main.UIManager.generalRoot;
-        root.gameObject.SetActive(true);
         Engine.Step();
         ContactController contacts = root.tabletController.contactController;
         Main.NpcManager.NpcPod.NpcBeanDict["neng"].IsFriend = true;
@@ -171,7 +161,6 @@ public class PanelTests
         Game.Boot();
         ColumnPanelController panel = Main.UIManager.columnPanel;
         panel.gameObject.SetActive(true);
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         Engine.Step();
         Assert.False(Main.LocationManager.LocationPod.GlyphDict["column_1"].IsAvailable);
 
@@ -197,7 +186,6 @@ public class PanelTests
     {
         Game.Boot();
         GeneralRootController root = Main.UIManager.generalRoot;
-        root.gameObject.SetActive(true);
         Engine.Step();
         PhotoController photos = root.tabletController.photoController;
         GameObject bigPhoto = Child<Transform>(photos, "bigPhotoCtrl/container").gameObject;
@@ -226,7 +214,6 @@ public class PanelTests
     {
         Game.Boot();
         Transform help = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/Help")).transform;
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         Engine.Step();
         var gallery = help.Find("Gallery").GetComponent<GalleryPanelController>();
         UILabel amount = Child<UILabel>(gallery, "Container/Amount");
@@ -271,7 +258,6 @@ public class PanelTests
         confirm.SetActive(false);
         var link = Object.Instantiate(Resources.Load<UILabelOpenURL>("Prefabs/UI/LinkLabel"));
         Child<UILabel>(link, "label").text = "Like us: [url=https://fanpage.example/fs]here[/url]";
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         Engine.Step();
 
         settings.Open();

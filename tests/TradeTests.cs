@@ -14,20 +14,18 @@ public class TradeTests
     /// </summary>
     private static NpcController Meet(string sceneName, string npcName)
     {
-        Action<Scene> putSceneObjects = scene =>
+        Action<Scene> putCamera = scene =>
         {
-            Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), Vector3.zero, Quaternion.identity);
             var camera = Object.Instantiate(Resources.Load<CameraController>("Prefabs/World/MainCamera"));
             camera.player = new GameObject("CameraTarget");
             camera.gameObject.SetActive(true);
         };
-        Engine.SceneLoading += putSceneObjects;
-        Game.LoadScene(sceneName);
-        Engine.SceneLoading -= putSceneObjects;
+        Engine.SceneLoading += putCamera;
+        Game.LoadScene(sceneName, Vector3.zero);
+        Engine.SceneLoading -= putCamera;
         Engine.Run(1.5f);
         Main.ClockManager.TimeSkip(1);
         Engine.Run(1.5f);
-        Main.UIManager.SetActiveGeneralRoot(true);
         return Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == npcName);
     }
 

@@ -14,16 +14,7 @@ public class WorldObjectTests
     /// </summary>
     private static void LoadWorld(params Vector3[] portals)
     {
-        Action<Scene> putPortals = scene =>
-        {
-            foreach (Vector3 point in portals)
-            {
-                Object.Instantiate(Resources.Load<GameObject>("Prefabs/World/WarpPortal"), point, Quaternion.identity);
-            }
-        };
-        Engine.SceneLoading += putPortals;
-        Game.LoadScene("SouthWest");
-        Engine.SceneLoading -= putPortals;
+        Game.LoadScene("SouthWest", portals);
         Engine.Run(1.5f);
     }
 
@@ -128,8 +119,6 @@ public class WorldObjectTests
     {
         Game.Boot();
         LoadWorld(Vector3.zero);
-        // The ghost moves only while the general UI is shown, as it is during play.
-        Main.UIManager.generalRoot.gameObject.SetActive(true);
         GhostController ghost = Main.GhostManager.ghostController;
         Main.ClockManager.CurrentTime = new DateTime(2021, 3, 1, 22, 59, 0);
         Engine.Run(1f);
