@@ -12,7 +12,7 @@ public class ClockTests
     /// its first tick before or after Splash held it, and Login holds it; there it is set to the
     /// given time as a loaded save sets it, with no interval crossed since.
     /// </summary>
-    private static ClockManager StartClockAt(string time)
+    internal static ClockManager StartClockAt(string time)
     {
         Game.Boot();
         Game.LoadScene(SceneType.Login.ToString());
@@ -24,7 +24,7 @@ public class ClockTests
         return clock;
     }
 
-    private static void GoTo(SceneType scene)
+    internal static void GoTo(SceneType scene)
     {
         Main.NavigationManager.LoadScene(scene);
         Engine.Step(3);

@@ -15,19 +15,12 @@ public class WorldTests
     /// </summary>
     private static ClockManager StartInTheWestAt(string time)
     {
-        Game.Boot();
-        Game.LoadScene(SceneType.Login.ToString());
-        Main.ClockManager.CurrentTime = DateTime.Parse(time);
-        Main.ClockManager.UpdateOldTime();
+        ClockManager clock = ClockTests.StartClockAt(time);
         GoTo(SceneType.West);
-        return Main.ClockManager;
+        return clock;
     }
 
-    private static void GoTo(SceneType scene)
-    {
-        Main.NavigationManager.LoadScene(scene);
-        Engine.Step(3);
-    }
+    private static void GoTo(SceneType scene) => ClockTests.GoTo(scene);
 
     /// <summary>
     /// Skips the given hours and lets the clock tick once over them.
