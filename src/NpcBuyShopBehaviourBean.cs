@@ -9,6 +9,8 @@ using UnityEngine;
 public class NpcBuyShopBehaviourBean {
 
   public List<NpcItemBuyBehaviourParserBean> items;
+  public bool isEquipmentPanel;
+  public string titleName;
 
   /// <summary>
   /// An empty string, which the factory passes when the field is absent, yields null rather than an

@@ -392,7 +392,9 @@ public class NpcManager : MonoBehaviour {
 
     private void CheckToAddBuyShopBehaviour(NpcBean npcBean, GameObject npcGameObject) {
         if (npcBean.BuyShopBehaviour.IsNotNull()) {
-            npcGameObject.AddComponent<NpcBuyShopBehaviour>();
+            var buyShopBehaviour = npcGameObject.AddComponent<NpcBuyShopBehaviour>();
+            buyShopBehaviour.IsEquipmentPanel = npcBean.BuyShopBehaviour.isEquipmentPanel;
+            buyShopBehaviour.TitleName = npcBean.BuyShopBehaviour.titleName;
         }
     }
 

@@ -46,6 +46,20 @@ public class DialogueTests
     }
 
     [Fact]
+    public void ScriptsInAConversationGiveFriendPointsToTheNpcSpokenToWhomTheCameraCulls()
+    {
+        Game.Boot();
+        NpcController mom = TradeTests.Meet("PlayerLivingRoom", "mom");
+        mom.SendMessage("OnClick");
+        Engine.Run(1f);
+
+        Lua.Run("SetFriendPoint(3); AddGreetingFriendPoint(2)");
+        Assert.Equal(5, mom.NpcBean.FriendPoint);
+        CameraUtil.Instance.MainCamera.GetComponent<CameraSequenceController>().CullPlayer();
+        Assert.False(mom.avatarComponent.avatarMesh.activeSelf);
+    }
+
+    [Fact]
     public void AQuestStartedFromDialogueIsTrackedUntilItEndsAndRunsOutOfTime()
     {
         Game.Boot();

@@ -12,7 +12,7 @@ public class TradeTests
     /// A room with a portal to arrive at and the main camera; an hour on, the character's schedule has
     /// put them there. The general UI root is shown, as while the player walks around.
     /// </summary>
-    private static NpcController Meet(string sceneName, string npcName)
+    internal static NpcController Meet(string sceneName, string npcName)
     {
         Action<Scene> putCamera = scene =>
         {
@@ -92,12 +92,16 @@ public class TradeTests
     public void EquipmentLockedByFriendshipCannotBeBoughtUntilTheFriendPointsAreReached()
     {
         Game.Boot();
+        // Her shop data names the equipment panel and its title.
+        NpcBuyShopBehaviourBean shopData = Main.NpcManager.NpcPod.NpcBeanList.Single(npc => npc.Name == "neng").BuyShopBehaviour;
+        shopData.isEquipmentPanel = true;
+        shopData.titleName = "shop_equipment";
         NpcController neng = Meet("PlayerHouse", "neng");
         var behaviour = neng.GetComponent<NpcBuyShopBehaviour>();
-        behaviour.IsEquipmentPanel = true;
         neng.NpcBean.FriendPoint = 9;
 
         var shop = OpenPanel<BuyEquipmentController>(behaviour);
+        Assert.Equal("shop_equipment", Text(shop, "titleShopLabel"));
         TradeItemCell punk = Cells(shop, "npcSideGrid").Single();
         Assert.Equal("hair_punk", NameOf(punk));
         Assert.True(punk.transform.Find("lockObject").gameObject.activeSelf);
@@ -169,7 +173,9 @@ public class TradeTests
         int friendPoint = sister.NpcBean.FriendPoint;
         DateTime start = Main.ClockManager.CurrentTime;
 
-        game.PlayAnimationPlayGame(sister);
+        // A conversation's sequence starts the game with the character listening.
+        Sequencer.Play(Main.DialogueSystemController.gameObject, "PlayGame()", Main.CharacterManager.PlayerMovement.transform, sister.transform);
+        Engine.Step();
         Assert.True(container.gameObject.activeInHierarchy);
         int streak = 0;
         for (int round = 0; round < 6; round++)
