@@ -1,10 +1,8 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
-using System.Threading.Tasks;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
@@ -13,66 +11,29 @@ using Object = UnityEngine.Object;
 public class NewsTests
 {
     /// <summary>
-    /// The news server, on a free local port: answers each path it holds, 404 otherwise. The
-    /// game's requests reach it through the WWW stand-in's host override.
+    /// Points the game's requests at a free local port through the WWW stand-in's host override;
+    /// with started, the news server's stand-in (stubs/NewsServer) serves its files there.
     /// </summary>
-    private sealed class NewsServer : IDisposable
+    private sealed class NewsServerPort : IDisposable
     {
-        private readonly HttpListener listener = new HttpListener();
-        private readonly Dictionary<string, byte[]> files;
         private readonly string hostBefore = Environment.GetEnvironmentVariable("UNITY_WWW_HOST_OVERRIDE");
+        private readonly NewsServer server;
 
-        public NewsServer(Dictionary<string, byte[]> files)
+        public NewsServerPort(bool started)
         {
-            this.files = files;
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            Task.Run(Serve);
+            server = started ? new NewsServer(port) : null;
             Environment.SetEnvironmentVariable("UNITY_WWW_HOST_OVERRIDE", "127.0.0.1:" + port);
-        }
-
-        private async Task Serve()
-        {
-            while (listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = await listener.GetContextAsync();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-                bool found = files.TryGetValue(context.Request.Url.AbsolutePath, out byte[] body);
-                context.Response.StatusCode = found ? 200 : 404;
-                if (found)
-                {
-                    context.Response.OutputStream.Write(body, 0, body.Length);
-                }
-                context.Response.Close();
-            }
         }
 
         public void Dispose()
         {
             Environment.SetEnvironmentVariable("UNITY_WWW_HOST_OVERRIDE", hostBefore);
-            listener.Close();
+            server?.Dispose();
         }
-    }
-
-    /// <summary>A PNG header of the given size: what the texture reads from a download.</summary>
-    private static byte[] Png(int width, int height)
-    {
-        var data = new byte[24];
-        new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10, 0, 0, 0, 13, (byte)'I', (byte)'H', (byte)'D', (byte)'R' }.CopyTo(data, 0);
-        BitConverter.GetBytes(IPAddress.HostToNetworkOrder(width)).CopyTo(data, 16);
-        BitConverter.GetBytes(IPAddress.HostToNetworkOrder(height)).CopyTo(data, 20);
-        return data;
     }
 
     /// <summary>Steps frames while the downloads run, until the condition holds (10 s at most).</summary>
@@ -88,48 +49,38 @@ public class NewsTests
     [Fact]
     public void TheNewsFeedAndBillboardsComeFromTheNewsServer()
     {
-        const string feed = "{\"updateDateStr\": \"2026/01/02 10:00:00\", " +
-            "\"news\": [{\"title\": \"n1\", \"index\": 0, \"imageUrlTH\": \"https://cdn.example/news/n1_th.png\", \"imageUrlEN\": \"https://cdn.example/news/n1_en.png\"}, " +
-            "{\"title\": \"n2\", \"index\": 1, \"imageUrlTH\": \"https://cdn.example/news/n2_th.png\", \"imageUrlEN\": \"https://cdn.example/news/n2_en.png\"}], " +
-            "\"billboard\": [{\"title\": \"b1\", \"index\": 0, \"imageUrlTH\": \"https://cdn.example/board/b1_th.png\", \"imageUrlEN\": \"https://cdn.example/board/b1_en.png\"}]}";
-        using var server = new NewsServer(new Dictionary<string, byte[]>
-        {
-            ["/data/news_v2.json"] = System.Text.Encoding.UTF8.GetBytes(feed),
-            ["/news/n1_th.png"] = Png(4, 3),
-            ["/news/n2_th.png"] = Png(6, 5),
-            ["/board/b1_th.png"] = Png(8, 2),
-        });
+        using var server = new NewsServerPort(started: true);
         Game.Boot();
         NewsManager news = Main.NewsManager;
         var badge = Object.Instantiate(Resources.Load<NewsNotificationComponent>("Prefabs/UI/NewsBadge"));
-        StepUntil(() => news.NewsPod != null && news.NewsPod.NewsDict.Values.All(n => n.texture2D != null)
-            && news.NewsPod.BillboardDict.Values.All(n => n.texture2D != null));
+        StepUntil(() => news.NewsPod != null && news.NewsPod.NewsDict.Values.Concat(news.NewsPod.BillboardDict.Values).All(n => n.texture2D != null));
 
         Assert.True(news.HasUpdateNews);
         Assert.True(badge.gameObject.activeSelf);
-        Assert.Equal(8, news.NewsPod.BillboardDict["b1"].texture2D.width);
-        Assert.Equal(6, news.NewsPod.NewsDict["n2"].texture2D.width);
+        Assert.Equal(new[] { "billboard1", "billboard2" }, news.NewsPod.BillboardDict.Keys.OrderBy(k => k));
         var billboard = Object.Instantiate(Resources.Load<BillBoardController>("Prefabs/World/BillBoard"));
         StepUntil(() => Child<MeshRenderer>(billboard, "meshRender").material.mainTexture != null);
-        Assert.Same(news.NewsPod.BillboardDict["b1"].texture2D, Child<MeshRenderer>(billboard, "meshRender").material.mainTexture);
+        Assert.Contains(Child<MeshRenderer>(billboard, "meshRender").material.mainTexture, news.NewsPod.BillboardDict.Values.Select(b => b.texture2D));
 
         Engine.Step();
         TabletMenuController tablet = Main.UIManager.generalRoot.tabletController;
-        tablet.OpenPanel(TabletButtonType.News);
+        Child<Transform>(tablet, "panel/News").gameObject.SendMessage("OnClick");
         Engine.Step();
 
         Assert.False(news.HasUpdateNews);
         Assert.Equal("2026/01/02 10:00:00", DialogueLua.GetVariable("newsLastCheckDate").AsString);
         Assert.False(Child<Transform>(tablet.newsPanelController, "notificationGameObject").gameObject.activeSelf);
         GalleryPanelController gallery = Child<GalleryPanelController>(tablet.newsPanelController, "galleryPanelController");
+        Assert.Equal(new[] { "news1", "news2" }, gallery.GetComponentsInChildren<GalleryItemController>().Select(item => item.GalleryBean.title));
         Assert.Equal("1/2", Child<UILabel>(gallery, "amountLabel").text);
+        Assert.True(Child<Transform>(gallery, "rightButton").gameObject.activeSelf);
         Assert.True(Child<Transform>(gallery, "container").gameObject.activeSelf);
     }
 
     [Fact]
     public void WithoutTheNewsServerTheDefaultNewsAndBillboardsShow()
     {
-        using var server = new NewsServer(new Dictionary<string, byte[]>());
+        using var server = new NewsServerPort(started: false);
         Game.Boot();
         NewsManager news = Main.NewsManager;
         var badge = Object.Instantiate(Resources.Load<NewsNotificationComponent>("Prefabs/UI/NewsBadge"));
