@@ -41,6 +41,7 @@ public class Main : MainBase
     public static NewsManager NewsManager { get; private set; }
     public static NpcManager NpcManager { get; private set; }
     public static PlayerManager PlayerManager { get; private set; }
+    public static PopupManager PopupManager { get; private set; }
     public static QuestManager QuestManager { get; private set; }
     public static SaveManager SaveManager { get; private set; }
     public static TradeManager TradeManager { get; private set; }
@@ -113,6 +114,7 @@ public class Main : MainBase
         NewsManager = GetManagerComponentFromChild<NewsManager>(NewsManager);
         NpcManager = GetManagerComponentFromChild<NpcManager>(NpcManager);
         PlayerManager = GetManagerComponentFromChild<PlayerManager>(PlayerManager);
+        PopupManager = GetManagerComponentFromChild<PopupManager>(PopupManager);
         QuestManager = GetManagerComponentFromChild<QuestManager>(QuestManager);
         SaveManager = GetManagerComponentFromChild<SaveManager>(SaveManager);
         TradeManager = GetManagerComponentFromChild<TradeManager>(TradeManager);
@@ -128,6 +130,7 @@ public class Main : MainBase
         ClockManager.WeatherManager = WeatherManager;
         JallalixButton.ButtonManager = ButtonManager;
         JallalixButton.SoundManager = JallalixSoundManager;
+        JallalixPopupBase.PopupManager = PopupManager;
 
         DialogueSystemController.displaySettings.dialogueUI = UIManager.gameObject;
 

@@ -85,7 +85,6 @@ public class PresentationTests
     {
         Game.Boot();
         var popup = Make<JallalixPopup>("Prefabs/UI/Popup");
-        JallalixPopupBase.PopupManager = popup.GetComponent<PopupManager>();
         Transform content = popup.transform.Find("Content");
         GameObject dim = popup.transform.Find("Dim").gameObject;
         Engine.Step();
