@@ -143,8 +143,13 @@ public class NavigationTests
 
         Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.PlayerHouse);
         Assert.True(Main.NavigationManager.IsSceneFading);
+        UIWidget fader = Main.UIManager.mainUIPanel.transform.Find("SceneFader").GetComponent<UIWidget>();
+        Engine.Run(0.5f);
+        Assert.Equal(1f, fader.alpha);
         Engine.Run(1f);
         Assert.Equal("PlayerHouse", SceneManager.GetActiveScene().name);
+        Assert.False(fader.gameObject.activeSelf);
+        Assert.Equal(0f, fader.alpha);
         Assert.Equal(SceneType.PlayerHouse, Main.NavigationManager.SaveScene);
         Assert.True(PlayerPrefs.HasKey("savedgame"));
         Assert.NotNull(GameObject.FindWithTag("Player"));
