@@ -70,6 +70,13 @@ public class SaveTests
         Assert.False(confirm.activeSelf);
         Main.NavigationManager.IsSceneFading = false;
 
+        DialogueManager.StartConversation("mom");
+        Input.SetKey(KeyCode.Escape, true);
+        Engine.Step();
+        Input.SetKey(KeyCode.Escape, false);
+        Assert.False(confirm.activeSelf);
+        DialogueManager.StopConversation();
+
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step();
         Input.SetKey(KeyCode.Escape, false);
