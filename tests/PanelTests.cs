@@ -160,7 +160,6 @@ public class PanelTests
     {
         Game.Boot();
         ColumnPanelController panel = Main.UIManager.columnPanel;
-        panel.gameObject.SetActive(true);
         Engine.Step();
         Assert.False(Main.LocationManager.LocationPod.GlyphDict["column_1"].IsAvailable);
 
@@ -174,11 +173,12 @@ public class PanelTests
         Assert.False(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
-        Child<UIButton>(panel, "backButton").SendMessage("OnClick");
+        Child<UIButton>(panel, "container/backButton").SendMessage("OnClick");
         Engine.Step();
         Assert.False(Child<Transform>(panel, "container").gameObject.activeSelf);
         Assert.Empty(Child<UIGrid>(panel, "grid").GetComponentsInChildren<ColumnCellView>());
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
