@@ -247,20 +247,17 @@ public class PanelTests
     public void TheSettingsSwitchSoundOffShowHelpAndOpenTheFanPage()
     {
         Game.Boot();
-        var settings = Object.Instantiate(Resources.Load<SettingController>("Prefabs/UI/SettingPanel"));
-        UIToggle musicOn = Child<UIToggle>(settings, "BGMOnToggle"), musicOff = Child<UIToggle>(settings, "BGMOffToggle");
-        UIToggle effectsOn = Child<UIToggle>(settings, "FXOnToggle"), effectsOff = Child<UIToggle>(settings, "FXOffToggle");
-        musicOn.group = musicOff.group = 1;
-        effectsOn.group = effectsOff.group = 2;
+        SettingController settings = Child<SettingController>(Main.UIManager.permanentRoot.transform, "SettingPanel");
+        UIToggle musicOff = Child<UIToggle>(settings, "container/BGMOffToggle");
+        UIToggle effectsOn = Child<UIToggle>(settings, "container/FXOnToggle"), effectsOff = Child<UIToggle>(settings, "container/FXOffToggle");
         FacebookPanelController fanPage = Main.UIManager.facebookPanelController;
-        fanPage.gameObject.SetActive(true);
-        GameObject confirm = Child<Transform>(fanPage, "facebookConfirmContainerGameObject").gameObject;
-        confirm.SetActive(false);
+        GameObject confirm = Child<Transform>(fanPage, "Confirm").gameObject;
         var link = Object.Instantiate(Resources.Load<UILabelOpenURL>("Prefabs/UI/LinkLabel"));
         Child<UILabel>(link, "label").text = "Like us: [url=https://fanpage.example/fs]here[/url]";
         Engine.Step();
 
-        settings.Open();
+        Child<UIButton>(Main.UIManager.generalRoot, "settingButton").SendMessage("OnClick");
+        Engine.Step();
         Assert.Equal(0f, Time.timeScale);
         musicOff.SendMessage("OnClick");
         effectsOff.SendMessage("OnClick");
@@ -272,20 +269,21 @@ public class PanelTests
         Assert.Equal(1f, Main.JallalixSoundManager.GlobalSoundsVolume);
 
         GameObject panel = Child<Transform>(settings, "container").gameObject;
-        settings.OpenHelpPanel();
+        Child<UIButton>(settings, "container/helpButton").SendMessage("OnClick");
         Assert.False(panel.activeSelf);
-        Child<GalleryPanelController>(settings, "galleryPanelController").Close();
+        Assert.True(Child<Transform>(settings, "galleryPanelController/container").gameObject.activeSelf);
+        Child<UIButton>(settings, "galleryPanelController/container/closeButton").SendMessage("OnClick");
         Assert.True(panel.activeSelf);
 
-        Child<UIButton>(settings, "FanPageButton").SendMessage("OnClick");
+        Child<UIButton>(settings, "container/FanPageButton").SendMessage("OnClick");
         Assert.True(confirm.activeSelf);
-        Child<UIButton>(fanPage, "okButton").SendMessage("OnClick");
+        Child<UIButton>(fanPage, "Confirm/OK").SendMessage("OnClick");
         Assert.False(confirm.activeSelf);
         Assert.Equal("https://www.facebook.com/ExampleGamePage/", Application.LastOpenedUrl);
         link.SendMessage("OnClick");
         Assert.Equal("https://fanpage.example/fs", Application.LastOpenedUrl);
 
-        Child<UIButton>(settings, "backButton").SendMessage("OnClick");
+        Child<UIButton>(settings, "container/backButton").SendMessage("OnClick");
         Assert.False(panel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
     }

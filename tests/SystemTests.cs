@@ -14,11 +14,10 @@ public class SystemTests
         Main.LocalizationManager.ChangeLanguage(SystemLanguage.Thai);
         FontManager.Instance.LoadFont();
         Assert.Equal("Thai", FontManager.Instance.Font.name);
-        SettingController settings = Object.Instantiate(Resources.Load<SettingController>("Settings"));
+        Main.UIManager.generalRoot.transform.Find("settingButton").gameObject.SendMessage("OnClick");
         Engine.Step();
-        settings.Open();
 
-        settings.transform.Find("engToggle").gameObject.SendMessage("OnClick");
+        Main.UIManager.permanentRoot.transform.Find("SettingPanel/container/engToggle").gameObject.SendMessage("OnClick");
         GameObject confirm = Main.UIManager.changeLanguageController.transform.Find("Confirm").gameObject;
         Assert.True(confirm.activeSelf);
         Assert.Equal("th", Main.LocalizationManager.CurrentLanguage);
@@ -81,10 +80,8 @@ public class SystemTests
     {
         Game.Boot();
         Game.LoadScene("PlayerLivingRoom");
-        GameObject debug = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/DebugPanel"));
-        Engine.Step();
-        UIPanel panel = debug.transform.Find("Panel").GetComponent<UIPanel>();
-        panel.alpha = 0f; // the code panel starts hidden
+        Transform settings = Main.UIManager.permanentRoot.transform.Find("SettingPanel/container");
+        UIPanel panel = settings.Find("debugPanel").GetComponent<UIPanel>();
         int coin = Main.PlayerManager.Player.PlayerBean.Coin;
 
         Input.SetKey(KeyCode.M, true);
@@ -92,20 +89,24 @@ public class SystemTests
         Input.SetKey(KeyCode.M, false);
         Assert.Equal(coin, Main.PlayerManager.Player.PlayerBean.Coin);
 
+        Main.UIManager.generalRoot.transform.Find("settingButton").gameObject.SendMessage("OnClick");
+        Engine.Step();
+        Assert.Equal(0f, panel.alpha);
         for (int i = 0; i < 5; i++)
         {
-            debug.SendMessage("OnClick");
+            settings.Find("debugPanelOpener").gameObject.SendMessage("OnClick");
         }
         Assert.Equal(1f, panel.alpha);
         foreach (char digit in "870044")
         {
-            debug.transform.Find("Panel/Digit" + digit).gameObject.SendMessage("OnClick");
+            panel.transform.Find("Digit" + digit).gameObject.SendMessage("OnClick");
         }
         Assert.Equal("Debug", panel.transform.Find("numLabel").GetComponent<UILabel>().text);
         Assert.True(Main.DebugManager.IsDebug);
-        Engine.Run(1.5f);
+        settings.Find("backButton").gameObject.SendMessage("OnClick");
+        Engine.Step();
         Assert.Equal(0f, panel.alpha);
-        Assert.True(debug.transform.Find("DebugLabel").gameObject.activeSelf);
+        Assert.True(Main.UIManager.permanentRoot.transform.Find("DebugLabel/label").gameObject.activeSelf);
 
         Input.SetKey(KeyCode.M, true);
         Engine.Step();
