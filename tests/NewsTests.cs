@@ -101,7 +101,7 @@ public class NewsTests
         });
         Game.Boot();
         NewsManager news = Main.NewsManager;
-        var badge = Object.Instantiate(Resources.Load<NewsNotificationComponent>("Prefabs/UI/NewsBadge"));
+        var badge = Main.UIManager.generalRoot.GetComponentInChildren<NewsNotificationComponent>(true);
         StepUntil(() => news.NewsPod != null && news.NewsPod.NewsDict.Values.All(n => n.texture2D != null)
             && news.NewsPod.BillboardDict.Values.All(n => n.texture2D != null));
 
@@ -120,10 +120,14 @@ public class NewsTests
 
         Assert.False(news.HasUpdateNews);
         Assert.Equal("2026/01/02 10:00:00", DialogueLua.GetVariable("newsLastCheckDate").AsString);
-        Assert.False(Child<Transform>(tablet.newsPanelController, "notificationGameObject").gameObject.activeSelf);
+        Assert.False(badge.gameObject.activeSelf);
         GalleryPanelController gallery = Child<GalleryPanelController>(tablet.newsPanelController, "galleryPanelController");
-        Assert.Equal("1/2", Child<UILabel>(gallery, "amountLabel").text);
+        Assert.Equal("1/2", Child<UILabel>(gallery, "container/amountLabel").text);
         Assert.True(Child<Transform>(gallery, "container").gameObject.activeSelf);
+        gallery.transform.Find("container/rightButton").SendMessage("OnClick");
+        Assert.Equal("2/2", Child<UILabel>(gallery, "container/amountLabel").text);
+        gallery.transform.Find("container/leftButton").SendMessage("OnClick");
+        Assert.Equal("1/2", Child<UILabel>(gallery, "container/amountLabel").text);
     }
 
     [Fact]
@@ -132,7 +136,7 @@ public class NewsTests
         using var server = new NewsServer(new Dictionary<string, byte[]>());
         Game.Boot();
         NewsManager news = Main.NewsManager;
-        var badge = Object.Instantiate(Resources.Load<NewsNotificationComponent>("Prefabs/UI/NewsBadge"));
+        var badge = Main.UIManager.generalRoot.GetComponentInChildren<NewsNotificationComponent>(true);
         StepUntil(() => news.NewsPod != null);
         Engine.Step();
 
