@@ -200,7 +200,7 @@ public class NavigationTests
         busStop.SendMessage("OnClick");
         Engine.Run(1f);
         Assert.Equal(0f, Time.timeScale);
-        LocationComponent[] buttons = Main.UIManager.generalRoot.GetComponentsInChildren<LocationComponent>(true);
+        LocationComponent[] buttons = Object.FindObjectOfType<BusStopMapPanelController>().GetComponentsInChildren<LocationComponent>(true);
         Assert.False(System.Array.Find(buttons, b => b.TargetScene == SceneType.South).gameObject.activeSelf);
         System.Array.Find(buttons, b => b.TargetScene == SceneType.East).SendMessage("OnClick");
         Assert.Equal(1f, Time.timeScale);

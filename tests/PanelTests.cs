@@ -105,23 +105,23 @@ public class PanelTests
     {
         Game.Boot();
         Game.LoadScene("PlayerBedRoom");
-        GeneralRootController root = Main.UIManager.generalRoot;
-        TownMapController map = Object.Instantiate(Resources.Load<TownMapController>("Prefabs/UI/TownMap"), root.transform);
-        var contact = Object.Instantiate(Resources.Load<ContactCellController>("Prefabs/UI/ContactCell"), root.transform);
-        NpcBean neng = Main.NpcManager.NpcPod.NpcBeanDict["neng"];
-        contact.Init(map, neng);
+        TabletMenuController tablet = Main.UIManager.generalRoot.tabletController;
+        TownMapController map = tablet.townmapController;
         Main.ClockManager.CurrentTime = new DateTime(2020, 1, 1, 10, 0, 0);
         Engine.Step();
+        tablet.OpenPanel(TabletButtonType.Contact);
+        ContactCellView neng = Child<UIGrid>(tablet.contactController, "grid").GetComponentsInChildren<ContactCellView>()
+            .Single(cell => Child<UILabel>(cell, "npcNameLabel").text == DialogueManager.GetLocalizedText("neng"));
 
-        Child<UIButton>(contact, "button").SendMessage("OnClick");
+        Child<UIButton>(neng.GetComponentInParent<ContactCellController>(), "button").SendMessage("OnClick");
         Engine.Run(0.5f);
 
         Assert.False(Main.UIManager.mainUIPanel.activeSelf);
-        Assert.Same(Child<UIGrid>(map, "Widget/PlayerBedRoom/Grid").transform, map.CurrentLocation.transform.parent);
-        Transform pin = map.transform.Find("Widget/PlayerHouse/Grid/NpcIcon");
+        Assert.Same(Child<UIGrid>(map, "widget/PlayerBedRoom/grid").transform, map.CurrentLocation.transform.parent);
+        Transform pin = map.transform.Find("widget/PlayerHouse/grid/npcIcon");
         Assert.True(pin.gameObject.activeSelf);
 
-        map.transform.Find("Widget/Close").SendMessage("OnClick");
+        map.transform.Find("widget/close").SendMessage("OnClick");
         Engine.Run(0.5f);
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
