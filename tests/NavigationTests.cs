@@ -143,8 +143,13 @@ public class NavigationTests
 
         Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.PlayerHouse);
         Assert.True(Main.NavigationManager.IsSceneFading);
+        UIWidget fader = Main.UIManager.mainUIPanel.transform.Find("SceneFader").GetComponent<UIWidget>();
+        Engine.Run(0.5f);
+        Assert.Equal(1f, fader.alpha);
         Engine.Run(1f);
         Assert.Equal("PlayerHouse", SceneManager.GetActiveScene().name);
+        Assert.False(fader.gameObject.activeSelf);
+        Assert.Equal(0f, fader.alpha);
         Assert.Equal(SceneType.PlayerHouse, Main.NavigationManager.SaveScene);
         Assert.True(PlayerPrefs.HasKey("savedgame"));
         Assert.NotNull(GameObject.FindWithTag("Player"));
@@ -195,7 +200,7 @@ public class NavigationTests
         busStop.SendMessage("OnClick");
         Engine.Run(1f);
         Assert.Equal(0f, Time.timeScale);
-        LocationComponent[] buttons = Main.UIManager.generalRoot.GetComponentsInChildren<LocationComponent>(true);
+        LocationComponent[] buttons = Object.FindObjectOfType<BusStopMapPanelController>().GetComponentsInChildren<LocationComponent>(true);
         Assert.False(System.Array.Find(buttons, b => b.TargetScene == SceneType.South).gameObject.activeSelf);
         System.Array.Find(buttons, b => b.TargetScene == SceneType.East).SendMessage("OnClick");
         Assert.Equal(1f, Time.timeScale);

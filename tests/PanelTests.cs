@@ -105,23 +105,23 @@ public class PanelTests
     {
         Game.Boot();
         Game.LoadScene("PlayerBedRoom");
-        GeneralRootController root = Main.UIManager.generalRoot;
-        TownMapController map = Object.Instantiate(Resources.Load<TownMapController>("Prefabs/UI/TownMap"), root.transform);
-        var contact = Object.Instantiate(Resources.Load<ContactCellController>("Prefabs/UI/ContactCell"), root.transform);
-        NpcBean neng = Main.NpcManager.NpcPod.NpcBeanDict["neng"];
-        contact.Init(map, neng);
+        TabletMenuController tablet = Main.UIManager.generalRoot.tabletController;
+        TownMapController map = tablet.townmapController;
         Main.ClockManager.CurrentTime = new DateTime(2020, 1, 1, 10, 0, 0);
         Engine.Step();
+        tablet.OpenPanel(TabletButtonType.Contact);
+        ContactCellView neng = Child<UIGrid>(tablet.contactController, "grid").GetComponentsInChildren<ContactCellView>()
+            .Single(cell => Child<UILabel>(cell, "npcNameLabel").text == DialogueManager.GetLocalizedText("neng"));
 
-        Child<UIButton>(contact, "button").SendMessage("OnClick");
+        Child<UIButton>(neng.GetComponentInParent<ContactCellController>(), "button").SendMessage("OnClick");
         Engine.Run(0.5f);
 
         Assert.False(Main.UIManager.mainUIPanel.activeSelf);
-        Assert.Same(Child<UIGrid>(map, "Widget/PlayerBedRoom/Grid").transform, map.CurrentLocation.transform.parent);
-        Transform pin = map.transform.Find("Widget/PlayerHouse/Grid/NpcIcon");
+        Assert.Same(Child<UIGrid>(map, "widget/PlayerBedRoom/grid").transform, map.CurrentLocation.transform.parent);
+        Transform pin = map.transform.Find("widget/PlayerHouse/grid/npcIcon");
         Assert.True(pin.gameObject.activeSelf);
 
-        map.transform.Find("Widget/Close").SendMessage("OnClick");
+        map.transform.Find("widget/close").SendMessage("OnClick");
         Engine.Run(0.5f);
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
@@ -160,7 +160,6 @@ public class PanelTests
     {
         Game.Boot();
         ColumnPanelController panel = Main.UIManager.columnPanel;
-        panel.gameObject.SetActive(true);
         Engine.Step();
         Assert.False(Main.LocationManager.LocationPod.GlyphDict["column_1"].IsAvailable);
 
@@ -174,11 +173,12 @@ public class PanelTests
         Assert.False(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
 
-        Child<UIButton>(panel, "backButton").SendMessage("OnClick");
+        Child<UIButton>(panel, "container/backButton").SendMessage("OnClick");
         Engine.Step();
         Assert.False(Child<Transform>(panel, "container").gameObject.activeSelf);
         Assert.Empty(Child<UIGrid>(panel, "grid").GetComponentsInChildren<ColumnCellView>());
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]
@@ -247,20 +247,17 @@ public class PanelTests
     public void TheSettingsSwitchSoundOffShowHelpAndOpenTheFanPage()
     {
         Game.Boot();
-        var settings = Object.Instantiate(Resources.Load<SettingController>("Prefabs/UI/SettingPanel"));
-        UIToggle musicOn = Child<UIToggle>(settings, "BGMOnToggle"), musicOff = Child<UIToggle>(settings, "BGMOffToggle");
-        UIToggle effectsOn = Child<UIToggle>(settings, "FXOnToggle"), effectsOff = Child<UIToggle>(settings, "FXOffToggle");
-        musicOn.group = musicOff.group = 1;
-        effectsOn.group = effectsOff.group = 2;
+        SettingController settings = Child<SettingController>(Main.UIManager.permanentRoot.transform, "SettingPanel");
+        UIToggle musicOff = Child<UIToggle>(settings, "container/BGMOffToggle");
+        UIToggle effectsOn = Child<UIToggle>(settings, "container/FXOnToggle"), effectsOff = Child<UIToggle>(settings, "container/FXOffToggle");
         FacebookPanelController fanPage = Main.UIManager.facebookPanelController;
-        fanPage.gameObject.SetActive(true);
-        GameObject confirm = Child<Transform>(fanPage, "facebookConfirmContainerGameObject").gameObject;
-        confirm.SetActive(false);
+        GameObject confirm = Child<Transform>(fanPage, "Confirm").gameObject;
         var link = Object.Instantiate(Resources.Load<UILabelOpenURL>("Prefabs/UI/LinkLabel"));
         Child<UILabel>(link, "label").text = "Like us: [url=https://fanpage.example/fs]here[/url]";
         Engine.Step();
 
-        settings.Open();
+        Child<UIButton>(Main.UIManager.generalRoot, "settingButton").SendMessage("OnClick");
+        Engine.Step();
         Assert.Equal(0f, Time.timeScale);
         musicOff.SendMessage("OnClick");
         effectsOff.SendMessage("OnClick");
@@ -272,20 +269,21 @@ public class PanelTests
         Assert.Equal(1f, Main.JallalixSoundManager.GlobalSoundsVolume);
 
         GameObject panel = Child<Transform>(settings, "container").gameObject;
-        settings.OpenHelpPanel();
+        Child<UIButton>(settings, "container/helpButton").SendMessage("OnClick");
         Assert.False(panel.activeSelf);
-        Child<GalleryPanelController>(settings, "galleryPanelController").Close();
+        Assert.True(Child<Transform>(settings, "galleryPanelController/container").gameObject.activeSelf);
+        Child<UIButton>(settings, "galleryPanelController/container/closeButton").SendMessage("OnClick");
         Assert.True(panel.activeSelf);
 
-        Child<UIButton>(settings, "FanPageButton").SendMessage("OnClick");
+        Child<UIButton>(settings, "container/FanPageButton").SendMessage("OnClick");
         Assert.True(confirm.activeSelf);
-        Child<UIButton>(fanPage, "okButton").SendMessage("OnClick");
+        Child<UIButton>(fanPage, "Confirm/OK").SendMessage("OnClick");
         Assert.False(confirm.activeSelf);
         Assert.Equal("https://www.facebook.com/ExampleGamePage/", Application.LastOpenedUrl);
         link.SendMessage("OnClick");
         Assert.Equal("https://fanpage.example/fs", Application.LastOpenedUrl);
 
-        Child<UIButton>(settings, "backButton").SendMessage("OnClick");
+        Child<UIButton>(settings, "container/backButton").SendMessage("OnClick");
         Assert.False(panel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
     }
