@@ -112,6 +112,18 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
+    /// A ghost that reaches the player catches them (the barrier's larger sphere stops it first).
+    /// </summary>
+    private void OnTriggerEnter(Collider other)
+    {
+        var ghost = other.GetComponent<GhostController>();
+        if (ghost)
+        {
+            ghost.Execute();
+        }
+    }
+
+    /// <summary>
     /// Presses over NGUI and pointers that hit nothing are ignored; a ground move cancels a pending
     /// use.
     /// </summary>

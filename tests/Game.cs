@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -69,5 +70,15 @@ public static class Game
         SceneManager.LoadScene(sceneName);
         Engine.SceneLoading -= putPortals;
         Engine.Step();
+    }
+
+    /// <summary>
+    /// A press on the scene's ground at that point, which the ground forwards to the player: the player walks there.
+    /// </summary>
+    public static void ClickGround(Vector3 point)
+    {
+        var ground = new GameObject("Ground").AddComponent<NavMeshController>();
+        var hit = new RaycastResult { gameObject = ground.gameObject, worldPosition = point };
+        ground.OnClickDelegate(new PointerEventData(null) { pointerCurrentRaycast = hit });
     }
 }

@@ -131,21 +131,23 @@ public class WorldObjectTests
         Engine.Run(1f);
         Assert.InRange(ghost.transform.position.z, 0f, before - 2f);
 
-        PlayerMovement player = Main.CharacterManager.PlayerMovement;
-        Main.ItemManager.ItemPod.ItemBeanDict["tool_item_holynecklace"].Amount = 1;
-        Assert.True(player.ghostBarrier.gameObject.activeSelf);
-        player.ghostBarrier.SendMessage("OnTriggerEnter", ghost.GetComponent<Collider>());
-        Assert.True(ghost.stop);
-        Assert.Equal(0.5f * 3.5f, player.agent.speed, 3);
-
-        player.ghostBarrier.SendMessage("OnTriggerExit", ghost.GetComponent<Collider>());
-        // The catch on contact is wired in the scene, not in code: it calls Execute.
-        ghost.Execute();
-        Assert.False(player.handleInput);
+        // It reaches the player: the haunt takes the input, then the bedroom, 8 hours on.
+        RunUntil(() => !Main.CharacterManager.PlayerMovement.handleInput, 10f);
         DateTime caught = Main.ClockManager.CurrentTime;
         Engine.Run(3f);
         Assert.Equal("PlayerBedRoom", SceneManager.GetActiveScene().name);
         Assert.True(Main.ClockManager.CurrentTime >= caught.AddHours(8));
+
+        // The next night the holy necklace's barrier holds it off the player.
+        PlayerMovement player = Main.CharacterManager.PlayerMovement;
+        Main.ItemManager.ItemPod.ItemBeanDict["tool_item_holynecklace"].Amount = 1;
+        Assert.True(player.ghostBarrier.gameObject.activeSelf);
+        Main.ClockManager.CurrentTime = new DateTime(2021, 3, 3, 3, 59, 0);
+        RunUntil(() => ghost.stop, 15f);
+        Assert.Equal(0.5f * 3.5f, player.agent.speed, 3);
+        Engine.Run(3f);
+        Assert.True(player.handleInput);
+        Assert.Equal(SceneType.PlayerBedRoom, Main.NavigationManager.GetActiveScene());
     }
 
     [Fact]
@@ -171,17 +173,13 @@ public class WorldObjectTests
         var crossRoad = Put<CrossRoadController>("CrossRoadController", new Vector3(10, 0, 0));
         GameObject carBlock = crossRoad.transform.Find("CarBlock").gameObject;
         GameObject npcBlock = crossRoad.transform.Find("NpcBlock").gameObject;
-        Collider walker = Main.CharacterManager.PlayerMovement.GetComponent<Collider>();
-        crossRoad.SendMessage("OnTriggerEnter", car.GetComponent<Collider>());
-        crossRoad.SendMessage("OnTriggerEnter", walker);
-        Engine.Step();
-        Assert.True(npcBlock.activeSelf);
+        // A car on the crossing holds the walkers until it has crossed; a walker on it holds the cars.
+        RunUntil(() => npcBlock.activeSelf, 5f);
         Assert.False(carBlock.activeSelf);
-
-        crossRoad.SendMessage("OnTriggerExit", car.GetComponent<Collider>());
-        Engine.Step();
+        RunUntil(() => !npcBlock.activeSelf, 1f);
+        Game.ClickGround(crossRoad.transform.position);
+        RunUntil(() => carBlock.activeSelf, 5f);
         Assert.False(npcBlock.activeSelf);
-        Assert.True(carBlock.activeSelf);
 
         Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.PlayerBedRoom);
         Engine.Run(2f);

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine physics: colliders have world bounds, and Physics casts rays against the enabled colliders'
-// bounds (nearest hit first); rigidbodies keep the values and forces the game gives them. Nothing is simulated.
+// bounds (nearest hit first) and sends trigger contacts when their bounds start or stop overlapping; rigidbodies keep
+// the values and forces the game gives them. Nothing is simulated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,6 +9,11 @@ namespace UnityEngine
 {
     public class Collider : Component
     {
+        static Collider()
+        {
+            Engine.AfterFixedUpdate += Physics.SendTriggerContacts;
+        }
+
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
         public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
@@ -127,6 +133,8 @@ namespace UnityEngine
         public const int AllLayers = -1;
         public const int IgnoreRaycastLayer = 1 << 2;
 
+        private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
+
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
@@ -173,6 +181,42 @@ namespace UnityEngine
             }
             return hits.OrderBy(h => h.distance);
         }
+
+        /// <summary>Each frame: when two enabled colliders on active objects, one of them a trigger, start or stop overlapping
+        /// (world bounds), both objects' scripts get OnTriggerEnter / OnTriggerExit with the other collider. A pair that stops
+        /// counting because a collider was disabled, deactivated or destroyed is dropped without a message.</summary>
+        internal static void SendTriggerContacts()
+        {
+            Collider[] live = Object.FindObjectsOfType<Collider>().Where(c => c.enabled).OrderBy(c => c.GetInstanceID()).ToArray();
+            Bounds[] bounds = live.Select(c => c.bounds).ToArray();
+            var now = new HashSet<(Collider, Collider)>();
+            for (int i = 0; i < live.Length; i++)
+            {
+                for (int j = i + 1; j < live.Length; j++)
+                {
+                    if ((live[i].isTrigger || live[j].isTrigger) && Overlap(bounds[i], bounds[j]))
+                    {
+                        now.Add((live[i], live[j]));
+                    }
+                }
+            }
+            (Collider, Collider)[] entered = now.Where(p => !touching.Contains(p)).ToArray();
+            (Collider, Collider)[] exited = touching.Where(p => !now.Contains(p) && live.Contains(p.Item1) && live.Contains(p.Item2)).ToArray();
+            touching = now;
+            foreach (var (a, b) in exited)
+            {
+                Messages.Send(a.gameObject, "OnTriggerExit", b);
+                Messages.Send(b.gameObject, "OnTriggerExit", a);
+            }
+            foreach (var (a, b) in entered)
+            {
+                Messages.Send(a.gameObject, "OnTriggerEnter", b);
+                Messages.Send(b.gameObject, "OnTriggerEnter", a);
+            }
+        }
+
+        private static bool Overlap(Bounds a, Bounds b) =>
+            a.min.x < b.max.x && b.min.x < a.max.x && a.min.y < b.max.y && b.min.y < a.max.y && a.min.z < b.max.z && b.min.z < a.max.z;
     }
 
     [Serializable]
