@@ -75,9 +75,10 @@ public class NpcTests
         NpcController mom = InScene("mom");
         var marker = mom.transform.Find("TalkMarker").gameObject;
         var moodMarker = mom.transform.Find("FriendMarker").gameObject;
-        // The player's talk range (a trigger round the player) meets her.
-        var talkTrigger = Object.Instantiate(Resources.Load<NpcTalkTrigger>("Prefabs/NpcTalkTrigger"));
-        talkTrigger.SendMessage("OnTriggerEnter", mom.GetComponent<Collider>());
+        // Walking up to her brings her into the player's talk range.
+        Assert.False(marker.activeSelf);
+        Game.ClickGround(mom.transform.position + new Vector3(0, 0, -3));
+        Engine.Run(4f);
         Assert.True(marker.activeSelf);
 
         mom.SendMessage("OnClick");
@@ -99,6 +100,11 @@ public class NpcTests
         Assert.True(moodMarker.activeSelf);
         Assert.Equal("emo_smile", moodMarker.GetComponent<ParticleSystemRenderer>().material.name);
         Assert.True(Main.PlayerManager.PlayerMovement.handleInput);
+
+        // Walking away takes her out of the talk range.
+        Game.ClickGround(new Vector3(0, 0, -6));
+        Engine.Run(4f);
+        Assert.False(moodMarker.activeSelf);
     }
 
     [Fact]

@@ -141,15 +141,16 @@ public class PresentationTests
     public void TheCameraFollowsThePlayerClosesUpOnATraderAndFadesWhatBlocksIt()
     {
         Game.Boot();
-        var player = new GameObject("Player").transform;
-        var camera = Make<CameraController>("Prefabs/World/MainCamera");
-        camera.transform.position = new Vector3(0, 5, -5);
-        camera.player = player.gameObject;
-        camera.gameObject.SetActive(true);
+        Game.LoadScene("West");
+        Engine.Run(1.5f);
+        Transform player = Main.CharacterManager.PlayerMovement.transform;
+        var camera = Object.FindObjectOfType<CameraController>();
+        Vector3 offset = camera.transform.position - player.position;
+        Assert.Null(camera.transform.parent);
 
-        player.position = new Vector3(3, 0, 0);
-        Engine.Step();
-        Assert.Equal(new Vector3(3, 5, -5), camera.transform.position);
+        Game.ClickGround(player.position + new Vector3(3, 0, 0));
+        Engine.Run(2f);
+        Assert.Equal(player.position + offset, camera.transform.position);
 
         var trader = new GameObject("Trader").transform;
         trader.position = new Vector3(10, 0, 10);
@@ -161,16 +162,15 @@ public class PresentationTests
 
         sequence.CancelLook();
         Engine.Step();
-        Assert.Equal(new Vector3(3, 5, -5), camera.transform.position);
+        Assert.Equal(player.position + offset, camera.transform.position);
 
-        var wall = Make<CameraCullingTarget>("Prefabs/World/CullingWall");
+        // A wall between the camera and the player fades while it blocks the view.
+        var wall = Object.Instantiate(Resources.Load<CameraCullingTarget>("Prefabs/World/CullingWall"), player.position + offset / 2, Quaternion.identity);
         Engine.Step();
         var renderer = wall.GetComponent<MeshRenderer>();
-        Material[] solid = renderer.materials;
-        camera.cameraCulling.SendMessage("OnTriggerEnter", wall.GetComponent<Collider>());
         Assert.Equal(0.1f, renderer.materials[0].GetColor("_Color").a, 3);
         camera.cameraCulling.SetColliderActive(false);
-        Assert.Same(solid[0], renderer.materials[0]);
+        Assert.Equal(1f, renderer.materials[0].GetColor("_Color").a, 3);
     }
 
     [Fact]

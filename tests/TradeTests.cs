@@ -2,27 +2,17 @@ using System;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class TradeTests
 {
     /// <summary>
-    /// A room with a portal to arrive at and the main camera; an hour on, the character's schedule has
-    /// put them there. The general UI root is shown, as while the player walks around.
+    /// A room with a portal to arrive at, where the player (with the main camera) spawns; an hour on, the
+    /// character's schedule has put them there. The general UI root is shown, as while the player walks around.
     /// </summary>
     private static NpcController Meet(string sceneName, string npcName)
     {
-        Action<Scene> putCamera = scene =>
-        {
-            var camera = Object.Instantiate(Resources.Load<CameraController>("Prefabs/World/MainCamera"));
-            camera.player = new GameObject("CameraTarget");
-            camera.gameObject.SetActive(true);
-        };
-        Engine.SceneLoading += putCamera;
         Game.LoadScene(sceneName, Vector3.zero);
-        Engine.SceneLoading -= putCamera;
         Engine.Run(1.5f);
         Main.ClockManager.TimeSkip(1);
         Engine.Run(1.5f);
