@@ -8,7 +8,7 @@ public class MiniGameRoundTests
 {
     /// <summary>
     /// Closes the mini-game tutorial shown on first entry, which starts the ready-set-go countdown,
-    /// then sends the countdown animation's "Go" event, as the animator would.
+    /// and lets the countdown (3 s) run to its "Go".
     /// </summary>
     private static void CloseTutorialAndGo()
     {
@@ -18,7 +18,7 @@ public class MiniGameRoundTests
         GameObject tutorial = Object.FindObjectOfType<TutorialViewController>().gameObject;
         tutorial.transform.Find("closeButton").gameObject.SendMessage("OnClick");
         Assert.True(countdown.enabled);
-        readySetGo.SendMessage("Go");
+        Engine.Run(3.1f);
     }
 
     /// <summary>

@@ -132,15 +132,14 @@ public class MiniGameTests
     }
 
     /// <summary>
-    /// Closes the mini-game tutorial shown on first entry, then plays the ready-set-go animation's
-    /// "Go" event, as the animator would send it.
+    /// Closes the mini-game tutorial shown on first entry, then lets the ready-set-go countdown (3 s)
+    /// run to its "Go".
     /// </summary>
     private static void CloseTutorialAndGo()
     {
         GameObject tutorial = Object.FindObjectOfType<TutorialViewController>().gameObject;
         tutorial.transform.Find("closeButton").gameObject.SendMessage("OnClick");
-        Object.FindObjectOfType<MiniGameReadySetGo>().SendMessage("Go");
-        Engine.Step();
+        Engine.Run(3.1f);
     }
 
     private static void PutPortalInLivingRoom(Scene scene)

@@ -179,16 +179,15 @@ public class NavigationTests
     public void TheBusTakesTheTicketHolderToAnotherDistrict()
     {
         Game.Boot();
-        PutBusStop("South");
-        PutPortal("South", "PortalBeach", 1, SceneType.East, 1, 30);
-        PutPortal("East", "PortalMarket", 1, SceneType.South, 1, 0);
+        PutBusStop("West");
+        PutPortal("East", "PortalMarket", 1, SceneType.West, 1, 0);
         PutBusStop("East");
-        Game.LoadScene("South");
+        Game.LoadScene("West");
         Engine.Run(1.5f);
         GameObject busStop = GameObject.Find("BusStop(Clone)");
 
         busStop.SendMessage("OnClick");
-        Engine.Run(1f);
+        Engine.Run(2.5f);
         Assert.Null(Object.FindObjectOfType<BusStopMapPanelController>());
 
         Main.ItemManager.ItemPod.ItemBeanDict["tool_item_busticket"].Amount = 1;
@@ -196,24 +195,22 @@ public class NavigationTests
         Engine.Run(1f);
         Assert.Equal(0f, Time.timeScale);
         LocationComponent[] buttons = Main.UIManager.generalRoot.GetComponentsInChildren<LocationComponent>(true);
-        Assert.False(System.Array.Find(buttons, b => b.TargetScene == SceneType.South).gameObject.activeSelf);
+        Assert.False(System.Array.Find(buttons, b => b.TargetScene == SceneType.West).gameObject.activeSelf);
         System.Array.Find(buttons, b => b.TargetScene == SceneType.East).SendMessage("OnClick");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal("BusAnimationOut", busStop.GetComponent<Animator>().CurrentStateName);
         Assert.False(Main.CharacterManager.PlayerMovement.handleInput);
 
-        // The bus's animation events.
-        busStop.SendMessage("SetInActivePlayer");
-        busStop.SendMessage("End");
-        Engine.Run(1f);
-
+        // The bus takes the player in, leaves, and lets them off at East's stop.
+        Engine.Run(3f);
+        Assert.False(Main.CharacterManager.PlayerMovement.gameObject.activeSelf);
+        Engine.Run(6f);
         Assert.Equal("East", SceneManager.GetActiveScene().name);
-        GameObject arrivalStop = GameObject.Find("BusStop(Clone)");
-        Assert.Equal("BusAnimationIn", arrivalStop.GetComponent<Animator>().CurrentStateName);
-        Assert.True(Main.PlayerManager.isComeWithBus);
-        arrivalStop.SendMessage("SetActivePlayer");
-        Assert.True(GameObject.FindWithTag("Player").activeSelf);
-        Assert.Equal(new Vector3(10, 0, 0), GameObject.FindWithTag("Player").transform.position);
+        Assert.Equal(SceneType.East, Main.NavigationManager.SaveScene);
+        GameObject player = GameObject.FindWithTag("Player");
+        Assert.True(player.activeSelf);
+        Assert.Equal(new Vector3(10, 0, 0), player.transform.position);
         Assert.True(Main.CharacterManager.PlayerMovement.handleInput);
+        Assert.False(Main.PlayerManager.isComeWithBus);
     }
 }

@@ -1,5 +1,7 @@
-// Stand-in for UnityEngine's animation types: an Animator keeps its parameters and the state last played;
-// clips keep their events; curves evaluate linearly between keys. Nothing is animated.
+// Stand-in for UnityEngine's animation types: an Animator keeps its parameters and the state last played (enabling it
+// starts its controller's first clip, disabling it resets it), and the playing state's clip, played once, sends its
+// events to the scripts of the animator's object at their times in game time; curves evaluate linearly between keys.
+// Nothing is animated.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,6 +14,7 @@ namespace UnityEngine
         private readonly HashSet<string> triggers = new HashSet<string>();
         private string stateName = "";
         private float stateStart;
+        private float sentUntil;
 
         public float speed { get; set; } = 1f;
         public bool applyRootMotion { get; set; }
@@ -38,6 +41,7 @@ namespace UnityEngine
         {
             this.stateName = stateName;
             stateStart = Time.time - normalizedTime * StateLength(stateName) / Math.Max(speed, 1e-4f);
+            sentUntil = StateTime - 1e-4f;
         }
 
         public void Rebind()
@@ -52,10 +56,36 @@ namespace UnityEngine
             return new AnimatorStateInfo(stateName, length, (Time.time - stateStart) * speed / length);
         }
 
+        private float StateTime => (Time.time - stateStart) * speed;
+
+        private AnimationClip Clip(string state) => runtimeAnimatorController?.animationClips.FirstOrDefault(c => c != null && c.name == state);
+
         private float StateLength(string state)
         {
-            AnimationClip clip = runtimeAnimatorController?.animationClips.FirstOrDefault(c => c != null && c.name == state);
+            AnimationClip clip = Clip(state);
             return clip != null && clip.length > 0f ? clip.length : 1f;
+        }
+
+        /// <summary>As Unity's animator: enabled, it plays its default state (the controller's first clip) unless Play named one.</summary>
+        private void OnEnable()
+        {
+            if (stateName == "" && runtimeAnimatorController?.animationClips.FirstOrDefault() is AnimationClip first)
+            {
+                Play(first.name);
+            }
+        }
+
+        private void OnDisable() => stateName = "";
+
+        /// <summary>Sends the events of the playing clip whose time came since the last frame.</summary>
+        private void Update()
+        {
+            AnimationEvent[] due = Clip(stateName)?.events.Where(e => e.time > sentUntil && e.time <= StateTime).ToArray();
+            sentUntil = StateTime;
+            foreach (AnimationEvent e in due ?? new AnimationEvent[0])
+            {
+                Messages.SendEvent(gameObject, e);
+            }
         }
     }
 

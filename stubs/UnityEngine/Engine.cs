@@ -404,6 +404,21 @@ namespace UnityEngine
             return received;
         }
 
+        /// <summary>An animation event to every component of a GameObject, each method given the event's parameter of its own
+        /// parameter's type (string, float, int, object reference or the event itself), as Unity does.</summary>
+        internal static void SendEvent(GameObject g, AnimationEvent e)
+        {
+            object[] parameters = { e.stringParameter, e.floatParameter, e.intParameter, e.objectReferenceParameter, e };
+            foreach (Component c in g.components.ToArray())
+            {
+                Type p = Find(c.GetType(), e.functionName).FirstOrDefault()?.GetParameters().FirstOrDefault()?.ParameterType;
+                if (!c.destroyed)
+                {
+                    Invoke(c, e.functionName, p == null ? null : parameters.FirstOrDefault(v => v != null && p.IsInstanceOfType(v)));
+                }
+            }
+        }
+
         internal static void Run(Action action)
         {
             try
