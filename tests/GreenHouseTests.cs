@@ -33,7 +33,7 @@ public class GreenHouseTests
     }
 
     [Fact]
-    public void WateredPlantsGrowEachDayAndTheBuffWatersThem()
+    public void WateredPlantsGrowEachDayAndTheBuffsWaterThemAndSpeedThemUp()
     {
         Game.Boot();
         Game.LoadScene("PlayerLivingRoom", Vector3.zero);
@@ -47,11 +47,13 @@ public class GreenHouseTests
         Assert.Equal(new[] { 1, 0 }, new[] { fields[0].GrowthDay, fields[1].GrowthDay });
         Assert.Equal(PlantFieldState.NonWatering, fields[0].PlantFieldState);
 
-        // Getting the auto-water tool waters the planted plots at once, and again after each night.
+        // Getting the auto-water tool waters the planted plots at once, and again after each night;
+        // with the golden spoon they grow a day more each night.
         Main.ItemManager.ItemPod.ItemBeanIdDict[11].Amount = 1;
+        Main.ItemManager.ItemPod.ItemBeanDict["tool_item_goldenspoon"].Amount = 1;
         PassMidnight();
 
-        Assert.Equal(new[] { 2, 1, 0 }, new[] { fields[0].GrowthDay, fields[1].GrowthDay, fields[2].GrowthDay });
+        Assert.Equal(new[] { 3, 2, 0 }, new[] { fields[0].GrowthDay, fields[1].GrowthDay, fields[2].GrowthDay });
         Assert.Equal(PlantFieldState.Watering, fields[1].PlantFieldState);
         Assert.Equal(PlantFieldState.NonWatering, fields[2].PlantFieldState);
     }
