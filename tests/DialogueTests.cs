@@ -1,11 +1,8 @@
-using System;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
-using PixelCrushers.DialogueSystem.NGUI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
-using Object = UnityEngine.Object;
 
 public class DialogueTests
 {
@@ -20,108 +17,121 @@ public class DialogueTests
         Engine.Run(1.5f);
     }
 
+    private static NpcController Mom => Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == "mom");
+
+    private static ItemBean Item(string name) => Main.ItemManager.ItemPod.ItemBeanDict[name];
+
+    private static int Coin => Main.PlayerManager.Player.PlayerBean.Coin;
+
     [Fact]
     public void SayingGoodbyeToMomGivesHerFriendPointsAndShowsHerJoy()
     {
         Game.Boot();
         LoadSceneWithPortal("PlayerLivingRoom");
-        NpcController mom = Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == "mom");
-        NpcBean momBean = mom.NpcBean;
+        NpcBean momBean = Mom.NpcBean;
         Assert.False(momBean.IsFriend);
 
-        mom.SendMessage("OnClick");
-        Engine.Run(1f);
-        var ui = Object.FindObjectOfType<NGUIDialogueUI>();
-        ui.continueButton.SendMessage("OnClick");
-        Engine.Step();
-        ui.ResponseButtons.Single().SendMessage("OnClick");
-        Engine.Step();
+        Game.Talk(Mom, "Bye!");
 
         // Not yet a friend: her 10 points start again from 0, and 5 points are a level-2 joy.
         Assert.True(momBean.IsFriend);
         Assert.Equal(5, momBean.FriendPoint);
-        Transform joy = mom.GetComponentInChildren<EmotionController>().positivePaticle.transform;
+        Transform joy = Mom.GetComponentInChildren<EmotionController>().positivePaticle.transform;
         Assert.True(joy.GetComponent<ParticleSystem>().isPlaying);
         Assert.Equal("positive_level2", joy.GetComponent<ParticleSystemRenderer>().material.name);
     }
 
     [Fact]
-    public void ScriptsInAConversationGiveFriendPointsToTheNpcSpokenToWhomTheCameraCulls()
+    public void TheCameraClosesInOnTheNpcGreetedOnceADayForPointsThatTheGodSpeechDoubles()
     {
         Game.Boot();
-        NpcController mom = TradeTests.Meet("PlayerLivingRoom", "mom");
-        mom.SendMessage("OnClick");
-        Engine.Run(1f);
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
+        Item("tool_item_godspeech").Amount = 1;
 
-        Lua.Run("SetFriendPoint(3); AddGreetingFriendPoint(2)");
-        Assert.Equal(5, mom.NpcBean.FriendPoint);
-        CameraUtil.Instance.MainCamera.GetComponent<CameraSequenceController>().CullPlayer();
-        Assert.False(mom.avatarComponent.avatarMesh.activeSelf);
+        Game.Talk(mom);
+        Assert.False(Main.PlayerManager.PlayerCharacterController.playerModel.activeSelf);
+        Assert.True(mom.avatarComponent.avatarMesh.activeSelf);
+        Game.Reply("Hello!");
+        Assert.Equal(2 * 2, mom.NpcBean.FriendPoint);
+        Assert.True(Main.PlayerManager.PlayerCharacterController.playerModel.activeSelf);
+
+        Game.Talk(mom);
+        Assert.DoesNotContain("Hello!", Game.Replies);
     }
 
     [Fact]
-    public void AQuestStartedFromDialogueIsTrackedUntilItEndsAndRunsOutOfTime()
+    public void MomsQuestIsTrackedUntilTheBreadIsBroughtThenTakesItAndPays()
     {
         Game.Boot();
-        LoadSceneWithPortal("PlayerLivingRoom");
-        QuestBean quest = Main.QuestManager.QuestPod.QuestBeanDict["quest_mom_3"];
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
+        QuestBean quest = Main.QuestManager.QuestPod.QuestBeanDict["quest_welcome_to_fs"];
         Transform tracker = Main.UIManager.questTrackerPanel.transform;
 
-        Lua.Run("StartQuest('quest_mom_3')");
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Bring me three loaves of bread.", Game.Line);
+        Game.Continue();
         Assert.Equal(QuestState.Active, quest.QuestState);
-        Assert.Equal("quest_mom_3", quest.NpcBean.CurrentQuestName);
-        Assert.Contains(Main.UIManager.questLogController.trackedQuest, tracked => tracked.name == "quest_mom_3");
-        Assert.True(Lua.Run("return CheckEndQuest('quest_mom_3')").AsBool);
+        Assert.Equal("quest_welcome_to_fs", mom.NpcBean.CurrentQuestName);
 
         // Its tracker entry opens the quest log at its details, with time stopped.
-        Engine.Step();
-        tracker.Find("quest_mom_3/Button").SendMessage("OnClick");
+        tracker.Find("quest_welcome_to_fs/Button").SendMessage("OnClick");
         QuestLogController log = Main.UIManager.questLogController;
         Assert.True(log.questLogPanel.IsOpen);
         Assert.Equal(0, Time.timeScale);
-        Assert.Equal("quest_mom_3_desc", log.detailController.description.text);
+        Assert.Equal("Bring me three loaves of bread.", log.detailController.description.text);
         log.closeButton.SendMessage("OnClick");
-        Assert.False(log.questLogPanel.IsOpen);
         Assert.Equal(1, Time.timeScale);
 
-        // Its time limit is 48 hours from the start.
-        Main.ClockManager.TimeSkip(49);
-        Assert.False(Lua.Run("return CheckEndQuest('quest_mom_3')").AsBool);
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Come back when it's done.", Game.Line);
+        Game.Continue();
+        Item("food_item_bread").Amount = 3;
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Well done, young man! Thank you.", Game.Line);
+        Game.Continue();
 
-        Lua.Run("EndQuest('quest_mom_3')");
-        Engine.Step();
         Assert.Equal(QuestState.Success, quest.QuestState);
-        Assert.Empty(Main.UIManager.questLogController.trackedQuest);
-        Assert.Null(tracker.Find("quest_mom_3"));
+        Assert.Equal(0, Item("food_item_bread").Amount);
+        Assert.Equal(500 + 100, Coin);
+        Assert.Equal(5, mom.NpcBean.FriendPoint);
+        Assert.Null(tracker.Find("quest_welcome_to_fs"));
     }
 
     [Fact]
-    public void DialogueGivesAndTakesItemsAndMoney()
+    public void AQuestBroughtAfterItsTimeLimitEndsWithoutItsReward()
     {
         Game.Boot();
-        LoadSceneWithPortal("PlayerBedRoom");
-        ItemBean bread = Main.ItemManager.ItemPod.ItemBeanDict["food_item_bread"];
-        PlayerBean player = Main.PlayerManager.Player.PlayerBean;
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
+        // Friends enough for her quest, which she offers the next morning.
+        mom.NpcBean.FriendPoint = 20;
+        Main.ClockManager.TimeSkip(24);
+        Engine.Run(1.5f);
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Take your sister along and bring me three tomatoes within two days.", Game.Line);
+        Game.Continue();
 
-        Lua.Run("ItemAmountChange('food_item_bread', 3); AddRemoveMoney(-50)");
-        Assert.Equal(5, bread.Amount);
-        Assert.Equal(450, player.Coin);
+        Main.ClockManager.TimeSkip(49);
+        Engine.Run(1.5f);
+        Item("food_item_tomato").Amount = 3;
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Too late, I'm afraid. Never mind.", Game.Line);
+        Game.Continue();
 
-        Lua.Run("ItemAmountChange('food_item_bread', -2.9); AddRemoveMoney(20)");
-        Assert.Equal(3, bread.Amount);
-        Assert.Equal(470, player.Coin);
+        Assert.Equal(QuestState.Success, Main.QuestManager.QuestPod.QuestBeanDict["quest_mom_3"].QuestState);
+        Assert.Equal(3, Item("food_item_tomato").Amount);
+        Assert.Equal(500, Coin);
     }
 
     [Fact]
-    public void DialogueChangesTheScene()
+    public void MomLetsThePlayerGoOutside()
     {
         Game.Boot();
         LoadSceneWithPortal("PlayerLivingRoom");
 
-        Lua.Run("ChangeScene('PlayerBedRoom')");
+        Game.Talk(Mom, "Can your son go out to play?");
         Engine.Run(3f);
 
-        Assert.Equal("PlayerBedRoom", SceneManager.GetActiveScene().name);
+        Assert.Equal("PlayerHouse", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -134,12 +144,12 @@ public class DialogueTests
         scene.Find("nameInput").GetComponent<UIInput>().value = "Ann";
         scene.Find("CreateButton").SendMessage("OnClick");
         Engine.Run(3f);
+        Game.LoadScene("PlayerLivingRoom", new Vector3(0, 0, -6));
+        Engine.Run(1.5f);
 
-        // A text label localized on change, as the game's lines are: {0}-{2} take her wording.
-        var line = Object.Instantiate(Resources.Load<UILabel>("Prefabs/UI/Line"));
-        line.gameObject.AddComponent<SetLocalizeOnChange>();
-        Engine.Step();
-        line.text = "{0} {1} {2}";
-        Assert.Equal("dialogue_female_short dialogue_female_long dialogue_female_self", line.text);
+        Game.Talk(Mom);
+
+        Assert.Equal("Good morning, miss!", Game.Line);
+        Assert.Contains("Can your daughter go out to play?", Game.Replies);
     }
 }

@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using PixelCrushers.DialogueSystem;
+using PixelCrushers.DialogueSystem.NGUI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
@@ -80,5 +82,55 @@ public static class Game
         var ground = new GameObject("Ground").AddComponent<NavMeshController>();
         var hit = new RaycastResult { gameObject = ground.gameObject, worldPosition = point };
         ground.OnClickDelegate(new PointerEventData(null) { pointerCurrentRaycast = hit });
+    }
+
+    /// <summary>
+    /// A room with a portal to arrive at, where the player (with the main camera) spawns; some hours on,
+    /// the character's schedule has put them there. The general UI root is shown, as while the player
+    /// walks around.
+    /// </summary>
+    public static NpcController Meet(string sceneName, string npcName, double hours = 1)
+    {
+        LoadScene(sceneName, Vector3.zero);
+        Engine.Run(1.5f);
+        Main.ClockManager.TimeSkip(hours);
+        Engine.Run(1.5f);
+        return Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == npcName);
+    }
+
+    private static NGUIDialogueUI Dialogue => UnityEngine.Object.FindObjectOfType<NGUIDialogueUI>();
+
+    /// <summary>The line the dialogue UI shows.</summary>
+    public static string Line => Dialogue.subtitleLabel.text;
+
+    /// <summary>The replies the dialogue UI offers, as their buttons read.</summary>
+    public static string[] Replies => Dialogue.ResponseButtons.Select(button => button.GetComponentInChildren<UILabel>().text).ToArray();
+
+    /// <summary>
+    /// Talks to the character as the player does: a click on them (the player walks up and the
+    /// conversation opens), then each reply in turn.
+    /// </summary>
+    public static void Talk(NpcController npc, params string[] replies)
+    {
+        npc.SendMessage("OnClick");
+        Engine.Run(1f);
+        foreach (string reply in replies)
+        {
+            Reply(reply);
+        }
+    }
+
+    /// <summary>Clicks the reply whose button reads the text.</summary>
+    public static void Reply(string reply)
+    {
+        Dialogue.ResponseButtons.Single(button => button.GetComponentInChildren<UILabel>().text == reply).SendMessage("OnClick");
+        Engine.Step(2);
+    }
+
+    /// <summary>Clicks continue under the line shown.</summary>
+    public static void Continue()
+    {
+        Dialogue.continueButton.SendMessage("OnClick");
+        Engine.Step(2);
     }
 }

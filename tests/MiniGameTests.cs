@@ -16,10 +16,10 @@ public class MiniGameTests
         Engine.SceneLoading += PutPortalInLivingRoom;
         Game.LoadScene("Splash");
         Game.LoadScene("PlayerLivingRoom");
+        Engine.Run(1.5f);
         NpcBean mom = Main.NpcManager.NpcPod.NpcBeanDict["mom"];
 
-        // The conversation's SendMessage sequence starts mom's mini-game.
-        GameObject.Find("mom").SendMessage("LoadMiniGameScene");
+        Game.Talk(GameObject.Find("mom").GetComponent<NpcController>(), "Help out");
         Engine.Run(1f);
         Assert.Equal("MiniGameBacteria", SceneManager.GetActiveScene().name);
         Assert.Equal(8, Main.ClockManager.CurrentTime.Hour);

@@ -81,19 +81,14 @@ public class NpcTests
         Engine.Run(4f);
         Assert.True(marker.activeSelf);
 
-        mom.SendMessage("OnClick");
-        Engine.Run(2f);
+        Game.Talk(mom);
         Assert.True(DialogueManager.IsConversationActive);
         Assert.False(marker.activeSelf);
         Assert.False(moodMarker.activeSelf);
         Assert.False(Main.PlayerManager.PlayerMovement.handleInput);
-        var ui = Object.FindObjectOfType<NGUIDialogueUI>();
-        Assert.Equal("dialogue_hello_mom", ui.subtitleLabel.text);
+        Assert.Equal("Good morning, young man!", Game.Line);
 
-        ui.continueButton.SendMessage("OnClick");
-        Engine.Step();
-        ui.ResponseButtons.Single().SendMessage("OnClick");
-        Engine.Step();
+        Game.Reply("Bye!");
         Assert.False(DialogueManager.IsConversationActive);
         // Her goodbye made her a friend: her mood (5 points, a smile) now shows over her head.
         Assert.False(marker.activeSelf);
@@ -108,35 +103,32 @@ public class NpcTests
     }
 
     [Fact]
-    public void CompanionsFollowThePlayerInLineUntilReleased()
+    public void MomsErrandTakesTheSisterAlongUntilItIsDone()
     {
         Game.Boot();
-        LoadSceneWithPortals("PlayerLivingRoom");
+        // The next morning Mom has an errand.
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom", 25);
         Transform player = Main.PlayerManager.PlayerMovement.transform;
 
-        // The sister keeps following while Mom's quest runs.
-        Lua.Run("StartQuest('quest_mom_3'); StartFollow('sister'); StartFollow('neng')");
-        NpcController neng = InScene("neng");
+        Game.Talk(mom, "Mission");
+        Assert.Equal("Take your sister out and bring me a tomato.", Game.Line);
+        Game.Continue();
         NpcController sister = InScene("sister");
-        Assert.Equal(new[] { neng, sister }, Main.NpcManager.NpcControllerOfFollowList);
-        Assert.Equal(player.gameObject, neng.GetComponent<NpcFollowController>().targetToChase);
-        Assert.Equal(neng.gameObject, sister.GetComponent<NpcFollowController>().targetToChase);
-        player.position = new Vector3(6, 0, 0);
-        Engine.Run(4f);
-        Assert.True(Vector3.Distance(neng.transform.position, player.position) < 4f);
-
-        Lua.Run("StopFollow('neng')");
-        Engine.Run(0.5f);
-        Assert.False(Main.NpcManager.NpcPod.NpcBeanDict["neng"].IsFollow);
-        Assert.True(neng == null);
         Assert.Equal(new[] { sister }, Main.NpcManager.NpcControllerOfFollowList);
         Assert.Equal(player.gameObject, sister.GetComponent<NpcFollowController>().targetToChase);
+        player.position = new Vector3(6, 0, 0);
+        Engine.Run(4f);
+        Assert.True(Vector3.Distance(sister.transform.position, player.position) < 4f);
 
-        // Once the quest is over, the next day lets her go.
-        Lua.Run("EndQuest('quest_mom_3')");
-        Main.ClockManager.TimeSkip(24);
-        Engine.Run(1.5f);
-        Assert.False(Main.NpcManager.NpcPod.NpcBeanDict["sister"].IsFollow);
+        Main.ItemManager.ItemPod.ItemBeanDict["food_item_tomato"].Amount = 1;
+        Game.Talk(mom, "Mission");
+        Game.Continue();
+        Engine.Run(0.5f);
+        NpcBean sisterBean = Main.NpcManager.NpcPod.NpcBeanDict["sister"];
+        Assert.False(sisterBean.IsFollow);
+        Assert.True(sister == null);
         Assert.Empty(Main.NpcManager.NpcControllerOfFollowList);
+        // Thanks for coming along: not yet a friend, she starts from 0.
+        Assert.Equal(2, sisterBean.FriendPoint);
     }
 }

@@ -159,16 +159,17 @@ public class PanelTests
     public void AColumnUnlockedFromDialogueShowsInTheCollection()
     {
         Game.Boot();
+        NpcController doctor = Game.Meet("ClockTower", "drkhamthorn", 2);
         ColumnPanelController panel = Main.UIManager.columnPanel;
         Engine.Step();
         Assert.False(Main.LocationManager.LocationPod.GlyphDict["column_1"].IsAvailable);
 
-        Lua.Run("AddRemoveColumn('column_1', true)");
+        Game.Talk(doctor, "Read your column");
         Engine.Run(1f);
 
         Assert.True(DialogueLua.GetLocationField("column_1", "isAvailable").AsBool);
         Assert.True(Child<Transform>(panel, "container").gameObject.activeSelf);
-        Assert.Equal("1/1", Child<UILabel>(panel, "amountLabel").text);
+        Assert.Equal("1/2", Child<UILabel>(panel, "amountLabel").text);
         Assert.Equal("column_1_title", Child<UILabel>(panel, "detailView/titleLabel").text);
         Assert.False(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(0f, Time.timeScale);
@@ -179,18 +180,24 @@ public class PanelTests
         Assert.Empty(Child<UIGrid>(panel, "grid").GetComponentsInChildren<ColumnCellView>());
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
         Assert.Equal(1f, Time.timeScale);
+        Game.Talk(doctor);
+        Assert.DoesNotContain("Read your column", Game.Replies);
     }
 
     [Fact]
-    public void APhotoUnlockedFromDialogueOpensInTheAlbum()
+    public void APhotoGivenByAFriendOpensInTheAlbum()
     {
         Game.Boot();
+        NpcController sister = Game.Meet("School", "sister");
         GeneralRootController root = Main.UIManager.generalRoot;
-        Engine.Step();
         PhotoController photos = root.tabletController.photoController;
         GameObject bigPhoto = Child<Transform>(photos, "bigPhotoCtrl/container").gameObject;
 
-        Lua.Run("AddRemovePhoto('photo_1', true)");
+        // Only a friend shows her photo: a greeting makes her one.
+        Game.Talk(sister);
+        Assert.DoesNotContain("Show me a photo", Game.Replies);
+        Game.Reply("Hello!");
+        Game.Talk(sister, "Show me a photo");
         Engine.Run(1f);
 
         Assert.True(Main.LocationManager.LocationPod.PhotoDict["photo_1"].IsAvailable);

@@ -51,11 +51,23 @@ public class SystemTests
     }
 
     [Fact]
-    public void TheEndingRollsTheCreditsThenClosesNengsQuestAndGoesBackToLogin()
+    public void CleaningUpTheTownForNengRollsTheCreditsThenClosesHerQuestAndGoesBackToLogin()
     {
         Game.Boot();
-        Main.ItemManager.ItemPod.ItemBeanDict["key_item_trash_neng"].Amount = 20;
-        Game.LoadScene("End");
+        // The next morning Neng asks for the town to be cleaned up.
+        NpcController neng = Game.Meet("PlayerHouse", "neng", 25);
+        Game.Talk(neng, "Mission");
+        Game.Continue();
+        Assert.Equal(QuestState.Active, Main.QuestManager.QuestPod.QuestBeanDict["quest_neng_1"].QuestState);
+        foreach (string item in new[] { "key_item_trash_neng", "key_item_seatrash_neng", "key_item_peter_neng" })
+        {
+            Main.ItemManager.ItemPod.ItemBeanDict[item].Amount = 20;
+        }
+        Game.Talk(neng, "Mission");
+        Assert.Equal("You cleaned up the whole town. Thank you!", Game.Line);
+        Game.Reply("Bye!");
+        Engine.Run(3f);
+        Assert.Equal("EndScene", SceneManager.GetActiveScene().name);
         EndSceneController end = EndSceneController.Instance;
         Assert.False(end.transform.Find("Credit").gameObject.activeSelf);
 

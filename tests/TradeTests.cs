@@ -7,27 +7,13 @@ using Xunit;
 public class TradeTests
 {
     /// <summary>
-    /// A room with a portal to arrive at, where the player (with the main camera) spawns; an hour on, the
-    /// character's schedule has put them there. The general UI root is shown, as while the player walks around.
-    /// </summary>
-    internal static NpcController Meet(string sceneName, string npcName)
-    {
-        Game.LoadScene(sceneName, Vector3.zero);
-        Engine.Run(1.5f);
-        Main.ClockManager.TimeSkip(1);
-        Engine.Run(1.5f);
-        return Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == npcName);
-    }
-
-    /// <summary>
-    /// Opens the character's trade panel as the conversation's choice does; it is set up once the
+    /// The trade panel the conversation's reply opened, the only one; it is set up once the
     /// conversation is over.
     /// </summary>
-    private static T OpenPanel<T>(NpcTradeItemBehaviour behaviour) where T : TradeItemController
+    private static T Panel<T>() where T : TradeItemController
     {
-        behaviour.OpenPanel();
         Engine.Step(2);
-        return Main.UIManager.generalRoot.GetComponentInChildren<T>();
+        return Assert.IsType<T>(Assert.Single(Main.UIManager.generalRoot.GetComponentsInChildren<TradeItemController>()));
     }
 
     private static TradeItemCell[] Cells(Component panel, string side) =>
@@ -52,7 +38,7 @@ public class TradeTests
 
     private static string Text(Component panel, string label) => panel.transform.Find(label).GetComponent<UILabel>().text;
 
-    private static int Amount(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item].Amount;
+    private static ItemBean Item(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item];
 
     private static int Coin => Main.PlayerManager.Player.PlayerBean.Coin;
 
@@ -60,20 +46,21 @@ public class TradeTests
     public void TheShopChargesTheDiscountedPriceWhileTheDiscountCardIsHeld()
     {
         Game.Boot();
-        NpcController neng = Meet("PlayerHouse", "neng");
-        Lua.Run("ItemAmountChange('tool_item_discountcard', 1)");
+        NpcController neng = Game.Meet("PlayerHouse", "neng");
+        Item("tool_item_discountcard").Amount = 1;
         Main.PlayerManager.Player.PlayerBean.Coin = 35;
-        int bread = Amount("food_item_bread");
+        int bread = Item("food_item_bread").Amount;
 
-        var shop = OpenPanel<BuyItemController>(neng.GetComponent<NpcBuyShopBehaviour>());
+        Game.Talk(neng, "Shop");
+        var shop = Panel<BuyItemController>();
         Assert.True(Main.ClockManager.IsTimeStop);
-        Assert.Equal(new[] { "hair_punk", "food_item_bread", "seed_item_tomato" }, Cells(shop, "npcSideGrid").Select(NameOf));
+        Assert.Equal(new[] { "food_item_bread", "seed_item_tomato" }, Cells(shop, "npcSideGrid").Select(NameOf));
         ClickCell(shop, "npcSideGrid", "food_item_bread", 2);
         Assert.Equal("40 -> 32", Text(shop, "priceLabel"));
         Trade(shop);
 
         Assert.Equal(3, Coin);
-        Assert.Equal(bread + 2, Amount("food_item_bread"));
+        Assert.Equal(bread + 2, Item("food_item_bread").Amount);
         Assert.False(shop);
         Assert.False(Main.ClockManager.IsTimeStop);
     }
@@ -82,42 +69,41 @@ public class TradeTests
     public void EquipmentLockedByFriendshipCannotBeBoughtUntilTheFriendPointsAreReached()
     {
         Game.Boot();
-        // Her shop data names the equipment panel and its title.
-        NpcBuyShopBehaviourBean shopData = Main.NpcManager.NpcPod.NpcBeanList.Single(npc => npc.Name == "neng").BuyShopBehaviour;
-        shopData.isEquipmentPanel = true;
-        shopData.titleName = "shop_equipment";
-        NpcController neng = Meet("PlayerHouse", "neng");
-        var behaviour = neng.GetComponent<NpcBuyShopBehaviour>();
-        neng.NpcBean.FriendPoint = 9;
+        NpcController doctor = Game.Meet("ClockTower", "drkhamthorn", 2);
+        doctor.NpcBean.FriendPoint = 9;
 
-        var shop = OpenPanel<BuyEquipmentController>(behaviour);
+        Game.Talk(doctor, "Shop");
+        var shop = Panel<BuyEquipmentController>();
         Assert.Equal("shop_equipment", Text(shop, "titleShopLabel"));
-        TradeItemCell punk = Cells(shop, "npcSideGrid").Single();
-        Assert.Equal("hair_punk", NameOf(punk));
+        Assert.Equal(new[] { "body_school", "hair_punk" }, Cells(shop, "npcSideGrid").Select(NameOf));
+        TradeItemCell punk = Cells(shop, "npcSideGrid").Last();
         Assert.True(punk.transform.Find("lockObject").gameObject.activeSelf);
         Assert.Equal("10", Text(punk, "lockFriendPointLabel"));
         ClickCell(shop, "npcSideGrid", "hair_punk");
         Trade(shop);
         Assert.Equal(500, Coin);
-        Assert.Equal(0, Amount("hair_punk"));
+        Assert.Equal(0, Item("hair_punk").Amount);
 
-        neng.NpcBean.FriendPoint = 10;
-        shop = OpenPanel<BuyEquipmentController>(behaviour);
-        Assert.False(Cells(shop, "npcSideGrid").Single().transform.Find("lockObject").gameObject.activeSelf);
+        doctor.NpcBean.FriendPoint = 10;
+        Game.Talk(doctor, "Shop");
+        shop = Panel<BuyEquipmentController>();
+        Assert.False(Cells(shop, "npcSideGrid").Last().transform.Find("lockObject").gameObject.activeSelf);
         ClickCell(shop, "npcSideGrid", "hair_punk");
         Trade(shop);
         Assert.Equal(300, Coin);
-        Assert.Equal(1, Amount("hair_punk"));
-        Assert.Empty(Cells(OpenPanel<BuyEquipmentController>(behaviour), "npcSideGrid"));
+        Assert.Equal(1, Item("hair_punk").Amount);
+        Game.Talk(doctor, "Shop");
+        Assert.Equal(new[] { "body_school" }, Cells(Panel<BuyEquipmentController>(), "npcSideGrid").Select(NameOf));
     }
 
     [Fact]
     public void SellingPaysTheSalePriceAndTakesTheItems()
     {
         Game.Boot();
-        NpcController neng = Meet("PlayerHouse", "neng");
+        NpcController sister = Game.Meet("School", "sister");
 
-        var shop = OpenPanel<SaleItemController>(neng.GetComponent<NpcSaleShopBehaviour>());
+        Game.Talk(sister, "Sell");
+        var shop = Panel<SaleItemController>();
         Assert.Equal(new[] { "food_item_bread" }, Cells(shop, "playerSideGrid").Select(NameOf));
         ClickCell(shop, "playerSideGrid", "food_item_bread", 2);
         Assert.Empty(Cells(shop, "playerSideGrid"));
@@ -125,47 +111,48 @@ public class TradeTests
         Trade(shop);
 
         Assert.Equal(520, Coin);
-        Assert.Equal(0, Amount("food_item_bread"));
+        Assert.Equal(0, Item("food_item_bread").Amount);
     }
 
     [Fact]
-    public void AGiftRaisesFriendPointsByTasteUpToTheDailyCap()
+    public void AGiftRaisesFriendPointsByTasteUpToTheDailyCapWhichTheGoldenBowlRaises()
     {
         Game.Boot();
-        NpcController mom = Meet("PlayerLivingRoom", "mom");
-        Lua.Run("ItemAmountChange('food_item_tomato', 1)");
-        Lua.Run("ItemAmountChange('food_item_bread', 3)");
-        var give = mom.GetComponent<NpcGiveBehaviour>();
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
+        Item("food_item_tomato").Amount = 1;
+        Item("food_item_bread").Amount = 10;
+        Item("tool_item_goldenbowl").Amount = 1;
 
-        var gift = OpenPanel<SendGiftController>(give);
+        Game.Talk(mom, "Give a gift");
+        var gift = Panel<SendGiftController>();
         ClickCell(gift, "playerSideGrid", "food_item_tomato");
+        ClickCell(gift, "playerSideGrid", "food_item_bread", 8);
+        Trade(gift);
+        // Her favourite counts 10 and bread 5 each: 50, the cap of 30 a day that the bowl raises by 20.
+        Assert.Equal(10 + 10 + 8 * 5, mom.NpcBean.FriendPoint);
+        Assert.Equal(0, Item("food_item_tomato").Amount);
+        Assert.Equal(2, Item("food_item_bread").Amount);
+
+        Game.Talk(mom, "Give a gift");
+        gift = Panel<SendGiftController>();
         ClickCell(gift, "playerSideGrid", "food_item_bread", 2);
         Trade(gift);
-        Assert.Equal(10 + 10 + 2 * 5, mom.NpcBean.FriendPoint);
-        Assert.Equal(0, Amount("food_item_tomato"));
-        Assert.Equal(3, Amount("food_item_bread"));
-
-        gift = OpenPanel<SendGiftController>(give);
-        ClickCell(gift, "playerSideGrid", "food_item_bread", 3);
-        Trade(gift);
-        Assert.Equal(10 + 30, mom.NpcBean.FriendPoint);
-        Assert.Equal(0, Amount("food_item_bread"));
+        Assert.Equal(10 + 50, mom.NpcBean.FriendPoint);
+        Assert.Equal(0, Item("food_item_bread").Amount);
     }
 
     [Fact]
     public void RockPaperScissorsKeepsTheStreakAndLeavingPaysFriendPointsAndTime()
     {
         Game.Boot();
-        NpcController sister = Meet("School", "sister");
+        NpcController sister = Game.Meet("School", "sister");
         PlayGamePanelController game = Main.UIManager.playGamePanelController;
         Transform container = game.transform.Find("Container");
         Animator panelAnimator = game.transform.Find("panelAnimator").GetComponent<Animator>();
         int friendPoint = sister.NpcBean.FriendPoint;
-        DateTime start = Main.ClockManager.CurrentTime;
 
-        // A conversation's sequence starts the game with the character listening.
-        Sequencer.Play(Main.DialogueSystemController.gameObject, "PlayGame()", Main.CharacterManager.PlayerMovement.transform, sister.transform);
-        Engine.Step();
+        Game.Talk(sister, "Rock-paper-scissors");
+        DateTime start = Main.ClockManager.CurrentTime;
         Assert.True(container.gameObject.activeInHierarchy);
         int streak = 0;
         for (int round = 0; round < 6; round++)

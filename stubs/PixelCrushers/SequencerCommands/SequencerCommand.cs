@@ -36,7 +36,7 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             return float.TryParse(GetParameter(i), NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
         }
 
-        /// <summary>The object a parameter names: "speaker", "listener", or a GameObject by name (inactive ones too).</summary>
+        /// <summary>The object a parameter names: "speaker", "listener", "tag=Tag" (the first object with the tag), or a GameObject by name (inactive ones too).</summary>
         protected Transform GetSubject(int i, Transform defaultSubject = null)
         {
             string specifier = GetParameter(i);
@@ -51,6 +51,11 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
             if (string.Equals(specifier, "listener", StringComparison.OrdinalIgnoreCase))
             {
                 return Listener;
+            }
+            if (specifier.StartsWith("tag=", StringComparison.OrdinalIgnoreCase))
+            {
+                GameObject tagged = GameObject.FindWithTag(specifier.Substring(4));
+                return tagged != null ? tagged.transform : null;
             }
             GameObject found = GameObject.Find(specifier);
             if (found == null)
