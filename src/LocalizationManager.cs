@@ -32,7 +32,6 @@ public class LocalizationManager : MonoBehaviour
 
     public void SetUpLanguage()
     {
-        CurrentLanguage = Localization.GetLanguage(SystemLanguage.Thai);
         Main.DialogueSystemController.SetLanguage(CurrentLanguage);
         Debug.Log(Localization.Language);
     }

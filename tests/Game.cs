@@ -12,7 +12,10 @@ using Xunit;
 /// </summary>
 public static class Game
 {
-    public static void Boot()
+    /// <summary>
+    /// A new run of the program; a restart keeps the game that the last run saved.
+    /// </summary>
+    public static void Boot(bool restart = false)
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH",
             Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
@@ -21,7 +24,12 @@ public static class Game
         {
             Environment.SetEnvironmentVariable("UNITY_WWW_HOST_OVERRIDE", "127.0.0.1:9");
         }
+        string savedGame = PlayerPrefs.GetString("savedgame");
         Engine.Reset();
+        if (restart)
+        {
+            PlayerPrefs.SetString("savedgame", savedGame);
+        }
         DialogueManager.ResetAll();
         // A new run of the program starts with the game's statics unset, as after Unity's domain reload.
         typeof(Main).GetProperty(nameof(Main.IsFinishSetup)).SetValue(null, false);

@@ -92,12 +92,13 @@ public class NewsTests
             "\"news\": [{\"title\": \"n1\", \"index\": 0, \"imageUrlTH\": \"https://cdn.example/news/n1_th.png\", \"imageUrlEN\": \"https://cdn.example/news/n1_en.png\"}, " +
             "{\"title\": \"n2\", \"index\": 1, \"imageUrlTH\": \"https://cdn.example/news/n2_th.png\", \"imageUrlEN\": \"https://cdn.example/news/n2_en.png\"}], " +
             "\"billboard\": [{\"title\": \"b1\", \"index\": 0, \"imageUrlTH\": \"https://cdn.example/board/b1_th.png\", \"imageUrlEN\": \"https://cdn.example/board/b1_en.png\"}]}";
+        // A new player reads the news in the device's language, English here.
         using var server = new NewsServer(new Dictionary<string, byte[]>
         {
             ["/data/news_v2.json"] = System.Text.Encoding.UTF8.GetBytes(feed),
-            ["/news/n1_th.png"] = Png(4, 3),
-            ["/news/n2_th.png"] = Png(6, 5),
-            ["/board/b1_th.png"] = Png(8, 2),
+            ["/news/n1_en.png"] = Png(4, 3),
+            ["/news/n2_en.png"] = Png(6, 5),
+            ["/board/b1_en.png"] = Png(8, 2),
         });
         Game.Boot();
         NewsManager news = Main.NewsManager;

@@ -32,6 +32,10 @@ public class SystemTests
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
         FontManager.Instance.LoadFont();
         Assert.Equal("Default", FontManager.Instance.Font.name);
+
+        // The choice was saved at once, so the next start speaks it.
+        Game.Boot(restart: true);
+        Assert.Equal("English", Localization.language);
     }
 
     [Fact]
