@@ -27,7 +27,7 @@ public static class ConditionFactory
     }
 
     /// <summary>
-    /// "HH:mm-HH:mm", both ends inclusive, for example "08:00-17:00".
+    /// "HH:mm-HH:mm", ending before its end time, for example "08:00-17:00".
     /// </summary>
     static TimeRange ParseTimeRange(string text)
     {

@@ -1,7 +1,7 @@
 using System;
 
 /// <summary>
-/// A span of the day with both ends inclusive; it does not wrap past midnight.
+/// A span of the day from its start up to, not including, its end; it does not wrap past midnight.
 /// </summary>
 public class TimeRange
 {
@@ -21,6 +21,6 @@ public class TimeRange
 
     public bool IsIn(TimeSpan timeOfDay)
     {
-        return timeOfDay >= start && timeOfDay <= end;
+        return timeOfDay >= start && timeOfDay < end;
     }
 }

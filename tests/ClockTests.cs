@@ -54,11 +54,11 @@ public class ClockTests
         clock.IsTimeStop = false;
         Engine.Step();
         Assert.Equal(new DateTime(2021, 3, 1, 19, 0, 0), clock.CurrentTime);
-        Assert.Equal(new[] { "Minute 19:00", "once", "Quarter 19:00", "Hour 19:00" }, fired);
+        Assert.Equal(new[] { "Minute 19:00", "once", "Quarter 19:00", "Hour 19:00", "Night 19:00" }, fired);
 
         fired.Clear();
         Tick();
-        Assert.Equal(new[] { "Minute 19:01", "Night 19:01" }, fired);
+        Assert.Equal(new[] { "Minute 19:01" }, fired);
 
         fired.Clear();
         clock.TimeSkip(11);

@@ -42,13 +42,16 @@ public class WorldTests
         Assert.Same(Main.DayNightManager.daySkybox, RenderSettings.skybox);
         Assert.True(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestDay")).IsPlaying);
 
-        Skip(4);
+        // To 18:58:30; the tick lands on 19:00:00, where the day ends and every hour's action runs.
+        Skip(8.5 / 60);
         Assert.True(RenderSettings.fog);
         Assert.False(environment.dayGroup.activeSelf);
         Assert.True(environment.nightGroup.activeSelf);
         Assert.Same(Main.DayNightManager.nightSkybox, RenderSettings.skybox);
         Assert.Null(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestDay")));
         Assert.True(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestNight")).IsPlaying);
+
+        Skip(4);
         Assert.Equal("Night", Main.DayNightManager.dayLightColors.Single(light => light.gameObject.activeSelf).name);
         Engine.Run(1);
         float factor = Main.WeatherManager.GetWeatherFactor(clock.TodayWeather);
