@@ -50,13 +50,14 @@ public class WeatherManager : MonoSingleton<WeatherManager>
 
     public void SetWeatherEfx(Weather weather)
     {
-        // Only rain spawns an effect; snow and leaf-fall prefabs are never picked here, and any
-        // weather not listed throws.
+        // Only rain spawns an effect, and the other listed weathers clear it; snow and leaf-fall
+        // prefabs are never picked here, and any weather not listed throws.
         switch (weather)
         {
             case Weather.Clear:
             case Weather.Cloud:
             case Weather.Sunny:
+                ClearWeatherEfx();
                 return;
             case Weather.Rain:
                 weatherPrefab = rainPrefab;

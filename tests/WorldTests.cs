@@ -74,6 +74,14 @@ public class WorldTests
         Assert.Equal(Main.CharacterManager.PlayerMovement.gameObject, locator.target);
         Assert.Equal(1, locator.transform.childCount);
         Assert.Equal(0.8f, Main.WeatherManager.GetWeatherFactor(clock.TodayWeather));
+
+        // Outdoors on the next day without rain, the effect is gone.
+        for (int day = 0; day < 30 && clock.TodayWeather == Weather.Rain; day++)
+        {
+            Skip(24);
+        }
+        GoTo(SceneType.West);
+        Assert.False(Main.WeatherManager.weatherLocator);
     }
 
     [Fact]
