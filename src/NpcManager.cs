@@ -303,7 +303,7 @@ public class NpcManager : MonoBehaviour {
         // Only NPCs whose current location is this scene are added.
         NpcControllerInSceneList.AddRange(newSpawnNpcControllers);
 
-        // The destroy-clock dictionary is replaced with one holding only this batch.
+        // This batch's destroy clocks join those of the NPCs spawned earlier in the scene.
         RegisterClockManagerToDestory(newSpawnNpcControllers);
     }
 
@@ -417,11 +417,11 @@ public class NpcManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// One hourly clock per newly spawned NPC, keyed by NPC name. A duplicate name in one batch
-    /// makes Add throw.
+    /// One hourly clock per newly spawned NPC, keyed by NPC name beside the earlier batches' clocks;
+    /// a respawned NPC's entry is replaced.
     /// </summary>
     private void RegisterClockManagerToDestory(List<NpcController> newSpawnNpcControllers) {
-        npcRegistorToDestroyActionClockDict = newSpawnNpcControllers.Aggregate(new Dictionary<string, ActionClockBean>(), (dict, npcController) => {
+        npcRegistorToDestroyActionClockDict = newSpawnNpcControllers.Aggregate(npcRegistorToDestroyActionClockDict, (dict, npcController) => {
             var npcBean = npcController.NpcBean;
             ActionClockBean actionClock = new ActionClockBean(
                 TimeIntervalType.Hour,
@@ -431,7 +431,7 @@ public class NpcManager : MonoBehaviour {
             actionClock.Action = GetCheckToRemoveAction(npcController, actionClock);
 
             Main.ClockManager.AddActionClock(actionClock);
-            dict.Add(npcBean.Name, actionClock);
+            dict[npcBean.Name] = actionClock;
 
             return dict;
         });

@@ -102,6 +102,24 @@ public class NpcTests
     }
 
     [Fact]
+    public void ACompanionPlacedByHerScheduleStaysWhenHerHoursEnd()
+    {
+        Game.Boot();
+        LoadSceneWithPortals("School");
+        // Her schedule places her at 08:00; another hour's batch passes before she is asked along.
+        NextHour();
+        NextHour(2);
+        Lua.Run("StartQuest('quest_mom_3'); StartFollow('sister')");
+
+        // 16:00 ends her school hours.
+        NextHour(6);
+        Engine.Run(12f);
+        NpcController sister = InScene("sister");
+        Assert.True(sister != null);
+        Assert.Equal(new[] { sister }, Main.NpcManager.NpcControllerOfFollowList);
+    }
+
+    [Fact]
     public void CompanionsFollowThePlayerInLineUntilReleased()
     {
         Game.Boot();
