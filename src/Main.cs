@@ -239,7 +239,7 @@ public class Main : MainBase
         TutorialManager.CreateTutorialBeanDict();
     }
 
-    private static void SetupBuffPod()
+    public static void SetupBuffPod()
     {
         // Only permanent key items carry buffs; other key items are skipped.
         List<PermanentKeyItem> permanentKeyItems = ItemManager.ItemPod.KeyItemBeanList

@@ -26,10 +26,11 @@ public class TradeManager : MonoBehaviour
 	public void AddItemTrade(List<ItemTradeBean> itemTradeBeanList)
 	{
 		// Bought amounts are added straight onto the shared ItemBean. Then the item pod is
-		// rebuilt.
+		// rebuilt, and the buffs with it.
 		itemTradeBeanList.ForEach(itemTrade => { itemTrade.ItemBean.Amount += itemTrade.Amount; });
 
 		Main.SetupItemPod();
+		Main.SetupBuffPod();
 	}
 
 	public void RemoveItemTrade(List<ItemTradeBean> itemTradeBeanList)
@@ -39,5 +40,6 @@ public class TradeManager : MonoBehaviour
 		itemTradeBeanList.ForEach(itemTrade => { itemTrade.ItemBean.Amount -= itemTrade.Amount; });
 
 		Main.SetupItemPod();
+		Main.SetupBuffPod();
 	}
 }

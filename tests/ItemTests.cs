@@ -46,6 +46,19 @@ public class ItemTests
     }
 
     [Fact]
+    public void AKeyItemObtainedAfterATradeSwitchesItsBuffOn()
+    {
+        Game.Boot();
+        NpcController neng = TradeTests.Meet("PlayerHouse", "neng");
+        var shop = TradeTests.OpenPanel<BuyItemController>(neng.GetComponent<NpcBuyShopBehaviour>());
+        TradeTests.ClickCell(shop, "npcSideGrid", "food_item_bread");
+        TradeTests.Trade(shop);
+
+        Lua.Run("ItemAmountChange('tool_item_superboots', 1)");
+        Assert.Equal(3.5f * 1.5f, Main.PlayerManager.PlayerMovement.agent.speed);
+    }
+
+    [Fact]
     public void AClickedQuestItemIsWalkedToPickedUpAndHidden()
     {
         Game.Boot();

@@ -33,7 +33,7 @@ public class TradeTests
     /// Opens the character's trade panel as the conversation's choice does; it is set up once the
     /// conversation is over.
     /// </summary>
-    private static T OpenPanel<T>(NpcTradeItemBehaviour behaviour) where T : TradeItemController
+    internal static T OpenPanel<T>(NpcTradeItemBehaviour behaviour) where T : TradeItemController
     {
         behaviour.OpenPanel();
         Engine.Step(2);
@@ -45,7 +45,7 @@ public class TradeTests
 
     private static string NameOf(TradeItemCell cell) => cell.transform.Find("nameLabel").GetComponent<UILabel>().text;
 
-    private static void ClickCell(Component panel, string side, string itemName, int times = 1)
+    internal static void ClickCell(Component panel, string side, string itemName, int times = 1)
     {
         for (int i = 0; i < times; i++)
         {
@@ -54,7 +54,7 @@ public class TradeTests
         }
     }
 
-    private static void Trade(Component panel)
+    internal static void Trade(Component panel)
     {
         panel.transform.Find("tradeButton").SendMessage("OnClick");
         Engine.Run(1f);
