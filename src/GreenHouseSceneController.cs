@@ -37,18 +37,11 @@ public class GreenHouseSceneController : OutdoorMiniGameInstance<GreenHouseScene
         EventDelegate.Add(wateringButton.onChange, OnClickWateringButton);
         EventDelegate.Add(seedBagButton.onChange, OnClickSeedButton);
         EventDelegate.Add(handButton.onChange, OnClickHandButton);
-        EventDelegate.Add(backButton.onClick, Exit);
-        // This replaces any click handler on the back button with a scene load through its warp
-        // portal component.
+        // The back button loads the scene through its warp portal component.
         UIEventListener.Get(backButton.gameObject).onClick = (go) => { go.GetComponent<WarpPortalNpcController>().LoadScene(); };
 
         wateringController.DisableCollider();
         InitPlantField();
-    }
-
-    private void Exit()
-    {
-        UnloadScene(null);
     }
 
     private void OnClickHandButton()

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class GreenHouseTests
@@ -14,7 +15,11 @@ public class GreenHouseTests
         // The second plot holds a tomato grown to its harvest day.
         fields[1].SetNewSeed(items.SeedBeanDict[40]);
         fields[1].GrowthDay = 3;
-        Game.LoadScene("MiniGameGreenHouse");
+        // Entered from the living room, whose controller loads it as a portal does.
+        Main.NavigationManager.LoadRootScene(SceneType.PlayerLivingRoom);
+        Engine.Run(1f);
+        Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.MiniGameGreenHouse);
+        Engine.Run(1f);
         var scene = MonoInstance<GreenHouseSceneController>.Instance;
 
         scene.transform.Find("seedBagButton").gameObject.SendMessage("OnClick");
@@ -30,6 +35,16 @@ public class GreenHouseTests
         Assert.Equal(PlantFieldState.Watering, fields[0].PlantFieldState);
         Assert.Equal(0, fields[1].SeedID);
         Assert.Equal(1, items.ItemBeanIdDict[31].Amount);
+
+        // Back loads the living room once, through the button's portal.
+        int loads = 0;
+        UnityEngine.Events.UnityAction<Scene, LoadSceneMode> count = (loaded, mode) => loads++;
+        SceneManager.sceneLoaded += count;
+        GameObject.FindWithTag(MirynConstants.TAG_WARP_PORTAL).SendMessage("OnClick");
+        Engine.Run(2f);
+        SceneManager.sceneLoaded -= count;
+        Assert.Equal("PlayerLivingRoom", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, loads);
     }
 
     [Fact]
