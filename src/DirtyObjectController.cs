@@ -59,6 +59,8 @@ public class DirtyObjectController : MonoBehaviour,IDragable
     
     private void Washed()
     {
+        // Each layer takes a drag goal of its own.
+        deltaDrag = 0;
         if (dirtyStateList.IsNotNullOrEmpty())
         {
             MeshRenderer meshRenderer = GetFirstMesh();

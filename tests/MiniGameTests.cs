@@ -65,6 +65,11 @@ public class MiniGameTests
         scene.transform.Find("toiletBrush").gameObject.SendMessage("OnClick");
         dragArea.OnDrag(data);
         Assert.False(scene.IsGameOver);
+        // The next layer takes a whole drag goal of its own: a rub of 1 leaves it on.
+        var rub = new PointerEventData(null) { delta = Vector2.right };
+        rub.hovered.Add(stain);
+        dragArea.OnDrag(rub);
+        Assert.True(stain.transform.Find("Layer2").gameObject.activeSelf);
         dragArea.OnDrag(data);
         Engine.Run(1f);
 
