@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -40,11 +41,15 @@ public class HelpButtonController : MonoBehaviour {
 
         galleryPanelController.Open(tutorialBeanList);
 
-        // Waits half a second after opening before jumping to the current tutorial page.
-        MonoInstance<CoroutineUtil>.Instance.Wait(0.5f, _ => {
-            // Treats the tutorial enum value as the page index, so the enum order must match the
-            // dictionary order.
-            galleryPanelController.CurrentIndex = (int)currentTutorial;
-        });
+        StartCoroutine(ShowTutorialPage(currentTutorial));
+    }
+
+    /// <summary>
+    /// Half a second after opening, in real time since the gallery holds timeScale at 0, jumps to
+    /// the current tutorial's page, its place in the dictionary's order that the list follows.
+    /// </summary>
+    private IEnumerator ShowTutorialPage(TutorialType currentTutorial) {
+        yield return new WaitForSecondsRealtime(0.5f);
+        galleryPanelController.CurrentIndex = Main.TutorialManager.TutorialBeanDict.Keys.ToList().IndexOf(currentTutorial);
     }
 }

@@ -213,6 +213,8 @@ public class PanelTests
     public void TheHelpButtonOpensTheTutorialGallery()
     {
         Game.Boot();
+        // The fitness round shows its tutorial on the first visit.
+        Game.LoadScene("MiniGameFitness");
         Transform help = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/Help")).transform;
         Engine.Step();
         var gallery = help.Find("Gallery").GetComponent<GalleryPanelController>();
@@ -224,10 +226,13 @@ public class PanelTests
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("1/24", amount.text);
         Assert.False(help.Find("Gallery/Container/Left").gameObject.activeSelf);
+        // Half a second on, with the time held, the gallery turns to the fitness tutorial's page.
+        Engine.Run(0.5f);
+        Assert.Equal("12/24", amount.text);
 
         help.Find("Gallery/Container/Right").SendMessage("OnClick");
-        Assert.Equal("2/24", amount.text);
-        Assert.Equal(1, Child<UICenterOnChild>(gallery, "Container/Items").centeredObject.GetComponent<GalleryItemController>().Index);
+        Assert.Equal("13/24", amount.text);
+        Assert.Equal(12, Child<UICenterOnChild>(gallery, "Container/Items").centeredObject.GetComponent<GalleryItemController>().Index);
         Assert.True(help.Find("Gallery/Container/Left").gameObject.activeSelf);
 
         gallery.Close();
