@@ -33,16 +33,22 @@ public class ItemTests
     private static int Amount(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item].Amount;
 
     [Fact]
-    public void ObtainingThePermanentKeyItemSwitchesItsBuffOn()
+    public void APermanentKeyItemBoughtAfterAnotherTradeSwitchesItsBuffOn()
     {
         Game.Boot();
-        PlayerMovement player = EnterRoom();
-        Assert.Equal(3.5f, player.agent.speed);
-
-        Lua.Run("ItemAmountChange('tool_item_superboots', 1)");
+        NpcController neng = Game.Meet("PlayerHouse", "neng");
+        Main.PlayerManager.Player.PlayerBean.Coin = 320;
+        Assert.Equal(3.5f, Main.PlayerManager.PlayerMovement.agent.speed);
+        foreach (string item in new[] { "food_item_bread", "tool_item_superboots" })
+        {
+            Game.Talk(neng, "Shop");
+            var shop = TradeTests.Panel<BuyItemController>();
+            TradeTests.ClickCell(shop, "npcSideGrid", item);
+            TradeTests.Trade(shop);
+        }
 
         Assert.True(Main.BuffManager.BuffBeanDict[BuffType.IncreaseMoveSpeed].IsHave);
-        Assert.Equal(3.5f * 1.5f, player.agent.speed);
+        Assert.Equal(3.5f * 1.5f, Main.PlayerManager.PlayerMovement.agent.speed);
     }
 
     [Fact]

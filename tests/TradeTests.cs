@@ -10,7 +10,7 @@ public class TradeTests
     /// The trade panel the conversation's reply opened, the only one; it is set up once the
     /// conversation is over.
     /// </summary>
-    private static T Panel<T>() where T : TradeItemController
+    internal static T Panel<T>() where T : TradeItemController
     {
         Engine.Step(2);
         return Assert.IsType<T>(Assert.Single(Main.UIManager.generalRoot.GetComponentsInChildren<TradeItemController>()));
@@ -21,7 +21,7 @@ public class TradeTests
 
     private static string NameOf(TradeItemCell cell) => cell.transform.Find("nameLabel").GetComponent<UILabel>().text;
 
-    private static void ClickCell(Component panel, string side, string itemName, int times = 1)
+    internal static void ClickCell(Component panel, string side, string itemName, int times = 1)
     {
         for (int i = 0; i < times; i++)
         {
@@ -30,7 +30,7 @@ public class TradeTests
         }
     }
 
-    private static void Trade(Component panel)
+    internal static void Trade(Component panel)
     {
         panel.transform.Find("tradeButton").SendMessage("OnClick");
         Engine.Run(1f);
@@ -54,7 +54,7 @@ public class TradeTests
         Game.Talk(neng, "Shop");
         var shop = Panel<BuyItemController>();
         Assert.True(Main.ClockManager.IsTimeStop);
-        Assert.Equal(new[] { "food_item_bread", "seed_item_tomato" }, Cells(shop, "npcSideGrid").Select(NameOf));
+        Assert.Equal(new[] { "tool_item_superboots", "food_item_bread", "seed_item_tomato" }, Cells(shop, "npcSideGrid").Select(NameOf));
         ClickCell(shop, "npcSideGrid", "food_item_bread", 2);
         Assert.Equal("40 -> 32", Text(shop, "priceLabel"));
         Trade(shop);

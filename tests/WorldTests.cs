@@ -42,13 +42,16 @@ public class WorldTests
         Assert.Same(Main.DayNightManager.daySkybox, RenderSettings.skybox);
         Assert.True(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestDay")).IsPlaying);
 
-        Skip(4);
+        // To 18:58:30; the tick lands on 19:00:00, where the day ends and every hour's action runs.
+        Skip(8.5 / 60);
         Assert.True(RenderSettings.fog);
         Assert.False(environment.dayGroup.activeSelf);
         Assert.True(environment.nightGroup.activeSelf);
         Assert.Same(Main.DayNightManager.nightSkybox, RenderSettings.skybox);
         Assert.Null(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestDay")));
         Assert.True(SoundManager.GetMusicAudio(Resources.Load<AudioClip>("Sounds/BGM/WestNight")).IsPlaying);
+
+        Skip(4);
         Assert.Equal("Night", Main.DayNightManager.dayLightColors.Single(light => light.gameObject.activeSelf).name);
         Engine.Run(1);
         float factor = Main.WeatherManager.GetWeatherFactor(clock.TodayWeather);
@@ -71,6 +74,14 @@ public class WorldTests
         Assert.Equal(Main.CharacterManager.PlayerMovement.gameObject, locator.target);
         Assert.Equal(1, locator.transform.childCount);
         Assert.Equal(0.8f, Main.WeatherManager.GetWeatherFactor(clock.TodayWeather));
+
+        // Outdoors on the next day without rain, the effect is gone.
+        for (int day = 0; day < 30 && clock.TodayWeather == Weather.Rain; day++)
+        {
+            Skip(24);
+        }
+        GoTo(SceneType.West);
+        Assert.False(Main.WeatherManager.weatherLocator);
     }
 
     [Fact]
