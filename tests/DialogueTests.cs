@@ -6,28 +6,13 @@ using Xunit;
 
 public class DialogueTests
 {
-    /// <summary>
-    /// The game's first scene (Login here, as after the splash), then the named scene holding a warp
-    /// portal, so the player spawns there and the NPCs of the hour are placed.
-    /// </summary>
-    private static void LoadSceneWithPortal(string sceneName)
-    {
-        Game.LoadScene("Login");
-        Game.LoadScene(sceneName, new Vector3(0, 0, -6));
-        Engine.Run(1.5f);
-    }
-
     private static NpcController Mom => Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == "mom");
-
-    private static ItemBean Item(string name) => Main.ItemManager.ItemPod.ItemBeanDict[name];
-
-    private static int Coin => Main.PlayerManager.Player.PlayerBean.Coin;
 
     [Fact]
     public void SayingGoodbyeToMomGivesHerFriendPointsAndShowsHerJoy()
     {
         Game.Boot();
-        LoadSceneWithPortal("PlayerLivingRoom");
+        Game.LoadSceneWithPortals("PlayerLivingRoom");
         NpcBean momBean = Mom.NpcBean;
         Assert.False(momBean.IsFriend);
 
@@ -46,7 +31,7 @@ public class DialogueTests
     {
         Game.Boot();
         NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
-        Item("tool_item_godspeech").Amount = 1;
+        TradeTests.Item("tool_item_godspeech").Amount = 1;
 
         Game.Talk(mom);
         Assert.False(Main.PlayerManager.PlayerCharacterController.playerModel.activeSelf);
@@ -85,14 +70,14 @@ public class DialogueTests
         Game.Talk(mom, "Mission");
         Assert.Equal("Come back when it's done.", Game.Line);
         Game.Continue();
-        Item("food_item_bread").Amount = 3;
+        TradeTests.Item("food_item_bread").Amount = 3;
         Game.Talk(mom, "Mission");
         Assert.Equal("Well done, young man! Thank you.", Game.Line);
         Game.Continue();
 
         Assert.Equal(QuestState.Success, quest.QuestState);
-        Assert.Equal(0, Item("food_item_bread").Amount);
-        Assert.Equal(500 + 100, Coin);
+        Assert.Equal(0, TradeTests.Item("food_item_bread").Amount);
+        Assert.Equal(500 + 100, TradeTests.Coin);
         Assert.Equal(5, mom.NpcBean.FriendPoint);
         Assert.Null(tracker.Find("quest_welcome_to_fs"));
     }
@@ -112,21 +97,21 @@ public class DialogueTests
 
         Main.ClockManager.TimeSkip(49);
         Engine.Run(1.5f);
-        Item("food_item_tomato").Amount = 3;
+        TradeTests.Item("food_item_tomato").Amount = 3;
         Game.Talk(mom, "Mission");
         Assert.Equal("Too late, I'm afraid. Never mind.", Game.Line);
         Game.Continue();
 
         Assert.Equal(QuestState.Success, Main.QuestManager.QuestPod.QuestBeanDict["quest_mom_3"].QuestState);
-        Assert.Equal(3, Item("food_item_tomato").Amount);
-        Assert.Equal(500, Coin);
+        Assert.Equal(3, TradeTests.Item("food_item_tomato").Amount);
+        Assert.Equal(500, TradeTests.Coin);
     }
 
     [Fact]
     public void MomLetsThePlayerGoOutside()
     {
         Game.Boot();
-        LoadSceneWithPortal("PlayerLivingRoom");
+        Game.LoadSceneWithPortals("PlayerLivingRoom");
 
         Game.Talk(Mom, "Can your son go out to play?");
         Engine.Run(3f);

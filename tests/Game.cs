@@ -83,6 +83,17 @@ public static class Game
     }
 
     /// <summary>
+    /// The game's first scene (Login here, as after the splash), then the named scene holding two warp
+    /// portals, so the player spawns at one and the NPCs of the hour are placed.
+    /// </summary>
+    public static void LoadSceneWithPortals(string sceneName)
+    {
+        LoadScene("Login");
+        LoadScene(sceneName, new Vector3(0, 0, -6), new Vector3(10, 0, -6));
+        Engine.Run(1.5f);
+    }
+
+    /// <summary>
     /// A press on the scene's ground at that point, which the ground forwards to the player: the player walks there.
     /// </summary>
     public static void ClickGround(Vector3 point)

@@ -30,8 +30,6 @@ public class ItemTests
         return item;
     }
 
-    private static int Amount(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item].Amount;
-
     [Fact]
     public void APermanentKeyItemBoughtAfterAnotherTradeSwitchesItsBuffOn()
     {
@@ -62,11 +60,11 @@ public class ItemTests
 
         letter.OnPointerClick(new PointerEventData(EventSystem.current));
         Engine.Run(0.2f);
-        Assert.Equal(0, Amount("key_item_letter"));
+        Assert.Equal(0, TradeTests.Item("key_item_letter").Amount);
         Engine.Run(3f);
 
         Assert.InRange(Vector3.Distance(player.transform.position, letter.transform.position), 0f, 1f);
-        Assert.Equal(1, Amount("key_item_letter"));
+        Assert.Equal(1, TradeTests.Item("key_item_letter").Amount);
         Assert.False(letter.gameObject.activeSelf);
         Assert.DoesNotContain(letter, Main.GT200Manager.ItemQuestControllerList);
     }

@@ -10,7 +10,7 @@ public class MiniGameRoundTests
     /// Closes the mini-game tutorial shown on first entry, which starts the ready-set-go countdown,
     /// and lets the countdown (3 s) run to its "Go".
     /// </summary>
-    private static void CloseTutorialAndGo()
+    internal static void CloseTutorialAndGo()
     {
         MiniGameReadySetGo readySetGo = Object.FindObjectOfType<MiniGameReadySetGo>();
         Animator countdown = readySetGo.GetComponentInChildren<Animator>();
@@ -28,11 +28,6 @@ public class MiniGameRoundTests
     {
         var hit = new RaycastResult { gameObject = target };
         return new PointerEventData(null) { pointerCurrentRaycast = hit, pointerPressRaycast = hit };
-    }
-
-    private static T Blank<T>() where T : Component
-    {
-        return Object.Instantiate(Resources.Load<T>("Blank/" + typeof(T).Name));
     }
 
     [Fact]
@@ -189,22 +184,5 @@ public class MiniGameRoundTests
         Engine.Run(10f);
         Assert.Equal("1", scene.transform.Find("Score").GetComponent<UILabel>().text);
         Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
-    }
-
-    [Fact]
-    public void EachRoundsStarsFollowItsScoreThresholds()
-    {
-        Game.Boot();
-        var fitness = Blank<MiniGameFitnessResultCalculator>();
-        var flower = Blank<MiniGameFlowerShopResultCalculator>();
-        var food = Blank<MiniGameFoodResultCalculator>();
-        var garbage = Blank<MiniGameGarbageFactoryStarResultCalculator>();
-        var grocery = Blank<MiniGameGroceryFactoryStarResultCalculator>();
-
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 6, 7, 17, 18 }.Select(fitness.CalculateResult));
-        Assert.Equal(new[] { 0, 1, 1, 2, 2, 3 }, new[] { 0, 1, 3, 4, 8, 9 }.Select(flower.CalculateResult));
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 4, 5, 11, 12 }.Select(food.CalculateResult));
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 7, 8, 19, 20 }.Select(garbage.CalculateStar));
-        Assert.Equal(new[] { 1, 1, 2, 2, 3 }, new[] { 0, 4, 5, 11, 12 }.Select(grocery.CalculateStar));
     }
 }

@@ -23,7 +23,7 @@ public class MiniGameTests
         Engine.Run(1f);
         Assert.Equal("MiniGameBacteria", SceneManager.GetActiveScene().name);
         Assert.Equal(8, Main.ClockManager.CurrentTime.Hour);
-        CloseTutorialAndGo();
+        MiniGameRoundTests.CloseTutorialAndGo();
         // Nothing is tapped: the round clock runs out with no score, one star.
         Engine.Run(25f);
 
@@ -53,7 +53,7 @@ public class MiniGameTests
             vertices = new[] { Vector3.zero, Vector3.right, Vector3.up },
             triangles = new[] { 0, 1, 2 }
         };
-        CloseTutorialAndGo();
+        MiniGameRoundTests.CloseTutorialAndGo();
         var stain = Object.FindObjectOfType<DirtyObjectController>().gameObject;
         var data = new PointerEventData(null) { delta = new Vector2(30, 40) };
         data.hovered.Add(stain);
@@ -84,7 +84,7 @@ public class MiniGameTests
         Game.Boot();
         Game.LoadScene("MiniGameBacteria");
         var scene = MonoInstance<MiniGameBacteriaSceneController>.Instance;
-        CloseTutorialAndGo();
+        MiniGameRoundTests.CloseTutorialAndGo();
         var germ = Object.FindObjectOfType<BacteriaController>();
         var tap = new PointerEventData(null) { pointerPressRaycast = new RaycastResult { gameObject = germ.gameObject } };
 
@@ -105,7 +105,7 @@ public class MiniGameTests
         Game.LoadScene("MiniGameExam");
         var scene = MonoInstance<MiniGameExamSceneController>.Instance;
         var clock = scene.GetComponentInChildren<MiniGameTimeController>();
-        CloseTutorialAndGo();
+        MiniGameRoundTests.CloseTutorialAndGo();
         Engine.Run(1f);
         ExamType[] pack = scene.transform.Find("Pack1").GetComponentsInChildren<ExamPaperComponent>()
             .OrderByDescending(paper => paper.transform.position.y).Select(paper => paper.type).ToArray();
@@ -134,17 +134,6 @@ public class MiniGameTests
         Engine.Step();
         Input.SetMouseButton(0, false);
         Engine.Step();
-    }
-
-    /// <summary>
-    /// Closes the mini-game tutorial shown on first entry, then lets the ready-set-go countdown (3 s)
-    /// run to its "Go".
-    /// </summary>
-    private static void CloseTutorialAndGo()
-    {
-        GameObject tutorial = Object.FindObjectOfType<TutorialViewController>().gameObject;
-        tutorial.transform.Find("closeButton").gameObject.SendMessage("OnClick");
-        Engine.Run(3.1f);
     }
 
     private static void PutPortalInLivingRoom(Scene scene)

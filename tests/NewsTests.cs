@@ -6,6 +6,7 @@ using System.Threading;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using Xunit;
+using static PanelTests;
 using Object = UnityEngine.Object;
 
 public class NewsTests
@@ -96,10 +97,5 @@ public class NewsTests
         var billboard = Object.Instantiate(Resources.Load<BillBoardController>("Prefabs/World/BillBoard"));
         Engine.Step(2);
         Assert.Contains(Child<MeshRenderer>(billboard, "meshRender").material.mainTexture, news.defaultBillBoardList.Select(b => b.texture2D));
-    }
-
-    private static T Child<T>(Component parent, string path) where T : Component
-    {
-        return parent.transform.Find(path).GetComponent<T>();
     }
 }

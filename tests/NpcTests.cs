@@ -9,17 +9,6 @@ using Object = UnityEngine.Object;
 
 public class NpcTests
 {
-    /// <summary>
-    /// The game's first scene (Login here, as after the splash), then the named scene holding two warp
-    /// portals, so the player spawns at one and the NPCs of the hour are placed.
-    /// </summary>
-    private static void LoadSceneWithPortals(string sceneName)
-    {
-        Game.LoadScene("Login");
-        Game.LoadScene(sceneName, new Vector3(0, 0, -6), new Vector3(10, 0, -6));
-        Engine.Run(1.5f);
-    }
-
     private static NpcController InScene(string npcName)
     {
         return Main.NpcManager.NpcControllerInSceneList.Find(npc => npc.name == npcName);
@@ -36,7 +25,7 @@ public class NpcTests
     public void ScheduledNpcsComeInTheirHoursAndWalkOffAfterwardsWhilePassersByWalk()
     {
         Game.Boot();
-        LoadSceneWithPortals("School");
+        Game.LoadSceneWithPortals("School");
 
         // 07:00: the sister's school hours (08-16) have not begun; Neng, scheduled elsewhere,
         // passes by from one portal to the other within a few seconds, then leaves.
@@ -71,7 +60,7 @@ public class NpcTests
     public void TalkingToAnNpcRunsItsConversationWithItsMarkerOffMeanwhile()
     {
         Game.Boot();
-        LoadSceneWithPortals("PlayerLivingRoom");
+        Game.LoadSceneWithPortals("PlayerLivingRoom");
         NpcController mom = InScene("mom");
         var marker = mom.transform.Find("TalkMarker").gameObject;
         var moodMarker = mom.transform.Find("FriendMarker").gameObject;
@@ -106,7 +95,7 @@ public class NpcTests
     public void ACompanionPlacedByHerScheduleStaysWhenHerHoursEnd()
     {
         Game.Boot();
-        LoadSceneWithPortals("School");
+        Game.LoadSceneWithPortals("School");
         // Her schedule places her at 08:00; another hour's batch passes before she is asked along.
         NextHour();
         NextHour(2);

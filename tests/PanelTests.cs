@@ -12,7 +12,7 @@ public class PanelTests
     /// The component on the object at a path under a panel: a blank prefab names each child after
     /// the field that holds it.
     /// </summary>
-    private static T Child<T>(Component parent, string path) where T : Component
+    internal static T Child<T>(Component parent, string path) where T : Component
     {
         return parent.transform.Find(path).GetComponent<T>();
     }

@@ -38,9 +38,9 @@ public class TradeTests
 
     private static string Text(Component panel, string label) => panel.transform.Find(label).GetComponent<UILabel>().text;
 
-    private static ItemBean Item(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item];
+    internal static ItemBean Item(string item) => Main.ItemManager.ItemPod.ItemBeanDict[item];
 
-    private static int Coin => Main.PlayerManager.Player.PlayerBean.Coin;
+    internal static int Coin => Main.PlayerManager.Player.PlayerBean.Coin;
 
     [Fact]
     public void TheShopChargesTheDiscountedPriceWhileTheDiscountCardIsHeld()
