@@ -80,6 +80,8 @@ public class DialogueTests
         Assert.Equal(500 + 100, TradeTests.Coin);
         Assert.Equal(5, mom.NpcBean.FriendPoint);
         Assert.Null(tracker.Find("quest_welcome_to_fs"));
+        // The help button is for new players: it goes once the welcome quest is done.
+        Assert.False(Main.UIManager.generalRoot.transform.Find("helpButton").gameObject.activeSelf);
     }
 
     [Fact]

@@ -222,37 +222,30 @@ public class PanelTests
         Game.Boot();
         // The fitness round shows its tutorial on the first visit.
         Game.LoadScene("MiniGameFitness");
-        Transform help = Object.Instantiate(Resources.Load<GameObject>("Prefabs/UI/Help")).transform;
-        Engine.Step();
-        var gallery = help.Find("Gallery").GetComponent<GalleryPanelController>();
-        UILabel amount = Child<UILabel>(gallery, "Container/Amount");
-        Assert.True(help.Find("HelpButton").gameObject.activeSelf);
+        Transform help = Main.UIManager.generalRoot.transform.Find("helpButton");
+        var gallery = help.Find("galleryPanelController").GetComponent<GalleryPanelController>();
+        UILabel amount = Child<UILabel>(gallery, "container/amountLabel");
+        Assert.True(help.gameObject.activeSelf);
 
-        help.Find("HelpButton").GetComponent<HelpButtonController>().OpenHelpPanel();
+        help.SendMessage("OnClick");
         Engine.Step();
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("1/24", amount.text);
-        Assert.False(help.Find("Gallery/Container/Left").gameObject.activeSelf);
+        Assert.False(Child<Transform>(gallery, "container/leftButton").gameObject.activeSelf);
         // Half a second on, with the time held, the gallery turns to the fitness tutorial's page.
         Engine.Run(0.5f);
         Assert.Equal("12/24", amount.text);
 
-        help.Find("Gallery/Container/Right").SendMessage("OnClick");
+        Child<Transform>(gallery, "container/rightButton").SendMessage("OnClick");
         Assert.Equal("13/24", amount.text);
-        Assert.Equal(12, Child<UICenterOnChild>(gallery, "Container/Items").centeredObject.GetComponent<GalleryItemController>().Index);
-        Assert.True(help.Find("Gallery/Container/Left").gameObject.activeSelf);
+        Assert.Equal(12, Child<UICenterOnChild>(gallery, "container/items").centeredObject.GetComponent<GalleryItemController>().Index);
+        Assert.True(Child<Transform>(gallery, "container/leftButton").gameObject.activeSelf);
 
-        gallery.Close();
+        Child<Transform>(gallery, "container/closeButton").SendMessage("OnClick");
         Engine.Step();
-        Assert.False(help.Find("Gallery/Container").gameObject.activeSelf);
+        Assert.False(Child<Transform>(gallery, "container").gameObject.activeSelf);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Main.UIManager.mainUIPanel.activeSelf);
-
-        QuestLog.SetQuestState("quest_welcome_to_fs", QuestState.Success);
-        DialogueManager.StartConversation("mom");
-        DialogueManager.StopConversation();
-        Engine.Step();
-        Assert.False(help.Find("HelpButton").gameObject.activeSelf);
     }
 
     [Fact]
