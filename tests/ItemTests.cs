@@ -98,14 +98,13 @@ public class ItemTests
         Game.Boot();
         EnterRoom();
 
-        Lua.Run("ItemAmountChange('food_item_bread', 3)");
-        Lua.Run("AddRemoveMoney(50)");
-        Engine.Step();
+        PutQuestItem(new Vector3(1, 0, 0), "ItemAmountChange('food_item_bread', 3); AddRemoveMoney(50)").OnPointerClick(new PointerEventData(EventSystem.current));
+        Engine.Run(1f);
         var toast = Main.UIManager.generalRoot.GetComponentInChildren<ToastController>();
         UILabel label = toast.transform.Find("label").GetComponent<UILabel>();
         Assert.Equal("Got [FF7900]food_item_bread[-] x3", label.text);
 
-        Engine.Run(2f);
+        Engine.Run(1f);
         Assert.Equal("Got [FF7900]food_item_bread[-] x3", label.text);
         Engine.Run(1f);
         Assert.Equal("Got [FFF468]coins[-] x50", label.text);
@@ -115,19 +114,20 @@ public class ItemTests
     }
 
     [Fact]
-    public void ThePlayersSpeedFollowsTheDebugMultiplierTheSlowestFollowerAndTheBuff()
+    public void ThePlayersSpeedFollowsTheSlowestFollowerAndTheBuff()
     {
         Game.Boot();
-        PlayerMovement player = EnterRoom();
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom", 25);
+        PlayerMovement player = Main.PlayerManager.PlayerMovement;
         Assert.Equal(3.5f, player.agent.speed);
 
-        Main.CharacterManager.DebugMovementSpeedMultiply.Value = 2f;
-        Assert.Equal(7f, player.agent.speed);
+        // Mom's errand takes the sister along, who walks slower.
+        Game.Talk(mom, "Mission");
+        Game.Continue();
+        Assert.Equal(3.5f * 0.8f, player.agent.speed);
 
-        Lua.Run("StartFollow('neng')");
-        Assert.Equal(7f * 3f, player.agent.speed);
-
-        Lua.Run("ItemAmountChange('tool_item_superboots', 1)");
-        Assert.Equal(7f * 3f * 1.5f, player.agent.speed);
+        PutQuestItem(new Vector3(2, 0, 0), "ItemAmountChange('tool_item_superboots', 1)").OnPointerClick(new PointerEventData(EventSystem.current));
+        Engine.Run(3f);
+        Assert.Equal(3.5f * 0.8f * 1.5f, player.agent.speed, 3);
     }
 }

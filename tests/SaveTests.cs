@@ -70,12 +70,15 @@ public class SaveTests
         Assert.False(confirm.activeSelf);
         Main.NavigationManager.IsSceneFading = false;
 
-        DialogueManager.StartConversation("mom");
+        NpcController mom = Game.Meet("PlayerLivingRoom", "mom");
+        Game.Talk(mom);
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step();
         Input.SetKey(KeyCode.Escape, false);
         Assert.False(confirm.activeSelf);
-        DialogueManager.StopConversation();
+        Game.Reply("Bye!");
+        // Entering the room saved; exiting saves again.
+        PlayerPrefs.DeleteKey("savedgame");
 
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step();

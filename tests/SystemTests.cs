@@ -95,7 +95,8 @@ public class SystemTests
     public void TheCodePanelSwitchesDebugModeOnAndTheHotkeysThenWork()
     {
         Game.Boot();
-        Game.LoadScene("PlayerLivingRoom");
+        Game.LoadScene("PlayerLivingRoom", Vector3.zero);
+        Engine.Run(1.5f);
         Transform settings = Main.UIManager.permanentRoot.transform.Find("SettingPanel/container");
         UIPanel panel = settings.Find("debugPanel").GetComponent<UIPanel>();
         int coin = Main.PlayerManager.Player.PlayerBean.Coin;
@@ -131,6 +132,6 @@ public class SystemTests
         Input.SetKey(KeyCode.Space, true);
         Engine.Step();
         Input.SetKey(KeyCode.Space, false);
-        Assert.Equal(10f, Main.CharacterManager.DebugMovementSpeedMultiply.Value);
+        Assert.Equal(3.5f * 10f, Main.PlayerManager.PlayerMovement.agent.speed);
     }
 }
