@@ -250,7 +250,7 @@ public class PanelTests
 
         QuestLog.SetQuestState("quest_welcome_to_fs", QuestState.Success);
         DialogueManager.StartConversation("mom");
-        DialogueManager.StopConversation();
+        DialogueManager.Instance.StopConversation();
         Engine.Step();
         Assert.False(help.Find("HelpButton").gameObject.activeSelf);
     }

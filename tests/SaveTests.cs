@@ -75,7 +75,7 @@ public class SaveTests
         Engine.Step();
         Input.SetKey(KeyCode.Escape, false);
         Assert.False(confirm.activeSelf);
-        DialogueManager.StopConversation();
+        DialogueManager.Instance.StopConversation();
 
         Input.SetKey(KeyCode.Escape, true);
         Engine.Step();

@@ -15,7 +15,6 @@ namespace EazyTools.SoundManager
         private static SoundManager instance;
         private static readonly Dictionary<int, Audio> audios = new Dictionary<int, Audio>();
 
-        public static float globalVolume { get; set; } = 1f;
         public static float globalMusicVolume { get; set; } = 1f;
         public static float globalSoundsVolume { get; set; } = 1f;
 

@@ -66,12 +66,6 @@ public class JSONObject
         }
     }
 
-    public bool IsArray => type == Type.ARRAY;
-
-    public bool IsObject => type == Type.OBJECT;
-
-    public bool IsNumber => type == Type.NUMBER;
-
     /// <summary>
     /// The named field of an object, or null when there is none.
     /// </summary>

@@ -15,7 +15,6 @@ public class UIButtonColor : UIWidgetContainer
     public Color hover = new Color(0.88f, 0.88f, 0.88f, 1f);
     public Color pressed = new Color(0.72f, 0.72f, 0.72f, 1f);
     public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
-    public float duration = 0.2f;
 
     protected Color mStartingColor;
     protected Color mDefaultColor;

@@ -3,14 +3,7 @@ using UnityEngine;
 
 public class UITexture : UIBasicSprite
 {
-    [SerializeField] private Texture mTexture;
     [SerializeField] private Rect mRect = new Rect(0f, 0f, 1f, 1f);
-
-    public Texture mainTexture
-    {
-        get { return mTexture; }
-        set { mTexture = value; }
-    }
 
     public Rect uvRect
     {

@@ -49,12 +49,6 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    public float tweenFactor
-    {
-        get { return mFactor; }
-        set { mFactor = Mathf.Clamp01(value); }
-    }
-
     private void Update()
     {
         float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -124,11 +118,6 @@ public abstract class UITweener : MonoBehaviour
         Play(true);
     }
 
-    public void PlayReverse()
-    {
-        Play(false);
-    }
-
     /// <summary>Plays from where it is towards the end (forward) or the start (a finished tween stays finished); the delay applies again.</summary>
     public void Play(bool forward)
     {
@@ -139,14 +128,6 @@ public abstract class UITweener : MonoBehaviour
         }
         mStarted = false;
         enabled = true;
-    }
-
-    /// <summary>Back to the start of the current direction, applied at once.</summary>
-    public void ResetToBeginning()
-    {
-        mStarted = false;
-        mFactor = mAmountPerDelta < 0f ? 1f : 0f;
-        Sample(mFactor, false);
     }
 
     public void Sample(float factor, bool isFinished)

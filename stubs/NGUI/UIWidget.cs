@@ -25,12 +25,6 @@ public class UIWidget : UIRect
         set { mColor.a = Mathf.Clamp01(value); }
     }
 
-    public int depth
-    {
-        get { return mDepth; }
-        set { mDepth = value; }
-    }
-
     public int width
     {
         get { return mWidth; }

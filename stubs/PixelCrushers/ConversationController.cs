@@ -39,8 +39,6 @@ namespace PixelCrushers.DialogueSystem
 
         public bool IsActive { get; private set; }
 
-        public Subtitle CurrentSubtitle => subtitle;
-
         private IDialogueUI UI => owner.DialogueUI;
 
         internal void Start()

@@ -38,8 +38,6 @@ namespace PixelCrushers.DialogueSystem
 
         public static bool IsConversationActive => Instance != null && Instance.IsConversationActive;
 
-        public static Transform CurrentActor => Instance != null ? Instance.CurrentActor : null;
-
         public static Transform CurrentConversant => Instance != null ? Instance.CurrentConversant : null;
 
         public static void StartConversation(string title, Transform actor = null, Transform conversant = null)
@@ -47,14 +45,6 @@ namespace PixelCrushers.DialogueSystem
             if (Instance != null)
             {
                 Instance.StartConversation(title, actor, conversant);
-            }
-        }
-
-        public static void StopConversation()
-        {
-            if (Instance != null)
-            {
-                Instance.StopConversation();
             }
         }
 
@@ -74,11 +64,6 @@ namespace PixelCrushers.DialogueSystem
         public static void AddLuaObserver(string luaExpression, LuaWatchFrequency frequency, LuaChangedDelegate luaChangedHandler)
         {
             LuaObservers.Add(new LuaWatchItem(luaExpression, frequency, luaChangedHandler));
-        }
-
-        public static void RemoveLuaObserver(string luaExpression, LuaWatchFrequency frequency, LuaChangedDelegate luaChangedHandler)
-        {
-            LuaObservers.RemoveAll(w => w.luaExpression == luaExpression && w.frequency == frequency && w.luaChanged == luaChangedHandler);
         }
 
         internal static void CheckLuaObservers(LuaWatchFrequency frequency)

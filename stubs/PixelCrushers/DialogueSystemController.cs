@@ -56,8 +56,6 @@ namespace PixelCrushers.DialogueSystem
 
         public bool IsConversationActive => ConversationController != null;
 
-        public Transform CurrentActor => currentActor;
-
         public Transform CurrentConversant => currentConversant;
 
         private void Awake()

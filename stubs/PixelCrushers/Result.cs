@@ -13,13 +13,8 @@ namespace PixelCrushers.DialogueSystem
 
         public bool HasReturnValue => luaResult.HasReturnValue;
         public string AsString => luaResult.AsString;
-        public int AsInt => luaResult.AsInt;
-        public float AsFloat => luaResult.AsFloat;
-        public bool AsBool => luaResult.AsBool;
 
         public static implicit operator Result(Lua.Result result) => new Result(result);
-
-        public static implicit operator Lua.Result(Result result) => result.luaResult;
 
         public override string ToString() => AsString;
     }

@@ -1,7 +1,6 @@
 // Stand-in for PixelCrushers.DialogueSystem.SequencerCommands.SequencerCommand: the base of a
 // sequence command, a component that starts as a Unity component does and ends with Stop().
 using System;
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 
@@ -29,11 +28,6 @@ namespace PixelCrushers.DialogueSystem.SequencerCommands
         protected string GetParameter(int i, string defaultValue = null)
         {
             return i < parameters.Length ? parameters[i] : defaultValue;
-        }
-
-        protected float GetParameterAsFloat(int i, float defaultValue = 0)
-        {
-            return float.TryParse(GetParameter(i), NumberStyles.Float, CultureInfo.InvariantCulture, out float f) ? f : defaultValue;
         }
 
         /// <summary>The object a parameter names: "speaker", "listener", "tag=Tag" (the first object with the tag), or a GameObject by name (inactive ones too).</summary>
