@@ -66,7 +66,7 @@ public class MiniGameTests
         dragArea.OnDrag(data);
         Assert.False(scene.IsGameOver);
         // The next layer takes a whole drag goal of its own: a rub of 1 leaves it on.
-        var rub = new PointerEventData(null) { delta = Vector2.right };
+        var rub = new PointerEventData(null) { delta = new Vector2(1, 0) };
         rub.hovered.Add(stain);
         dragArea.OnDrag(rub);
         Assert.True(stain.transform.Find("Layer2").gameObject.activeSelf);

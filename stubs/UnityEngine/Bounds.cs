@@ -15,30 +15,8 @@ namespace UnityEngine
             extents = size * 0.5f;
         }
 
-        public Vector3 size
-        {
-            get => extents * 2f;
-            set => extents = value * 0.5f;
-        }
-
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;
-
-        public bool Contains(Vector3 p) =>
-            p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y && p.z >= min.z && p.z <= max.z;
-
-        public void Encapsulate(Vector3 p)
-        {
-            Vector3 lo = Vector3.Min(min, p), hi = Vector3.Max(max, p);
-            center = (lo + hi) * 0.5f;
-            extents = (hi - lo) * 0.5f;
-        }
-
-        public void Encapsulate(Bounds b)
-        {
-            Encapsulate(b.min);
-            Encapsulate(b.max);
-        }
 
         /// <summary>Slab test; distance along the (normalized) ray to the entry point.</summary>
         public bool IntersectRay(Ray ray, out float distance)
@@ -67,8 +45,6 @@ namespace UnityEngine
             distance = Math.Max(tMin, 0f);
             return true;
         }
-
-        public bool IntersectRay(Ray ray) => IntersectRay(ray, out _);
 
         public override string ToString() => $"Center: {center}, Extents: {extents}";
     }

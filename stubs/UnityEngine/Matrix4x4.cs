@@ -7,12 +7,8 @@ namespace UnityEngine
         private Quaternion r;
         private Vector3 s;
 
-        public static Matrix4x4 identity => TRS(Vector3.zero, Quaternion.identity, Vector3.one);
-
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = pos, r = q, s = s };
 
         public Vector3 MultiplyPoint3x4(Vector3 p) => t + r * Vector3.Scale(s, p);
-
-        public Vector3 MultiplyPoint(Vector3 p) => MultiplyPoint3x4(p);
     }
 }
