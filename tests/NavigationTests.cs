@@ -156,7 +156,7 @@ public class NavigationTests
         Assert.True(NpcInScene("neng"));
         Assert.False(NpcInScene("mom"));
 
-        Main.NavigationManager.GetActiveSceneController().SendMessage("UnloadScene", null);
+        Main.NavigationManager.GetActiveSceneController().SendMessage("UnloadScene");
         Engine.Run(1f);
         Assert.Equal("PlayerLivingRoom", SceneManager.GetActiveScene().name);
         Assert.True(NpcInScene("mom"));
@@ -199,7 +199,7 @@ public class NavigationTests
         busStop.SendMessage("OnClick");
         Engine.Run(1f);
         Assert.Equal(0f, Time.timeScale);
-        LocationComponent[] buttons = Object.FindObjectOfType<BusStopMapPanelController>().GetComponentsInChildren<LocationComponent>(true);
+        LocationComponent[] buttons = Object.FindObjectOfType<BusStopMapPanelController>().gameObject.GetComponentsInChildren<LocationComponent>(true);
         Assert.False(System.Array.Find(buttons, b => b.TargetScene == SceneType.West).gameObject.activeSelf);
         System.Array.Find(buttons, b => b.TargetScene == SceneType.East).SendMessage("OnClick");
         Assert.Equal(1f, Time.timeScale);

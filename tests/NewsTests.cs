@@ -52,7 +52,7 @@ public class NewsTests
         using var server = new NewsServerPort(started: true);
         Game.Boot();
         NewsManager news = Main.NewsManager;
-        var badge = Main.UIManager.generalRoot.GetComponentInChildren<NewsNotificationComponent>(true);
+        var badge = Main.UIManager.generalRoot.gameObject.GetComponentInChildren<NewsNotificationComponent>(true);
         StepUntil(() => news.NewsPod != null && news.NewsPod.NewsDict.Values.Concat(news.NewsPod.BillboardDict.Values).All(n => n.texture2D != null));
 
         Assert.True(news.HasUpdateNews);
@@ -86,7 +86,7 @@ public class NewsTests
         using var server = new NewsServerPort(started: false);
         Game.Boot();
         NewsManager news = Main.NewsManager;
-        var badge = Main.UIManager.generalRoot.GetComponentInChildren<NewsNotificationComponent>(true);
+        var badge = Main.UIManager.generalRoot.gameObject.GetComponentInChildren<NewsNotificationComponent>(true);
         StepUntil(() => news.NewsPod != null);
         Engine.Step();
 

@@ -42,7 +42,7 @@ public class NpcTests
         // passes by from one portal to the other within a few seconds, then leaves.
         Assert.Null(InScene("sister"));
         NpcWalkController passerBy = MonoSingleton<WalkablePooling>.Instance
-            .GetComponentsInChildren<NpcWalkController>(true).Single(walker => walker.npcBean.Name == "neng");
+            .gameObject.GetComponentsInChildren<NpcWalkController>(true).Single(walker => walker.npcBean.Name == "neng");
         for (int i = 0; i < 44 && !passerBy.gameObject.activeSelf; i++)
         {
             Engine.Run(0.25f);

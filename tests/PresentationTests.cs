@@ -32,7 +32,8 @@ public class PresentationTests
     public void AWidgetTellsATapFromADoubleTapAndALongPress()
     {
         Game.Boot();
-        var uiCamera = new GameObject("UICamera", typeof(Camera), typeof(UICamera)).GetComponent<Camera>();
+        var uiCamera = new GameObject("UICamera").AddComponent<Camera>();
+        uiCamera.gameObject.AddComponent<UICamera>();
         uiCamera.orthographic = true;
         uiCamera.orthographicSize = Screen.height / 2f;
         uiCamera.transform.position = new Vector3(0, 0, -10);

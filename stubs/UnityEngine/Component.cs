@@ -51,52 +51,21 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => owner.GetComponent(type);
 
-        public Component GetComponent(string type) => owner.GetComponent(type);
-
-        public bool TryGetComponent<T>(out T component) => owner.TryGetComponent(out component);
-
-        public T[] GetComponents<T>() => owner.GetComponents<T>();
-
-        public Component[] GetComponents(Type type) => owner.GetComponents(type);
-
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>(false);
-
-        public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
-
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) => owner.GetComponentInChildren(type, includeInactive);
 
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>(false);
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive) => owner.GetComponentsInChildren<T>(includeInactive);
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result) => owner.GetComponentsInChildren(includeInactive, result);
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => owner.GetComponentsInChildren(type, includeInactive);
-
         public T GetComponentInParent<T>() => owner.GetComponentInParent<T>();
 
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) => owner.GetComponentsInParent<T>(includeInactive);
-
         public void SendMessage(string methodName) => owner.SendMessage(methodName);
-
-        public void SendMessage(string methodName, object value) => owner.SendMessage(methodName, value);
 
         public void SendMessage(string methodName, SendMessageOptions options) => owner.SendMessage(methodName, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options) => owner.SendMessage(methodName, value, options);
 
-        public void BroadcastMessage(string methodName) => owner.BroadcastMessage(methodName);
-
-        public void BroadcastMessage(string methodName, object parameter) => owner.BroadcastMessage(methodName, parameter);
-
         public void BroadcastMessage(string methodName, SendMessageOptions options) => owner.BroadcastMessage(methodName, options);
 
         public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) =>
             owner.BroadcastMessage(methodName, parameter, options);
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) =>
-            owner.SendMessageUpwards(methodName, value, options);
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => owner.SendMessageUpwards(methodName, options);
     }
 }

@@ -18,9 +18,7 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-        internal string methodName;
         internal object wait;
         internal int waitFrame;
         internal float waitUntil;
@@ -29,7 +27,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
             stack.Push(routine);
         }
 
@@ -95,29 +92,9 @@ namespace UnityEngine
         public override bool keepWaiting => !predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            this.predicate = predicate;
-        }
-
-        public override bool keepWaiting => predicate();
-    }
-
     public class AsyncOperation : YieldInstruction
     {
         private bool done;
-
-        public bool isDone => done;
-
-        public float progress => done ? 1f : 0f;
-
-        public bool allowSceneActivation { get; set; } = true;
-
-        public int priority { get; set; }
 
         public event Action<AsyncOperation> completed;
 
@@ -130,20 +107,10 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Runs coroutines and Invoke calls on Engine's frames.</summary>
+    /// <summary>Runs coroutines on Engine's frames.</summary>
     internal static class Scheduler
     {
-        private class Invocation
-        {
-            public MonoBehaviour owner;
-            public string method;
-            public float time;
-            public float repeat;
-            public bool cancelled;
-        }
-
         private static readonly List<Coroutine> running = new List<Coroutine>();
-        private static readonly List<Invocation> invokes = new List<Invocation>();
         private static bool inEndOfFrame;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator routine)
@@ -167,24 +134,6 @@ namespace UnityEngine
 
         internal static void StopAll(MonoBehaviour owner) => Stop(co => co.owner == (object)owner);
 
-        internal static void AddInvoke(MonoBehaviour owner, string method, float time, float repeat) =>
-            invokes.Add(new Invocation { owner = owner, method = method, time = Time.time + time, repeat = repeat });
-
-        internal static void CancelInvoke(MonoBehaviour owner, string method)
-        {
-            foreach (Invocation inv in invokes)
-            {
-                if (inv.owner == (object)owner && (method == null || inv.method == method))
-                {
-                    inv.cancelled = true;
-                }
-            }
-            invokes.RemoveAll(i => i.cancelled);
-        }
-
-        internal static bool IsInvoking(MonoBehaviour owner, string method) =>
-            invokes.Exists(i => !i.cancelled && i.owner == (object)owner && (method == null || i.method == method));
-
         internal static void Clear()
         {
             foreach (Coroutine co in running)
@@ -192,34 +141,11 @@ namespace UnityEngine
                 co.done = true;
             }
             running.Clear();
-            invokes.Clear();
         }
 
-        /// <summary>The phase after Update: Invoke calls that are due, then coroutines whose wait is over.</summary>
+        /// <summary>The phase after Update: coroutines whose wait is over.</summary>
         internal static void RunFramePhase()
         {
-            foreach (Invocation inv in invokes.ToArray())
-            {
-                if (inv.cancelled || !inv.owner)
-                {
-                    inv.cancelled = true;
-                    continue;
-                }
-                if (Time.time + 1e-5f < inv.time)
-                {
-                    continue;
-                }
-                if (inv.repeat > 0f)
-                {
-                    inv.time += inv.repeat;
-                }
-                else
-                {
-                    inv.cancelled = true;
-                }
-                Messages.Call(inv.owner, inv.method);
-            }
-            invokes.RemoveAll(i => i.cancelled);
             RunCoroutines(false);
         }
 

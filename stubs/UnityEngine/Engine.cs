@@ -86,7 +86,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>One frame each: Start for new components, FixedUpdate, Update, Invoke and coroutines, LateUpdate, end of frame, destroys.</summary>
+        /// <summary>One frame each: Start for new components, FixedUpdate, Update, coroutines, LateUpdate, end of frame, destroys.</summary>
         public static void Step(int frames = 1)
         {
             for (int i = 0; i < frames; i++)
@@ -306,7 +306,6 @@ namespace UnityEngine
             if (b is MonoBehaviour mb)
             {
                 Scheduler.StopAll(mb);
-                Scheduler.CancelInvoke(mb, null);
             }
         }
 

@@ -30,14 +30,6 @@ namespace UnityEngine
             }
         }
 
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
-        }
-
         public GameObject gameObject => this;
 
         public Transform transform => tr;
@@ -49,8 +41,6 @@ namespace UnityEngine
         public bool activeSelf => activeSelfFlag;
 
         public bool activeInHierarchy => activeSelfFlag && (tr.parent is null || tr.parent.gameObject.activeInHierarchy);
-
-        public Scene scene => new Scene(sceneData);
 
         internal bool IsLive => !isAsset && !destroyed;
 
@@ -116,40 +106,14 @@ namespace UnityEngine
         public Component GetComponent(Type type) =>
             components.FirstOrDefault(c => !c.destroyed && type.IsInstanceOfType(c));
 
-        public Component GetComponent(string type) =>
-            components.FirstOrDefault(c => !c.destroyed && (c.GetType().Name == type || c.GetType().FullName == type));
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() => components.Where(c => !c.destroyed).OfType<T>().ToArray();
-
-        public Component[] GetComponents(Type type) =>
-            components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
 
         public T GetComponentInChildren<T>() => GetComponentInChildren<T>(false);
 
         public T GetComponentInChildren<T>(bool includeInactive) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
 
-        public Component GetComponentInChildren(Type type, bool includeInactive = false) =>
-            InChildren(includeInactive).SelectMany(g => g.GetComponents(type)).FirstOrDefault();
-
-        public T[] GetComponentsInChildren<T>() => GetComponentsInChildren<T>(false);
-
         public T[] GetComponentsInChildren<T>(bool includeInactive) =>
             InChildren(includeInactive).SelectMany(g => g.GetComponents<T>()).ToArray();
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> result)
-        {
-            result.Clear();
-            result.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) =>
-            InChildren(includeInactive).SelectMany(g => g.GetComponents(type)).ToArray();
 
         public T GetComponentInParent<T>() => GetComponentsInParent<T>(true).FirstOrDefault();
 
@@ -211,8 +175,6 @@ namespace UnityEngine
 
         public void SendMessage(string methodName) => SendMessage(methodName, null, SendMessageOptions.RequireReceiver);
 
-        public void SendMessage(string methodName, object value) => SendMessage(methodName, value, SendMessageOptions.RequireReceiver);
-
         public void SendMessage(string methodName, SendMessageOptions options) => SendMessage(methodName, null, options);
 
         public void SendMessage(string methodName, object value, SendMessageOptions options)
@@ -242,20 +204,5 @@ namespace UnityEngine
                 Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
             }
         }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            bool received = false;
-            for (Transform t = tr; t != null; t = t.parent)
-            {
-                received |= t.gameObject.activeInHierarchy && Messages.Send(t.gameObject, methodName, value);
-            }
-            if (!received && options == SendMessageOptions.RequireReceiver)
-            {
-                Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, SendMessageOptions options) => SendMessageUpwards(methodName, null, options);
     }
 }

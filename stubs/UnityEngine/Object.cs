@@ -54,8 +54,6 @@ namespace UnityEngine
 
         public static Object Instantiate(Object original) => Instantiate(original, null, false);
 
-        public static Object Instantiate(Object original, Transform parent) => Instantiate(original, parent, false);
-
         public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
         {
             Object copy = Cloner.Clone(original, parent, instantiateInWorldSpace, null, null);
@@ -65,22 +63,13 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Cloner.Clone(original, null, true, position, rotation);
 
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent) =>
-            Cloner.Clone(original, parent, true, position, rotation);
-
         public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object =>
             (T)Instantiate((Object)original, parent, false);
 
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object =>
-            (T)Instantiate((Object)original, parent, worldPositionStays);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Instantiate((Object)original, position, rotation);
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object =>
-            (T)Instantiate((Object)original, position, rotation, parent);
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 
@@ -100,8 +89,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) => DestroyImmediate(obj);
-
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
@@ -116,8 +103,6 @@ namespace UnityEngine
         public static Object FindObjectOfType(Type type) => FindAll(type).FirstOrDefault();
 
         public static T[] FindObjectsOfType<T>() where T : Object => FindAll(typeof(T)).Cast<T>().ToArray();
-
-        public static Object[] FindObjectsOfType(Type type) => FindAll(type).ToArray();
 
         private static IEnumerable<Object> FindAll(Type type)
         {
