@@ -77,7 +77,7 @@ public class SystemTests
 
         // The timeline's credit clip starts.
         PlayableGraph graph = PlayableGraph.Create();
-        ScriptableObject.CreateInstance<EndScenePlayableAsset>().CreatePlayable(graph, end.gameObject);
+        ((EndScenePlayableAsset)ScriptableObject.CreateInstance(typeof(EndScenePlayableAsset))).CreatePlayable(graph, end.gameObject);
         graph.Play();
         Assert.True(end.transform.Find("Credit").gameObject.activeSelf);
         end.transform.Find("skipButton").gameObject.SendMessage("OnClick");

@@ -27,16 +27,7 @@ namespace UnityEngine
             }
         }
 
-        public static string temporaryCachePath => Path.GetTempPath();
-        public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-        public static bool isEditor => false;
-        public static bool isMobilePlatform => false;
         public static bool isPlaying => true;
-        public static string version { get; set; } = "1.0";
-        public static string productName { get; set; } = "Game";
-        public static string identifier { get; set; } = "com.example.game";
-        public static int targetFrameRate { get; set; } = -1;
-        public static bool runInBackground { get; set; }
 
         /// <summary>Set by whoever drives the engine; English by default.</summary>
         public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;

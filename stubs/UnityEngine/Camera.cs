@@ -13,11 +13,7 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; } = Color.black;
-        public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
 
         public float aspect
         {
@@ -25,16 +21,11 @@ namespace UnityEngine
             set => aspectOverride = value;
         }
 
-        public int pixelWidth => Screen.width;
-        public int pixelHeight => Screen.height;
-
         /// <summary>The first enabled, active camera tagged "MainCamera".</summary>
         public static Camera main => allCameras.FirstOrDefault(c => c.CompareTag("MainCamera"));
 
         public static Camera[] allCameras =>
             FindObjectsOfType<Camera>().Where(c => c.enabled && c.gameObject.activeInHierarchy).OrderBy(c => c.depth).ToArray();
-
-        public static int allCamerasCount => allCameras.Length;
 
         private float TanHalfFov => (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2f);
 
@@ -47,30 +38,11 @@ namespace UnityEngine
                 : new Vector3(nx * TanHalfFov * aspect * v.z, ny * TanHalfFov * v.z, v.z);
         }
 
-        private Vector3 LocalToViewport(Vector3 l)
-        {
-            float sx = orthographic ? orthographicSize * aspect : TanHalfFov * aspect * l.z;
-            float sy = orthographic ? orthographicSize : TanHalfFov * l.z;
-            return new Vector3((l.x / sx + 1f) / 2f, (l.y / sy + 1f) / 2f, l.z);
-        }
-
         private Vector3 ToWorld(Vector3 local) => transform.position + transform.rotation * local;
-        private Vector3 ToLocal(Vector3 world) => Quaternion.Inverse(transform.rotation) * (world - transform.position);
 
         public Vector3 ViewportToWorldPoint(Vector3 position) => ToWorld(ViewportToLocal(position));
-        public Vector3 WorldToViewportPoint(Vector3 position) => LocalToViewport(ToLocal(position));
-
-        public Vector3 ScreenToWorldPoint(Vector3 position) =>
-            ViewportToWorldPoint(new Vector3(position.x / Screen.width, position.y / Screen.height, position.z));
-
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = WorldToViewportPoint(position);
-            return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z);
-        }
 
         public Vector3 ScreenToViewportPoint(Vector3 position) => new Vector3(position.x / Screen.width, position.y / Screen.height, position.z);
-        public Vector3 ViewportToScreenPoint(Vector3 position) => new Vector3(position.x * Screen.width, position.y * Screen.height, position.z);
 
         public Ray ViewportPointToRay(Vector3 position)
         {

@@ -365,7 +365,7 @@ namespace UnityEngine
             return result;
         }
 
-        /// <summary>Calls a method by name with one argument or none (StartCoroutine(string), SendMessage).</summary>
+        /// <summary>Calls a method by name with one argument or none (SendMessage).</summary>
         internal static object Invoke(object target, string name, object value)
         {
             MethodInfo m = Pick(target.GetType(), name, value);

@@ -10,18 +10,6 @@ namespace UnityEngine
         ChineseTraditional, Unknown
     }
 
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16
-    }
-
     public enum TextureFormat
     {
         Alpha8 = 1,
@@ -32,45 +20,12 @@ namespace UnityEngine
         DXT5 = 12
     }
 
-    public enum FilterMode
-    {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
     public enum ForceMode
     {
         Force = 0,
         Impulse = 1,
         VelocityChange = 2,
         Acceleration = 5
-    }
-
-    public enum TouchPhase
-    {
-        Began,
-        Moved,
-        Stationary,
-        Ended,
-        Canceled
-    }
-
-    public enum ScreenOrientation
-    {
-        Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5
-    }
-
-    public enum CameraClearFlags
-    {
-        Skybox = 1,
-        SolidColor = 2,
-        Depth = 3,
-        Nothing = 4
     }
 
     public enum KeyCode

@@ -13,26 +13,7 @@ namespace UnityEngine
 
         public static Vector3 mousePosition { get; set; }
 
-        public static bool anyKey => held.Count > 0;
-
-        public static bool anyKeyDown
-        {
-            get
-            {
-                foreach (int f in downFrame.Values)
-                {
-                    if (f == Time.frameCount)
-                    {
-                        return true;
-                    }
-                }
-                return false;
-            }
-        }
-
         public static int touchCount => touchList.Count;
-
-        public static Touch[] touches => touchList.ToArray();
 
         public static Touch GetTouch(int index) => touchList[index];
 
@@ -80,11 +61,7 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 deltaPosition { get; set; }
-        public float deltaTime { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
     }
 }

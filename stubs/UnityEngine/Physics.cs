@@ -16,7 +16,6 @@ namespace UnityEngine
 
         public bool enabled { get; set; } = true;
         public bool isTrigger { get; set; }
-        public Rigidbody attachedRigidbody => GetComponentInParent<Rigidbody>();
 
         /// <summary>World-space axis-aligned bounds.</summary>
         public virtual Bounds bounds => new Bounds(transform.position, Vector3.zero);
@@ -73,12 +72,8 @@ namespace UnityEngine
     {
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
-        public float mass { get; set; } = 1f;
-        public float drag { get; set; }
-        public float angularDrag { get; set; } = 0.05f;
         public float maxAngularVelocity { get; set; } = 7f;
         public bool useGravity { get; set; } = true;
-        public bool isKinematic { get; set; }
 
         /// <summary>The density last given to SetDensity.</summary>
         public float Density { get; private set; }
@@ -86,35 +81,19 @@ namespace UnityEngine
         /// <summary>Forces given with AddForce, in order.</summary>
         public List<Vector3> Forces { get; } = new List<Vector3>();
 
-        /// <summary>Torques given with AddTorque or AddRelativeTorque, in order.</summary>
+        /// <summary>Torques given with AddRelativeTorque, in order.</summary>
         public List<Vector3> Torques { get; } = new List<Vector3>();
 
-        public Vector3 position
-        {
-            get => transform.position;
-            set => transform.position = value;
-        }
-
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => Forces.Add(force);
-        public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => Torques.Add(torque);
         public void AddRelativeTorque(Vector3 torque, ForceMode mode = ForceMode.Force) => Torques.Add(transform.rotation * torque);
         public void SetDensity(float density) => Density = density;
-        public void MovePosition(Vector3 position) => transform.position = position;
     }
 
     /// <summary>What OnCollisionEnter receives; the host or a test builds one from the other collider.</summary>
     public class Collision
     {
-        public Collision(Collider other)
-        {
-            collider = other;
-        }
-
         public Collider collider { get; }
         public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
-        public Vector3 relativeVelocity { get; set; }
     }
 
     public struct RaycastHit
@@ -124,30 +103,16 @@ namespace UnityEngine
         public Vector3 normal { get; set; }
         public float distance { get; set; }
         public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
-        public const int AllLayers = -1;
-        public const int IgnoreRaycastLayer = 1 << 2;
 
         private static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
-        public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Cast(ray, 0f, maxDistance, layerMask, out hitInfo);
-
-        public static bool Raycast(Ray ray, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Cast(ray, 0f, maxDistance, layerMask, out _);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Cast(new Ray(origin, direction), 0f, maxDistance, layerMask, out hitInfo);
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
-            Cast(new Ray(origin, direction), 0f, maxDistance, layerMask, out _);
 
         public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers) =>
             Cast(new Ray(origin, direction), radius, maxDistance, layerMask, out hitInfo);
@@ -228,16 +193,6 @@ namespace UnityEngine
             { "Player", 8 }, { "ToiletToolLocator", 12 }, { "Npc", 17 }
         };
 
-        public int value;
-
-        public static implicit operator int(LayerMask mask) => mask.value;
-        public static implicit operator LayerMask(int value) => new LayerMask { value = value };
-
         public static int NameToLayer(string layerName) => layerName != null && Layers.TryGetValue(layerName, out int l) ? l : -1;
-
-        public static string LayerToName(int layer) => Layers.FirstOrDefault(p => p.Value == layer).Key ?? "";
-
-        public static int GetMask(params string[] layerNames) =>
-            layerNames.Select(NameToLayer).Where(l => l >= 0).Aggregate(0, (m, l) => m | (1 << l));
     }
 }

@@ -60,8 +60,6 @@ namespace UnityEngine
             });
         }
 
-        public static Object[] LoadAll(string path) => LoadAll(path, typeof(Object));
-
         public static T[] LoadAll<T>(string path) where T : Object => LoadAll(path, typeof(T)).OfType<T>().ToArray();
 
         /// <summary>What exists under that folder (not its subfolders), or the one file at that path.</summary>
@@ -72,16 +70,6 @@ namespace UnityEngine
                 ? Directory.GetFiles(dir).Where(f => !f.EndsWith(".meta")).Select(f => path.TrimEnd('/') + "/" + Path.GetFileNameWithoutExtension(f))
                 : FindFile(path) != null ? new[] { path } : new string[0];
             return names.Distinct().Select(n => Load(n, systemTypeInstance)).Where(o => o != null && systemTypeInstance.IsInstanceOfType(o)).ToArray();
-        }
-
-        /// <summary>Every live object of that type, inactive ones included.</summary>
-        public static Object[] FindObjectsOfTypeAll(Type type) =>
-            Engine.LiveObjects().SelectMany(g => new Object[] { g }.Concat(g.components)).Where(o => o && type.IsInstanceOfType(o)).ToArray();
-
-        public static T[] FindObjectsOfTypeAll<T>() where T : Object => FindObjectsOfTypeAll(typeof(T)).OfType<T>().ToArray();
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
         }
 
         internal static void ClearCache() => cache.Clear();

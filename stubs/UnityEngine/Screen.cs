@@ -6,7 +6,6 @@ namespace UnityEngine
         public static int width { get; set; } = 1920;
         public static int height { get; set; } = 1080;
         public static float dpi { get; set; } = 96f;
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
     }
 
     public static class SystemInfo

@@ -23,10 +23,6 @@ namespace UnityEngine
 
         public string text => Encoding.UTF8.GetString(data).TrimStart('\uFEFF');
 
-        public byte[] bytes => data;
-
-        public long dataSize => data.Length;
-
         public override string ToString() => text;
     }
 }

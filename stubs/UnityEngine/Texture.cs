@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public virtual int width { get; set; }
         public virtual int height { get; set; }
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
     }
 
     public class Texture2D : Texture
@@ -49,12 +48,6 @@ namespace UnityEngine
 
         private Color[] Pixels => pixels ??= new Color[Math.Max(0, width * height)];
 
-        public Color GetPixel(int x, int y) => Pixels[y * width + x];
-
-        public void SetPixel(int x, int y, Color color) => Pixels[y * width + x] = color;
-
-        public Color[] GetPixels() => (Color[])Pixels.Clone();
-
         public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
         {
             var block = new Color[blockWidth * blockHeight];
@@ -70,10 +63,6 @@ namespace UnityEngine
         public void Apply()
         {
         }
-
-        public void Apply(bool updateMipmaps)
-        {
-        }
     }
 
     public class Sprite : Object
@@ -83,7 +72,6 @@ namespace UnityEngine
         public Rect textureRect => rect;
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; } = 100f;
-        public Bounds bounds => new Bounds(Vector3.zero, new Vector3(rect.width / pixelsPerUnit, rect.height / pixelsPerUnit, 0f));
 
         public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f) =>
             new Sprite { texture = texture, rect = rect, pivot = pivot, pixelsPerUnit = pixelsPerUnit, name = texture?.name };

@@ -13,23 +13,9 @@ namespace UnityEngine
 
         public static float timeScale { get; set; } = 1f;
 
-        public static float fixedDeltaTime
-        {
-            get => Engine.FixedStep;
-            set => Engine.FixedStep = value;
-        }
-
-        public static float fixedTime => time;
-
-        public static float smoothDeltaTime => deltaTime;
-
         public static int frameCount { get; private set; }
 
         public static float realtimeSinceStartup => unscaledTime;
-
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-
-        private static float levelLoadTime;
 
         internal static void Advance(float step)
         {
@@ -40,11 +26,9 @@ namespace UnityEngine
             time += deltaTime;
         }
 
-        internal static void MarkLevelLoad() => levelLoadTime = time;
-
         internal static void ResetClock()
         {
-            time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0f;
+            time = deltaTime = unscaledTime = unscaledDeltaTime = 0f;
             timeScale = 1f;
             frameCount = 0;
         }

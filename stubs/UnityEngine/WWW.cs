@@ -18,10 +18,6 @@ namespace UnityEngine
         {
         }
 
-        public WWW(string url, byte[] postData) : this(url, postData, null)
-        {
-        }
-
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             this.url = url;
@@ -30,7 +26,6 @@ namespace UnityEngine
 
         public string url { get; }
         public bool isDone => task.IsCompleted;
-        public float progress => isDone ? 1f : 0f;
         public string error { get; private set; }
         public Dictionary<string, string> responseHeaders { get; } = new Dictionary<string, string>();
         public override bool keepWaiting => !isDone;

@@ -104,7 +104,6 @@ namespace UnityEngine.SceneManagement
             }
             loaded.Add(data);
             loading = data;
-            Time.MarkLevelLoad();
             try
             {
                 Messages.Run(() => Engine.RaiseSceneLoading(new Scene(data)));

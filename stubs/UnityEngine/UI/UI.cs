@@ -7,11 +7,9 @@ namespace UnityEngine.UI
 
     public class Slider : Behaviour
     {
-        public float value { get; set; }
     }
 
     public class Text : Behaviour
     {
-        public string text { get; set; } = "";
     }
 }
