@@ -60,7 +60,7 @@ public class ItemTests
         Engine.Step(2);
         Assert.Contains(letter, Main.GT200Manager.ItemQuestControllerList);
 
-        letter.OnPointerClick(new PointerEventData(EventSystem.current));
+        letter.OnPointerClick(new PointerEventData(null));
         Engine.Run(0.2f);
         Assert.Equal(0, Amount("key_item_letter"));
         Engine.Run(3f);
@@ -88,7 +88,7 @@ public class ItemTests
         Assert.Equal(player.transform.position + Vector3.up * 3f, arrow.position);
         Assert.Equal(90f, arrow.eulerAngles.y, 1);
 
-        near.OnPointerClick(new PointerEventData(EventSystem.current));
+        near.OnPointerClick(new PointerEventData(null));
         Engine.Run(3f);
         Vector3 toFar = far.transform.position - player.transform.position;
         Assert.Equal(Quaternion.LookRotation(new Vector3(toFar.x, 0, toFar.z)).eulerAngles.y, arrow.eulerAngles.y, 1);

@@ -17,18 +17,13 @@ namespace UnityEngine
         private float sentUntil;
 
         public float speed { get; set; } = 1f;
-        public bool applyRootMotion { get; set; }
         public RuntimeAnimatorController runtimeAnimatorController { get; set; }
 
         /// <summary>The state last given to Play.</summary>
         public string CurrentStateName => stateName;
 
-        public static int StringToHash(string name) => name == null ? 0 : name.GetHashCode();
-
         public void SetBool(string name, bool value) => parameters[name] = value;
-        public bool GetBool(string name) => parameters.TryGetValue(name, out object v) && v is bool b && b;
         public void SetFloat(string name, float value) => parameters[name] = value;
-        public float GetFloat(string name) => parameters.TryGetValue(name, out object v) && v is float f ? f : 0f;
         public void SetInteger(string name, int value) => parameters[name] = value;
         public int GetInteger(string name) => parameters.TryGetValue(name, out object v) && v is int i ? i : 0;
         public void SetTrigger(string name) => triggers.Add(name);
@@ -42,18 +37,6 @@ namespace UnityEngine
             this.stateName = stateName;
             stateStart = Time.time - normalizedTime * StateLength(stateName) / Math.Max(speed, 1e-4f);
             sentUntil = StateTime - 1e-4f;
-        }
-
-        public void Rebind()
-        {
-            parameters.Clear();
-            triggers.Clear();
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            float length = StateLength(stateName);
-            return new AnimatorStateInfo(stateName, length, (Time.time - stateStart) * speed / length);
         }
 
         private float StateTime => (Time.time - stateStart) * speed;
@@ -89,23 +72,6 @@ namespace UnityEngine
         }
     }
 
-    public struct AnimatorStateInfo
-    {
-        private readonly string stateName;
-
-        public AnimatorStateInfo(string stateName, float length, float normalizedTime)
-        {
-            this.stateName = stateName;
-            this.length = length;
-            this.normalizedTime = normalizedTime;
-        }
-
-        public float length { get; }
-        public float normalizedTime { get; }
-        public int shortNameHash => Animator.StringToHash(stateName);
-        public bool IsName(string name) => name == stateName || (stateName != null && name.EndsWith("." + stateName));
-    }
-
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
@@ -114,7 +80,6 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public float frameRate { get; set; } = 60f;
         public AnimationEvent[] events { get; set; } = new AnimationEvent[0];
 
         public void AddEvent(AnimationEvent evt) => events = events.Append(evt).OrderBy(e => e.time).ToArray();
@@ -135,22 +100,6 @@ namespace UnityEngine
     {
         public float time;
         public float value;
-        public float inTangent;
-        public float outTangent;
-
-        public Keyframe(float time, float value)
-        {
-            this.time = time;
-            this.value = value;
-            inTangent = 0f;
-            outTangent = 0f;
-        }
-
-        public Keyframe(float time, float value, float inTangent, float outTangent) : this(time, value)
-        {
-            this.inTangent = inTangent;
-            this.outTangent = outTangent;
-        }
     }
 
     [Serializable]
@@ -165,25 +114,6 @@ namespace UnityEngine
 
         public AnimationCurve() : this(new Keyframe[0])
         {
-        }
-
-        public int length => keys.Length;
-
-        public Keyframe this[int index] => keys[index];
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd) =>
-            Linear(timeStart, valueStart, timeEnd, valueEnd);
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value) =>
-            Linear(timeStart, value, timeEnd, value);
-
-        public int AddKey(float time, float value)
-        {
-            keys = keys.Append(new Keyframe(time, value)).OrderBy(k => k.time).ToArray();
-            return Array.FindIndex(keys, k => k.time == time);
         }
 
         /// <summary>Linear between keys; the end values hold outside them.</summary>

@@ -18,18 +18,7 @@ namespace UnityEngine
             this.shader = shader;
         }
 
-        public Material(Material source)
-        {
-            name = source.name;
-            shader = source.shader;
-            colors = new Dictionary<string, Color>(source.colors);
-            floats = new Dictionary<string, float>(source.floats);
-            textures = new Dictionary<string, Texture>(source.textures);
-            renderQueue = source.renderQueue;
-        }
-
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
 
         public Color color
         {
@@ -44,22 +33,11 @@ namespace UnityEngine
         }
 
         public void SetColor(string name, Color value) => colors[name] = value;
-        public void SetColor(int nameID, Color value) => SetColor(Shader.IDToName(nameID), value);
         public Color GetColor(string name) => colors.TryGetValue(name, out Color c) ? c : Color.white;
-        public Color GetColor(int nameID) => GetColor(Shader.IDToName(nameID));
         public void SetFloat(string name, float value) => floats[name] = value;
         public void SetFloat(int nameID, float value) => SetFloat(Shader.IDToName(nameID), value);
-        public float GetFloat(string name) => floats.TryGetValue(name, out float f) ? f : 0f;
-        public float GetFloat(int nameID) => GetFloat(Shader.IDToName(nameID));
-        public void SetInt(string name, int value) => SetFloat(name, value);
-        public int GetInt(string name) => (int)GetFloat(name);
         public void SetTexture(string name, Texture value) => textures[name] = value;
-        public void SetTexture(int nameID, Texture value) => SetTexture(Shader.IDToName(nameID), value);
         public Texture GetTexture(string name) => textures.TryGetValue(name, out Texture t) ? t : null;
-        public Texture GetTexture(int nameID) => GetTexture(Shader.IDToName(nameID));
-
-        public bool HasProperty(string name) =>
-            colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name);
     }
 
     public class Shader : Object

@@ -6,14 +6,7 @@ namespace UnityEngine
     {
         private Material[] mats;
 
-        public bool enabled { get; set; } = true;
-        public bool isVisible => enabled && gameObject.activeInHierarchy;
         public string sortingLayerName { get; set; } = "Default";
-        public int sortingOrder { get; set; }
-        public bool receiveShadows { get; set; } = true;
-
-        /// <summary>A unit box at the object's position, scaled by its world scale.</summary>
-        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
 
         public Material[] materials
         {
@@ -23,12 +16,6 @@ namespace UnityEngine
                 return mats;
             }
             set => mats = value;
-        }
-
-        public Material[] sharedMaterials
-        {
-            get => materials;
-            set => materials = value;
         }
 
         public Material material
@@ -42,12 +29,6 @@ namespace UnityEngine
                 }
                 mats[0] = value;
             }
-        }
-
-        public Material sharedMaterial
-        {
-            get => material;
-            set => material = value;
         }
     }
 
@@ -75,18 +56,11 @@ namespace UnityEngine
             get => meshValue ??= new Mesh { name = name };
             set => meshValue = value;
         }
-
-        public Mesh sharedMesh
-        {
-            get => meshValue;
-            set => meshValue = value;
-        }
     }
 
     public class Mesh : Object
     {
         public Vector3[] vertices { get; set; } = new Vector3[0];
         public int[] triangles { get; set; } = new int[0];
-        public int vertexCount => vertices.Length;
     }
 }

@@ -13,22 +13,14 @@ namespace UnityEngine.AI
         public float acceleration { get; set; } = 8f;
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-        public float baseOffset { get; set; }
-        public bool autoBraking { get; set; } = true;
         public bool updatePosition { get; set; } = true;
         public bool updateRotation { get; set; } = true;
         public bool isStopped { get; set; }
-        public int avoidancePriority { get; set; } = 50;
         public bool hasPath { get; private set; }
-        public bool pathPending => false;
         public NavMeshPathStatus pathStatus => NavMeshPathStatus.PathComplete;
         public bool isOnNavMesh => enabled && gameObject.activeInHierarchy;
         public Vector3 velocity { get; set; }
         public Vector3 desiredVelocity { get; private set; }
-        public Vector3 nextPosition => transform.position;
-
-        public float remainingDistance => hasPath ? Vector3.Distance(transform.position, target) : 0f;
 
         public Vector3 destination
         {
@@ -43,32 +35,6 @@ namespace UnityEngine.AI
             NavMeshAgentRunner.Track(this);
             return true;
         }
-
-        public void ResetPath()
-        {
-            hasPath = false;
-            velocity = Vector3.zero;
-            desiredVelocity = Vector3.zero;
-        }
-
-        public bool Warp(Vector3 newPosition)
-        {
-            transform.position = newPosition;
-            ResetPath();
-            return true;
-        }
-
-        public bool CalculatePath(Vector3 targetPosition, NavMeshPath path)
-        {
-            path.corners = new[] { transform.position, targetPosition };
-            path.status = NavMeshPathStatus.PathComplete;
-            return true;
-        }
-
-        public bool SetPath(NavMeshPath path) =>
-            path.corners.Length > 0 && SetDestination(path.corners[path.corners.Length - 1]);
-
-        public void Move(Vector3 offset) => transform.position += offset;
 
         /// <summary>One frame of straight-line walking.</summary>
         internal void Step(float deltaTime)
@@ -143,18 +109,10 @@ namespace UnityEngine.AI
     public class NavMeshObstacle : Behaviour
     {
         public bool carving { get; set; }
-        public Vector3 center { get; set; }
-        public Vector3 size { get; set; } = Vector3.one;
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
     }
 
     public class NavMeshPath
     {
-        public Vector3[] corners { get; internal set; } = new Vector3[0];
-        public NavMeshPathStatus status { get; internal set; } = NavMeshPathStatus.PathInvalid;
-
-        public void ClearCorners() => corners = new Vector3[0];
     }
 
     public enum NavMeshPathStatus
@@ -162,24 +120,5 @@ namespace UnityEngine.AI
         PathComplete = 0,
         PathPartial = 1,
         PathInvalid = 2
-    }
-
-    public struct NavMeshHit
-    {
-        public Vector3 position { get; set; }
-        public float distance { get; set; }
-        public bool hit { get; set; }
-    }
-
-    public static class NavMesh
-    {
-        public const int AllAreas = -1;
-
-        /// <summary>Every point is on the mesh: the hit is the point itself.</summary>
-        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
-        {
-            hit = new NavMeshHit { position = sourcePosition, hit = true };
-            return true;
-        }
     }
 }

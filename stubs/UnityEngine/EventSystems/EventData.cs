@@ -7,8 +7,6 @@ namespace UnityEngine.EventSystems
     {
         public bool used { get; private set; }
 
-        public void Use() => used = true;
-
         public void Reset() => used = false;
     }
 
@@ -17,64 +15,32 @@ namespace UnityEngine.EventSystems
         public BaseEventData(EventSystem eventSystem)
         {
         }
-
-        public GameObject selectedObject { get; set; }
     }
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton
-        {
-            Left = 0,
-            Right = 1,
-            Middle = 2
-        }
-
         public PointerEventData(EventSystem eventSystem) : base(eventSystem)
         {
         }
 
         public List<GameObject> hovered = new List<GameObject>();
         public GameObject pointerEnter { get; set; }
-        public GameObject pointerPress { get; set; }
-        public GameObject pointerDrag { get; set; }
         public RaycastResult pointerCurrentRaycast { get; set; }
         public RaycastResult pointerPressRaycast { get; set; }
         public int pointerId { get; set; }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
-        public Vector2 pressPosition { get; set; }
-        public float clickTime { get; set; }
-        public int clickCount { get; set; }
-        public bool eligibleForClick { get; set; }
-        public bool dragging { get; set; }
-        public InputButton button { get; set; }
     }
 
     public struct RaycastResult
     {
         public GameObject gameObject { get; set; }
-        public float distance;
         public Vector3 worldPosition;
-        public Vector3 worldNormal;
-        public Vector2 screenPosition;
-        public int sortingLayer;
-        public int sortingOrder;
-
-        public bool isValid => gameObject != null;
     }
 
-    /// <summary>Only what the events name; no input module, no raycasting.</summary>
+    /// <summary>Only the type the events' constructors name; no input module, no raycasting.</summary>
     public class EventSystem : Behaviour
     {
-        public static EventSystem current { get; set; }
-        public GameObject currentSelectedGameObject { get; private set; }
-
-        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
-
-        public bool IsPointerOverGameObject() => false;
-
-        public bool IsPointerOverGameObject(int pointerId) => false;
     }
 
     public interface IEventSystemHandler

@@ -6,7 +6,6 @@ namespace UnityEngine.Playables
 {
     public interface IPlayable
     {
-        Playable GetHandle();
     }
 
     public interface IPlayableBehaviour
@@ -59,13 +58,10 @@ namespace UnityEngine.Playables
     public abstract class PlayableAsset : ScriptableObject
     {
         public abstract Playable CreatePlayable(PlayableGraph graph, GameObject owner);
-
-        public virtual double duration => double.PositiveInfinity;
     }
 
     public struct FrameData
     {
-        public ulong frameId { get; set; }
         public float deltaTime { get; set; }
         public float weight { get; set; }
         public float effectiveSpeed { get; set; }
@@ -81,14 +77,6 @@ namespace UnityEngine.Playables
 
         internal IPlayableBehaviour Behaviour { get; }
         internal PlayableGraph Graph { get; }
-
-        public static Playable Null => default;
-
-        public bool IsValid() => Behaviour != null;
-
-        public Playable GetHandle() => this;
-
-        public PlayableGraph GetGraph() => Graph;
     }
 
     public struct ScriptPlayable<T> : IPlayable where T : class, IPlayableBehaviour, new()
@@ -107,10 +95,6 @@ namespace UnityEngine.Playables
             playable.handle.Behaviour.OnPlayableCreate(playable.handle);
             return playable;
         }
-
-        public T GetBehaviour() => (T)handle.Behaviour;
-
-        public Playable GetHandle() => handle;
 
         public static implicit operator Playable(ScriptPlayable<T> playable) => playable.handle;
     }
@@ -132,14 +116,6 @@ namespace UnityEngine.Playables
 
         internal void Add(Playable playable) => data?.Playables.Add(playable);
 
-        public bool IsValid() => data != null;
-
-        public bool IsPlaying() => data != null && data.Playing;
-
-        public int GetRootPlayableCount() => List.Count;
-
-        public Playable GetRootPlayable(int index) => List[index];
-
         public void Play()
         {
             if (data != null)
@@ -152,28 +128,6 @@ namespace UnityEngine.Playables
                 p.Behaviour.OnGraphStart(p);
                 p.Behaviour.OnBehaviourPlay(p, info);
             }
-        }
-
-        public void Stop()
-        {
-            if (data != null)
-            {
-                data.Playing = false;
-            }
-            foreach (Playable p in List.ToArray())
-            {
-                p.Behaviour.OnBehaviourPause(p, default);
-                p.Behaviour.OnGraphStop(p);
-            }
-        }
-
-        public void Destroy()
-        {
-            foreach (Playable p in List.ToArray())
-            {
-                p.Behaviour.OnPlayableDestroy(p);
-            }
-            data?.Playables.Clear();
         }
     }
 }
