@@ -58,7 +58,7 @@ public class ItemTests
         Engine.Step(2);
         Assert.Contains(letter, Main.GT200Manager.ItemQuestControllerList);
 
-        letter.OnPointerClick(new PointerEventData(EventSystem.current));
+        letter.OnPointerClick(new PointerEventData(null));
         Engine.Run(0.2f);
         Assert.Equal(0, TradeTests.Item("key_item_letter").Amount);
         Engine.Run(3f);
@@ -86,7 +86,7 @@ public class ItemTests
         Assert.Equal(player.transform.position + Vector3.up * 3f, arrow.position);
         Assert.Equal(90f, arrow.eulerAngles.y, 1);
 
-        near.OnPointerClick(new PointerEventData(EventSystem.current));
+        near.OnPointerClick(new PointerEventData(null));
         Engine.Run(3f);
         Vector3 toFar = far.transform.position - player.transform.position;
         Assert.Equal(Quaternion.LookRotation(new Vector3(toFar.x, 0, toFar.z)).eulerAngles.y, arrow.eulerAngles.y, 1);
@@ -98,7 +98,7 @@ public class ItemTests
         Game.Boot();
         EnterRoom();
 
-        PutQuestItem(new Vector3(1, 0, 0), "ItemAmountChange('food_item_bread', 3); AddRemoveMoney(50)").OnPointerClick(new PointerEventData(EventSystem.current));
+        PutQuestItem(new Vector3(1, 0, 0), "ItemAmountChange('food_item_bread', 3); AddRemoveMoney(50)").OnPointerClick(new PointerEventData(null));
         Engine.Run(1f);
         var toast = Main.UIManager.generalRoot.GetComponentInChildren<ToastController>();
         UILabel label = toast.transform.Find("label").GetComponent<UILabel>();
@@ -126,7 +126,7 @@ public class ItemTests
         Game.Continue();
         Assert.Equal(3.5f * 0.8f, player.agent.speed);
 
-        PutQuestItem(new Vector3(2, 0, 0), "ItemAmountChange('tool_item_superboots', 1)").OnPointerClick(new PointerEventData(EventSystem.current));
+        PutQuestItem(new Vector3(2, 0, 0), "ItemAmountChange('tool_item_superboots', 1)").OnPointerClick(new PointerEventData(null));
         Engine.Run(3f);
         Assert.Equal(3.5f * 0.8f * 1.5f, player.agent.speed, 3);
     }
