@@ -100,11 +100,8 @@ public class NpcController : InteractableObject {
     }
 
     player.GetComponent<CharacterAnimationController>().PlayAnimationTalking();
-    // The dialogue camera's target is the current conversant; a scene without a main camera has none.
-    var mainCamera = MonoInstance<CameraUtil>.Instance.MainCamera;
-    if (mainCamera) {
-      mainCamera.GetComponent<CameraSequenceController>().SetTarget(gameObject);
-    }
+    // The dialogue camera's target is the current conversant.
+    MonoInstance<CameraUtil>.Instance.MainCamera.GetComponent<CameraSequenceController>().SetTarget(gameObject);
     conversationTrigger.OnUse();
 
     // Saves before the conversation runs; OnFinished saves again afterwards.
