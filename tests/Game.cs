@@ -104,14 +104,22 @@ public static class Game
     }
 
     /// <summary>
-    /// A room with a portal to arrive at, where the player (with the main camera) spawns; some hours on,
-    /// the character's schedule has put them there. The general UI root is shown, as while the player
-    /// walks around.
+    /// A room with a portal to arrive at, where the player (with the main camera) spawns, once the login
+    /// input lock has passed. The general UI root is shown, as while the player walks around.
     /// </summary>
-    public static NpcController Meet(string sceneName, string npcName, double hours = 1)
+    public static PlayerMovement EnterRoom(string sceneName)
     {
         LoadScene(sceneName, Vector3.zero);
         Engine.Run(1.5f);
+        return Main.PlayerManager.PlayerMovement;
+    }
+
+    /// <summary>
+    /// The room entered; some hours on, the character's schedule has put them there.
+    /// </summary>
+    public static NpcController Meet(string sceneName, string npcName, double hours = 1)
+    {
+        EnterRoom(sceneName);
         Main.ClockManager.TimeSkip(hours);
         Engine.Run(1.5f);
         return Main.NpcManager.NpcControllerInSceneList.Single(npc => npc.name == npcName);

@@ -9,17 +9,6 @@ using Object = UnityEngine.Object;
 public class ItemTests
 {
     /// <summary>
-    /// A room with a portal for the player to arrive at; the general UI root is shown, as while the
-    /// player walks around, and the login input lock has passed.
-    /// </summary>
-    private static PlayerMovement EnterRoom()
-    {
-        Game.LoadScene("PlayerBedRoom", Vector3.zero);
-        Engine.Run(1.5f);
-        return Main.PlayerManager.PlayerMovement;
-    }
-
-    /// <summary>
     /// A quest item lying in the room, whose Lua trigger gives the player an item.
     /// </summary>
     private static ItemQuestController PutQuestItem(Vector3 position, string luaCode)
@@ -53,7 +42,7 @@ public class ItemTests
     public void AClickedQuestItemIsWalkedToPickedUpAndHidden()
     {
         Game.Boot();
-        PlayerMovement player = EnterRoom();
+        PlayerMovement player = Game.EnterRoom("PlayerBedRoom");
         ItemQuestController letter = PutQuestItem(new Vector3(4, 0, 0), "ItemAmountChange('key_item_letter', 1)");
         Engine.Step(2);
         Assert.Contains(letter, Main.GT200Manager.ItemQuestControllerList);
@@ -73,7 +62,7 @@ public class ItemTests
     public void TheGT200ArrowPointsAtTheNearestQuestItemOnceItIsHeld()
     {
         Game.Boot();
-        PlayerMovement player = EnterRoom();
+        PlayerMovement player = Game.EnterRoom("PlayerBedRoom");
         ItemQuestController near = PutQuestItem(new Vector3(3, 0, 0), "ItemAmountChange('key_item_letter', 1)");
         ItemQuestController far = PutQuestItem(new Vector3(0, 0, -8), "ItemAmountChange('food_item_bread', 1)");
         Transform arrow = Main.GT200Manager.transform.Find("lookerTransform");
@@ -96,7 +85,7 @@ public class ItemTests
     public void ToastsTellWhatWasObtainedOneAfterAnother()
     {
         Game.Boot();
-        EnterRoom();
+        Game.EnterRoom("PlayerBedRoom");
 
         PutQuestItem(new Vector3(1, 0, 0), "ItemAmountChange('food_item_bread', 3); AddRemoveMoney(50)").OnPointerClick(new PointerEventData(null));
         Engine.Run(1f);

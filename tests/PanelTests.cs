@@ -17,21 +17,11 @@ public class PanelTests
         return parent.transform.Find(path).GetComponent<T>();
     }
 
-    /// <summary>
-    /// Loads an indoor scene holding a warp portal, so the player spawns there, and waits out the
-    /// login input lock.
-    /// </summary>
-    private static void LoadRoomWithPlayer()
-    {
-        Game.LoadScene("PlayerBedRoom", Vector3.zero);
-        Engine.Run(1.5f);
-    }
-
     [Fact]
     public void TheWardrobeAndTheVanityDressThePlayerInWhatWasPicked()
     {
         Game.Boot();
-        LoadRoomWithPlayer();
+        Game.EnterRoom("PlayerBedRoom");
         var wardrobe = Object.Instantiate(Resources.Load<WardRobeNpcController>("Prefabs/World/WardRobe"), new Vector3(1, 0, 0), Quaternion.identity);
         var vanity = Object.Instantiate(Resources.Load<VanityNpcController>("Prefabs/World/Vanity"), new Vector3(-1, 0, 0), Quaternion.identity);
         Main.ItemManager.ItemPod.ItemBeanDict["body_school"].Amount = 1;

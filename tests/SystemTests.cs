@@ -95,8 +95,7 @@ public class SystemTests
     public void TheCodePanelSwitchesDebugModeOnAndTheHotkeysThenWork()
     {
         Game.Boot();
-        Game.LoadScene("PlayerLivingRoom", Vector3.zero);
-        Engine.Run(1.5f);
+        Game.EnterRoom("PlayerLivingRoom");
         Transform settings = Main.UIManager.permanentRoot.transform.Find("SettingPanel/container");
         UIPanel panel = settings.Find("debugPanel").GetComponent<UIPanel>();
         int coin = Main.PlayerManager.Player.PlayerBean.Coin;
