@@ -500,7 +500,8 @@ public class NpcManager : MonoBehaviour {
         SceneType.CreateCharacter,
         SceneType.PlayerHouse,
         SceneType.PlayerBedRoom,
-        SceneType.PlayerLivingRoom
+        SceneType.PlayerLivingRoom,
+        SceneType.EndScene
     };
 
     public void CreatePool() {

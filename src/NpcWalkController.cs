@@ -36,7 +36,7 @@ public class NpcWalkController : MonoBehaviour
     {
         // A random wait of 0–10 seconds before each walk spreads out when walkers appear.
         delay = Random.Range(0f, 10f);
-        animator = GetComponentInChildren<Animator>();
+        animator = GetComponentInChildren<Animator>(true);
         MoveToDestination();
     }
 

@@ -72,6 +72,8 @@ public class SystemTests
         Game.Reply("Bye!");
         Engine.Run(3f);
         Assert.Equal("EndScene", SceneManager.GetActiveScene().name);
+        // No passer-by crosses the credits.
+        Assert.Empty(MonoSingleton<WalkablePooling>.Instance.gameObject.GetComponentsInChildren<NpcWalkController>(true));
         EndSceneController end = EndSceneController.Instance;
         Assert.False(end.transform.Find("Credit").gameObject.activeSelf);
 
