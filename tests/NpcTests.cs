@@ -32,6 +32,27 @@ public class NpcTests
         Assert.Null(InScene("sister"));
         NpcWalkController passerBy = MonoSingleton<WalkablePooling>.Instance
             .gameObject.GetComponentsInChildren<NpcWalkController>(true).Single(walker => walker.npcBean.Name == "neng");
+        PassesBy(passerBy);
+        NextHour();
+        NpcController sister = InScene("sister");
+        Assert.NotNull(sister);
+        Assert.Equal(new Vector3(4, 0, 4), sister.transform.position);
+
+        NextHour(8);
+        Assert.Null(InScene("sister"));
+        Assert.True(sister != null);
+        Engine.Run(12f);
+        Assert.True(sister == null);
+
+        // The next morning the same walker, taken from the pool while hidden, passes by again.
+        NextHour(15);
+        Game.LoadSceneWithPortals("School");
+        PassesBy(passerBy);
+    }
+
+    /// <summary>The walker comes out within a few seconds, walks to another portal and is hidden there.</summary>
+    private static void PassesBy(NpcWalkController passerBy)
+    {
         for (int i = 0; i < 44 && !passerBy.gameObject.activeSelf; i++)
         {
             Engine.Run(0.25f);
@@ -43,17 +64,6 @@ public class NpcTests
         Engine.Run(8f);
         Assert.False(passerBy.gameObject.activeSelf);
         Assert.Equal(to, passerBy.transform.position);
-
-        NextHour();
-        NpcController sister = InScene("sister");
-        Assert.NotNull(sister);
-        Assert.Equal(new Vector3(4, 0, 4), sister.transform.position);
-
-        NextHour(8);
-        Assert.Null(InScene("sister"));
-        Assert.True(sister != null);
-        Engine.Run(12f);
-        Assert.True(sister == null);
     }
 
     [Fact]
@@ -107,6 +117,30 @@ public class NpcTests
         NpcController sister = InScene("sister");
         Assert.True(sister != null);
         Assert.Equal(new[] { sister }, Main.NpcManager.NpcControllerOfFollowList);
+    }
+
+    [Fact]
+    public void TheSergeantsErrandBringsFernIntoTheSceneAndLetsHerGo()
+    {
+        Game.Boot();
+        // The next morning the sergeant stands at the clock tower with an errand.
+        NpcController sergeant = Game.Meet("ClockTower", "sommaisergeant", 25);
+        Assert.Equal(new Vector3(-5, 0, 3), sergeant.transform.position);
+        Assert.Null(InScene("fern"));
+
+        Game.Talk(sergeant, "Mission");
+        Assert.Equal("Take Fern along and bring me a loaf of bread.", Game.Line);
+        Game.Continue();
+        NpcController fern = InScene("fern");
+        Assert.Equal(new[] { fern }, Main.NpcManager.NpcControllerOfFollowList);
+
+        Main.ItemManager.ItemPod.ItemBeanDict["food_item_bread"].Amount = 1;
+        Game.Talk(sergeant, "Mission");
+        Game.Continue();
+        Engine.Run(0.5f);
+        Assert.False(Main.NpcManager.NpcPod.NpcBeanDict["fern"].IsFollow);
+        Assert.True(fern == null);
+        Assert.Equal(QuestState.Success, Main.QuestManager.QuestPod.QuestBeanDict["daily_sommaisergeant_4"].QuestState);
     }
 
     [Fact]
