@@ -52,6 +52,7 @@ namespace UnityEngine
         public Component GetComponent(Type type) => owner.GetComponent(type);
 
         public T GetComponentInChildren<T>() => owner.GetComponentInChildren<T>(false);
+
         public T GetComponentInChildren<T>(bool includeInactive) => owner.GetComponentInChildren<T>(includeInactive);
 
         public T[] GetComponentsInChildren<T>() => owner.GetComponentsInChildren<T>(false);
