@@ -234,7 +234,8 @@ public class GestureDetector : MonoBehaviour
 
 	private void EventSingleTapUp()
 	{
-		BroadcastMessage(MethodName.OnGestureSingleTapUp.ToString(), go, SendMessageOptions.DontRequireReceiver);
+		// go is cleared on release, before the tap is resolved; a tap is only counted on this object.
+		BroadcastMessage(MethodName.OnGestureSingleTapUp.ToString(), gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 
 	private void EventScroll()
@@ -271,6 +272,6 @@ public class GestureDetector : MonoBehaviour
 
 	private void EventDoubleTap()
 	{
-		BroadcastMessage(MethodName.OnGestureDoubleTap.ToString(), go, SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage(MethodName.OnGestureDoubleTap.ToString(), gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -12,8 +12,9 @@ public class PresentationTests
     private class GestureLog : MonoBehaviour, IGestureSingleTapUp, IGestureDoubleTab, IGestureLongPress
     {
         public int taps, doubleTaps, longPresses;
-        public void OnGestureSingleTapUp(GameObject go) => taps++;
-        public void OnGestureDoubleTap(GameObject go) => doubleTaps++;
+        public GameObject tapped;
+        public void OnGestureSingleTapUp(GameObject go) => (taps, tapped) = (taps + 1, go);
+        public void OnGestureDoubleTap(GameObject go) => (doubleTaps, tapped) = (doubleTaps + 1, go);
         public void OnGestureLongPress(GameObject go) => longPresses++;
     }
 
@@ -46,6 +47,7 @@ public class PresentationTests
         Press(false);
         Engine.Run(0.5f);
         Assert.Equal((1, 0, 0), (log.taps, log.doubleTaps, log.longPresses));
+        Assert.Same(card.gameObject, log.tapped);
 
         Press(true);
         Press(false);
@@ -53,6 +55,7 @@ public class PresentationTests
         Press(false);
         Engine.Run(0.5f);
         Assert.Equal((1, 1, 0), (log.taps, log.doubleTaps, log.longPresses));
+        Assert.Same(card.gameObject, log.tapped);
 
         Press(true, 10);
         Press(false);
