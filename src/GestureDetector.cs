@@ -257,9 +257,8 @@ public class GestureDetector : MonoBehaviour
 
 	private void EventFling()
 	{
-		// Uses only the last frame's duration, so velocity is the full press-to-release offset
-		// divided by one frame time.
-		float deltaTime = Time.deltaTime;
+		// The press-to-release offset over the press-to-release time.
+		float deltaTime = Time.time - startTime;
 		float deltaX = InputUtil.MousePosition().x - mouseDownPosition.x;
 		float deltaY = InputUtil.MousePosition().y - mouseDownPosition.y;
 

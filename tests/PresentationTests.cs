@@ -9,13 +9,15 @@ public class PresentationTests
     /// <summary>
     /// A gesture handler as a widget's own script would be: it counts what it is sent.
     /// </summary>
-    private class GestureLog : MonoBehaviour, IGestureSingleTapUp, IGestureDoubleTab, IGestureLongPress
+    private class GestureLog : MonoBehaviour, IGestureSingleTapUp, IGestureDoubleTab, IGestureLongPress, IGestureFling
     {
         public int taps, doubleTaps, longPresses;
         public GameObject tapped;
         public void OnGestureSingleTapUp(GameObject go) => (taps, tapped) = (taps + 1, go);
         public void OnGestureDoubleTap(GameObject go) => (doubleTaps, tapped) = (doubleTaps + 1, go);
         public void OnGestureLongPress(GameObject go) => longPresses++;
+        public Vector2 flingVelocity;
+        public void OnGestureFling(ParamFlingEvent param) => flingVelocity = param.Velocity;
     }
 
     private static void Press(bool pressed, int frames = 1)
@@ -61,6 +63,17 @@ public class PresentationTests
         Press(false);
         Engine.Run(0.5f);
         Assert.Equal((1, 1, 1), (log.taps, log.doubleTaps, log.longPresses));
+
+        // A quick drag of 150 px: three moves, then the release, one frame each.
+        Vector3 start = Input.mousePosition;
+        Press(true);
+        for (int i = 1; i <= 3; i++)
+        {
+            Input.mousePosition = start + new Vector3(50 * i, 0);
+            Engine.Step();
+        }
+        Press(false);
+        Assert.Equal(150 / (4 * Engine.FixedStep), log.flingVelocity.x, 1);
     }
 
     [Fact]
