@@ -76,20 +76,20 @@ public class JallalixSoundManager : MonoBehaviour
                 }
                 else
                 {
-                    PlayAndSaveMusic(clip, volume, isPersist);
+                    PlayAndSaveMusic(clip, volume, isPersist, isLoop);
                 }
             }
             else
             {
-                PlayAndSaveMusic(clip, volume, isPersist);
+                PlayAndSaveMusic(clip, volume, isPersist, isLoop);
             }
 
         }
     }
 
-    void PlayAndSaveMusic(AudioClip clip, float volume, bool isPersist)
+    void PlayAndSaveMusic(AudioClip clip, float volume, bool isPersist, bool isLoop)
     {
-        int id = PlayMusicWithConfig(clip, volume, isPersist);
+        int id = PlayMusicWithConfig(clip, volume, isPersist, isLoop);
         SoundBean soundBean = new SoundBean(id, SoundManager.GetAudio(id));
         // This overwrites any earlier entry for the same clip name.
         musicDict[clip.name] = soundBean;

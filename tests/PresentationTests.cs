@@ -151,6 +151,9 @@ public class PresentationTests
         Assert.True(SoundManager.GetMusicAudio(theme).IsPlaying);
         sound.StopMusic(theme);
         Assert.Null(SoundManager.GetMusicAudio(theme));
+
+        sound.PlayMusic(theme, JallalixSoundManager.DEFAULT_VOLUME, true, false);
+        Assert.False(SoundManager.GetMusicAudio(theme).loop);
     }
 
     [Fact]
