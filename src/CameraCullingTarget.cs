@@ -5,6 +5,7 @@ public class CameraCullingTarget : MonoBehaviour
     static Shader transparentShader;
     MeshRenderer meshRenderer;
     Material[] tempMaterials;
+    Material[] materials;
 
     void Start()
     {
@@ -21,16 +22,19 @@ public class CameraCullingTarget : MonoBehaviour
 
     public void Detected()
     {
-        // New materials are built on every Detected call. Each keeps the original main texture at
-        // 10% alpha.
-        Material[] materials = new Material[tempMaterials.Length];
-
-        for (int i = 0; i < materials.Length; i++)
+        // The faded materials are built on the first Detected call and reused after. Each keeps
+        // the original main texture at 10% alpha.
+        if (materials == null)
         {
-            Material m = new Material(transparentShader);
-            m.SetColor("_Color", new Color(1, 1, 1, 0.1f));
-            m.SetTexture("_MainTex", tempMaterials[i].GetTexture("_MainTex"));
-            materials[i] = m;
+            materials = new Material[tempMaterials.Length];
+
+            for (int i = 0; i < materials.Length; i++)
+            {
+                Material m = new Material(transparentShader);
+                m.SetColor("_Color", new Color(1, 1, 1, 0.1f));
+                m.SetTexture("_MainTex", tempMaterials[i].GetTexture("_MainTex"));
+                materials[i] = m;
+            }
         }
 
         meshRenderer.materials = materials;

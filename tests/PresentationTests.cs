@@ -187,9 +187,17 @@ public class PresentationTests
         var wall = Object.Instantiate(Resources.Load<CameraCullingTarget>("Prefabs/World/CullingWall"), player.position + offset / 2, Quaternion.identity);
         Engine.Step();
         var renderer = wall.GetComponent<MeshRenderer>();
-        Assert.Equal(0.1f, renderer.materials[0].GetColor("_Color").a, 3);
+        Material faded = renderer.materials[0];
+        Assert.Equal(0.1f, faded.GetColor("_Color").a, 3);
         camera.cameraCulling.SetColliderActive(false);
         Assert.Equal(1f, renderer.materials[0].GetColor("_Color").a, 3);
+        // Out of the view and back, it fades with the same material, not a new one each time.
+        camera.cameraCulling.SetColliderActive(true);
+        wall.transform.position += new Vector3(0, 100, 0);
+        Engine.Step();
+        wall.transform.position -= new Vector3(0, 100, 0);
+        Engine.Step();
+        Assert.Same(faded, renderer.materials[0]);
     }
 
     [Fact]
