@@ -97,9 +97,9 @@ public class AnimatorCallback : MonoBehaviour
         var key = bean.name;
         var animIndex = bean.animationIndex;
         var clip = animator.runtimeAnimatorController.animationClips[animIndex];
-        // Events are matched by name alone, so every event on this clip with this string parameter
-        // is removed.
-        clip.events = clip.events.ToList().FindAll((clipEvent) => { return clipEvent.stringParameter != key; }).ToArray();
+        // The clip is shared by every animator with this controller, so only the event this object
+        // added (its name and this GameObject) is removed.
+        clip.events = clip.events.ToList().FindAll((clipEvent) => { return clipEvent.stringParameter != key || clipEvent.objectReferenceParameter != gameObject; }).ToArray();
         callbacks.Remove(key);
     }
 }
