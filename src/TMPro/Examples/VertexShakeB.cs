@@ -135,7 +135,7 @@ namespace TMPro.Examples
                         // up to 5%.
                         float random = Random.Range(0.95f, 1.05f);
 
-                        matrix = Matrix4x4.TRS(Vector3.one, Quaternion.identity, Vector3.one * random);
+                        matrix = Matrix4x4.TRS(Vector3.zero, Quaternion.identity, Vector3.one * random);
 
                         originalVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(originalVertices[materialIndex][vertexIndex + 0]);
                         originalVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(originalVertices[materialIndex][vertexIndex + 1]);
@@ -157,7 +157,7 @@ namespace TMPro.Examples
 
                         // Rotates about the line centroid, because the vertices were shifted so
                         // that centroid sits at the origin.
-                        matrix = Matrix4x4.TRS(Vector3.one, rotation, Vector3.one);
+                        matrix = Matrix4x4.TRS(Vector3.zero, rotation, Vector3.one);
 
                         originalVertices[materialIndex][vertexIndex + 0] = matrix.MultiplyPoint3x4(originalVertices[materialIndex][vertexIndex + 0]);
                         originalVertices[materialIndex][vertexIndex + 1] = matrix.MultiplyPoint3x4(originalVertices[materialIndex][vertexIndex + 1]);
