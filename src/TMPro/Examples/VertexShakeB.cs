@@ -47,7 +47,7 @@ namespace TMPro.Examples
 
         void ON_TEXT_CHANGED(Object obj)
         {
-            if (obj = m_TextComponent)
+            if (obj == m_TextComponent)
                 hasTextChanged = true;
         }
 
