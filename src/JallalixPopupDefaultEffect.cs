@@ -28,8 +28,6 @@ public sealed class JallalixPopupDefaultEffect : JallalixPopupEffectBase
 	public override void DismissTransition(Action action = null)
 	{
 		TweenDimBackground(0);
-		// The background is hidden at once, so its fade to 0 is not visible.
-		dimBackground.SetActive(false);
 
 		var tween = TweenScale.Begin(contentPopup, duration, minScale);
 
