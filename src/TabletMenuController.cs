@@ -39,8 +39,11 @@ public class TabletMenuController : MonoBehaviour
     {
         var tabletButton = button.GetComponent<TabletButton>();
         OpenPanel(tabletButton.buttonType);
-        // Every app pauses the game, even Message, which opens nothing.
-        Time.timeScale = 0;
+        // Every app pauses the game but Message, which opens nothing that would resume it.
+        if (tabletButton.buttonType != TabletButtonType.Message)
+        {
+            Time.timeScale = 0;
+        }
     }
 
     public void OpenPanel(TabletButtonType buttonType)

@@ -74,6 +74,9 @@ public class PanelTests
         Engine.Run(1f);
         Assert.Equal(1f, tablet.panel.alpha);
         Assert.Equal(app.GetComponent<TabletComponet>().toPos, app.transform.localPosition);
+        // Message opens nothing, so the game goes on.
+        tablet.buttons.Single(button => button.GetComponent<TabletButton>().buttonType == TabletButtonType.Message).SendMessage("OnClick");
+        Assert.Equal(1f, Time.timeScale);
 
         app.SendMessage("OnClick");
         Assert.Equal(0f, Time.timeScale);
