@@ -137,7 +137,7 @@ public class CostumePanelController : MonoBehaviour
 
 
     /// <summary>
-    /// toggleBody is dereferenced without a null check here, even though Init allows it to be null.
+    /// A missing body toggle counts as off, as Init and OnClickToggle allow it to be null.
     /// </summary>
     public void UpdateSelected()
     {
@@ -146,7 +146,7 @@ public class CostumePanelController : MonoBehaviour
             selected.Invoke(equipped.Prop);
         if (toggleHair.value)
             selected.Invoke(equipped.Hair);
-        if (toggleBody.value)
+        if (toggleBody != null && toggleBody.value)
             selected.Invoke(equipped.Body);
     }
 
