@@ -23,8 +23,8 @@ public class PhotoController : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call adds a new cell per photo and another OnBeforeSceneUnload handler, so it is
-    /// guarded by isDraw in OpenAndShowPhoto.
+    /// Each call adds a new cell per photo and an OnBeforeSceneUnload handler that OnBack removes,
+    /// so it is guarded by isDraw in OpenAndShowPhoto.
     /// </summary>
     public void Init()
     {
@@ -37,10 +37,7 @@ public class PhotoController : MonoBehaviour
         bigPhotoCtrl.CloseBigPhoto();
         // Clears leftover scroll momentum from a previous opening.
         scrollView.currentMomentum = Vector3.zero;
-        Main.NavigationManager.OnBeforeSceneUnload += () =>
-        {
-            OnBack();
-        };
+        Main.NavigationManager.OnBeforeSceneUnload += OnBack;
     }
 
     void Draw(LocationBean photo)
@@ -64,6 +61,7 @@ public class PhotoController : MonoBehaviour
         // the next open.
         MonoSingleton<GameObjectUtil>.Instance.DestroyAllChildren(grid.gameObject);
         isDraw = false;
+        Main.NavigationManager.OnBeforeSceneUnload -= OnBack;
     }
 
     void SetActivePanel(bool isActive)

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,6 +16,13 @@ public class PanelTests
     internal static T Child<T>(Component parent, string path) where T : Component
     {
         return parent.transform.Find(path).GetComponent<T>();
+    }
+
+    /// <summary>How many handlers the navigation manager runs before the next scene unloads.</summary>
+    internal static int UnloadHandlers()
+    {
+        var handlers = (Action)typeof(NavigationManager).GetField(nameof(NavigationManager.OnBeforeSceneUnload), BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Main.NavigationManager);
+        return handlers.GetInvocationList().Length;
     }
 
     [Fact]
@@ -185,6 +193,7 @@ public class PanelTests
         GeneralRootController root = Main.UIManager.generalRoot;
         PhotoController photos = root.tabletController.photoController;
         GameObject bigPhoto = Child<Transform>(photos, "bigPhotoCtrl/container").gameObject;
+        int handlers = UnloadHandlers();
 
         // Only a friend shows her photo: a greeting makes her one.
         Game.Talk(sister);
@@ -201,6 +210,8 @@ public class PanelTests
         Child<UIButton>(photos, "backButton").SendMessage("OnClick");
         Engine.Step();
         Assert.False(Child<Transform>(photos, "container").gameObject.activeSelf);
+        // The album closes itself before a scene unloads only while it is open.
+        Assert.Equal(handlers, UnloadHandlers());
         root.tabletController.OpenPanel(TabletButtonType.Photo);
         Assert.False(bigPhoto.activeSelf);
         PhotoCell cell = Child<UIGrid>(photos, "grid").GetComponentsInChildren<PhotoCell>().Single();
