@@ -91,8 +91,9 @@ public class TutorialManager : MonoBehaviour
         var tutorialBean = TutorialBeanDict[tutorialType];
         if (extendOnCloseButton.IsNotNull())
         {
-            // The extra handler is added to the bean stored in the dictionary, so it stays
-            // attached after this dialog and each call with a handler adds one more.
+            // The extra handler is added to a copy of the bean stored in the dictionary, so it
+            // runs for this dialog only.
+            tutorialBean = new TutorialBean(tutorialBean.TutorialType, tutorialBean.PicturePath, tutorialBean.OnCloseButton);
             tutorialBean.OnCloseButton += extendOnCloseButton;
         }
         
