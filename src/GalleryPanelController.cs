@@ -60,11 +60,8 @@ public class GalleryPanelController : MonoBehaviour
         SetCurrentIndexRxProperty();
         SetCurrentIndexOnCenter();
         SetActivePanel(true);
-        // A new handler is added on every Open and is never removed.
-        Main.NavigationManager.OnBeforeSceneUnload += () => 
-        {
-            Close();
-        };
+        // Close removes the handler again, so only an open gallery closes itself on a scene unload.
+        Main.NavigationManager.OnBeforeSceneUnload += Close;
     }
 
     public void Close()
@@ -72,6 +69,7 @@ public class GalleryPanelController : MonoBehaviour
         // Destroys the item objects but leaves the list of beans, whose cached textures stay.
         MonoSingleton<GameObjectUtil>.Instance.DestroyAllChildren(grid.gameObject);
         SetActivePanel(false);
+        Main.NavigationManager.OnBeforeSceneUnload -= Close;
         if(DoAfterClose != null)
         {
             DoAfterClose();
