@@ -232,20 +232,20 @@ public class CostumePanelController : MonoBehaviour
     {
         this.toggleBarContainer.SetActive(true);
 
-        // Only owned items get cells here. Padding still uses the unfiltered count, so a list with
-        // 20 entries of which 3 are owned gets 3 cells plus 16 % 20 = 16 blanks.
+        // Only owned items get cells here, and the padding counts those cells, so a list with 20
+        // entries of which 3 are owned gets 3 cells plus 13 blanks.
         var ownedPropList = equipmentPropList.FindAll(x => x.IsHave).OrderBy(item => item.ID).ToList();
         ownedPropList.ForEach(equipmentProp => { CreateCustomItemCell(equipmentProp, subItemGrid); });
 
-        SetEmptyCell(equipmentPropList.Count, this.subItemGrid);
+        SetEmptyCell(ownedPropList.Count, this.subItemGrid);
         equipmentHairList.FindAll(x => x.IsHave).OrderBy(item => item.ID).ToList()
             .ForEach(equipmentHair => { CreateCustomItemCell(equipmentHair, mainItemGrid); });
 
-        SetEmptyCell(equipmentHairList.Count, this.mainItemGrid);
+        SetEmptyCell(equipmentHairList.Count(x => x.IsHave), this.mainItemGrid);
         equipmentBodyList.FindAll(x => x.IsHave).OrderBy(item => item.ID).ToList()
             .ForEach(equipmentBody => { CreateCustomItemCell(equipmentBody, sub2ItemGrid); });
 
-        SetEmptyCell(equipmentBodyList.Count, this.sub2ItemGrid);
+        SetEmptyCell(equipmentBodyList.Count(x => x.IsHave), this.sub2ItemGrid);
         SetDefaultStageCostumeAfterItem();
         previewCharacterController.SetDefaultPreviewCamera(costumeBehavior.costumeType);
     }

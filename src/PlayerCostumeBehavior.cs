@@ -33,10 +33,9 @@ public class PlayerCostumeBehavior : NpcBehaviourBase
         switch (costumeType)
         {
             case CostumeType.DressUp:
-                var equipmentBodyList = itemPod.EquipmentBodyBeanList;
+                var equipmentBodyList = new List<EquipmentBean>(itemPod.EquipmentBodyBeanList);
                 var nudeBean = equipmentBodyList.Find(x => x.Name.Contains("none"));
-                // This removes the "none" body from the ItemPod list itself, not from a copy, so
-                // later readers of EquipmentBodyBeanList also lose it.
+                // This removes the "none" body from a copy, so the ItemPod list keeps it.
                 equipmentBodyList.Remove(nudeBean);
                 InitWardRobe(equipmentBodyList);                
                 break;
