@@ -108,6 +108,7 @@ public class DebugPanelController : MonoBehaviour {
         yield return new WaitForSeconds(1);
         numLabel.text = string.Empty;
         stackNum.Clear();
+        clickCount = 0;
         debugPanel.alpha = 0;
     }
 
