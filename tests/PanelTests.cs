@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -15,6 +16,13 @@ public class PanelTests
     internal static T Child<T>(Component parent, string path) where T : Component
     {
         return parent.transform.Find(path).GetComponent<T>();
+    }
+
+    /// <summary>How many handlers the navigation manager runs before the next scene unloads.</summary>
+    internal static int UnloadHandlers()
+    {
+        var handlers = (Action)typeof(NavigationManager).GetField(nameof(NavigationManager.OnBeforeSceneUnload), BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Main.NavigationManager);
+        return handlers.GetInvocationList().Length;
     }
 
     [Fact]
@@ -74,6 +82,9 @@ public class PanelTests
         Engine.Run(1f);
         Assert.Equal(1f, tablet.panel.alpha);
         Assert.Equal(app.GetComponent<TabletComponet>().toPos, app.transform.localPosition);
+        // Message opens nothing, so the game goes on.
+        tablet.buttons.Single(button => button.GetComponent<TabletButton>().buttonType == TabletButtonType.Message).SendMessage("OnClick");
+        Assert.Equal(1f, Time.timeScale);
 
         app.SendMessage("OnClick");
         Assert.Equal(0f, Time.timeScale);
@@ -182,6 +193,7 @@ public class PanelTests
         GeneralRootController root = Main.UIManager.generalRoot;
         PhotoController photos = root.tabletController.photoController;
         GameObject bigPhoto = Child<Transform>(photos, "bigPhotoCtrl/container").gameObject;
+        int handlers = UnloadHandlers();
 
         // Only a friend shows her photo: a greeting makes her one.
         Game.Talk(sister);
@@ -198,6 +210,8 @@ public class PanelTests
         Child<UIButton>(photos, "backButton").SendMessage("OnClick");
         Engine.Step();
         Assert.False(Child<Transform>(photos, "container").gameObject.activeSelf);
+        // The album closes itself before a scene unloads only while it is open.
+        Assert.Equal(handlers, UnloadHandlers());
         root.tabletController.OpenPanel(TabletButtonType.Photo);
         Assert.False(bigPhoto.activeSelf);
         PhotoCell cell = Child<UIGrid>(photos, "grid").GetComponentsInChildren<PhotoCell>().Single();
