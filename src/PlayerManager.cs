@@ -43,13 +43,17 @@ public class PlayerManager : MonoBehaviour
             var warpPortalList = GameObject.FindGameObjectsWithTag("WarpPortal").ToList();
             BusStopController savedBusStop = null;
             // With no tagged portal nothing is spawned and PlayerCharacterController keeps its
-            // previous value, so the GetComponent below needs one from an earlier spawn.
+            // previous value, null or destroyed with the old scene, so there is nothing to set up.
             if(warpPortalList.Count > 0)
             {
                 var warpPortal = GetSavedWarpPortal(warpPortalList);
                 var playerObject = SpawnPlayer(warpPortal);
                 PlayerCharacterController = playerObject.GetComponent<PlayerCharacterController>();
                 savedBusStop = warpPortal.GetComponent<BusStopController>();
+            }
+            if (!PlayerCharacterController)
+            {
+                return;
             }
 
             PlayerMovement = PlayerCharacterController.GetComponent<PlayerMovement>();

@@ -163,6 +163,15 @@ public class NavigationTests
     }
 
     [Fact]
+    public void ARoomWithoutAPortalSpawnsNoPlayerButPlacesItsNpcs()
+    {
+        Game.Boot();
+        Game.LoadScene("PlayerLivingRoom");
+        Assert.Null(GameObject.FindWithTag("Player"));
+        Assert.True(NpcInScene("mom"));
+    }
+
+    [Fact]
     public void WarpPortalTakesThePlayerDressedToTheMatchingPortal()
     {
         Game.Boot();
