@@ -121,10 +121,14 @@ public class NavigationManager : MonoBehaviour
 
     public void UnlodScene()
     {
-        // Drops the current entry, then LoadScene pushes the target again. With history [A, B],
-        // this leaves [A, A] and loads A.
-        careTaker.RemoveLastItem();
+        // Drops the current entry, then the target's, which LoadScene pushes again. With history
+        // [A, B], this leaves [A] and loads A; the root scene alone stays and is loaded again.
+        if (careTaker.GetLastItem() != careTaker.GetFirstItem())
+        {
+            careTaker.RemoveLastItem();
+        }
         string sceneName = careTaker.GetLastItem().GetState();
+        careTaker.RemoveLastItem();
         LoadScene(sceneName);
     }
 
@@ -155,8 +159,11 @@ public class NavigationManager : MonoBehaviour
     public void PreviousScene()
     {
         // Unlike UnlodScene, this neither pauses nor re-pushes. With history [A, B], this leaves
-        // [A] and loads A.
-        careTaker.RemoveLastItem();
+        // [A] and loads A; the root scene alone stays and is loaded again.
+        if (careTaker.GetLastItem() != careTaker.GetFirstItem())
+        {
+            careTaker.RemoveLastItem();
+        }
         string sceneName = careTaker.GetLastItem().GetState();
         StartCoroutine(DoLoadScene(sceneName));
     }

@@ -156,10 +156,21 @@ public class NavigationTests
         Assert.True(NpcInScene("neng"));
         Assert.False(NpcInScene("mom"));
 
+        // On to the road and back: each step back goes one scene back, and the first scene stays.
+        PutPortal("West", "PortalHouse", 1, SceneType.PlayerHouse, 8, 0);
+        Main.NavigationManager.LoadSceneFromActiveSceneController(SceneType.West);
+        Engine.Run(1.5f);
         Main.NavigationManager.GetActiveSceneController().SendMessage("UnloadScene");
-        Engine.Run(1f);
+        Engine.Run(1.5f);
+        Assert.Equal("PlayerHouse", SceneManager.GetActiveScene().name);
+        Main.NavigationManager.GetActiveSceneController().SendMessage("UnloadScene");
+        Engine.Run(1.5f);
         Assert.Equal("PlayerLivingRoom", SceneManager.GetActiveScene().name);
         Assert.True(NpcInScene("mom"));
+        Main.NavigationManager.GetActiveSceneController().SendMessage("UnloadScene");
+        Engine.Run(1.5f);
+        Assert.Equal("PlayerLivingRoom", SceneManager.GetActiveScene().name);
+        Assert.False(fader.gameObject.activeSelf);
     }
 
     [Fact]
