@@ -141,11 +141,12 @@ public class DailyRoutineManager : MonoBehaviour
                 }
             }
 
-            // Only normal quests set AssignQuestName, and this also happens on later days while an
-            // offer is still Abandoned.
-            if (!noAbandonedQuestInQuestGroup && questToAssign != null)
+            // Only normal quests set AssignQuestName: the one offered, on this day or an earlier one
+            // while it is still Abandoned.
+            QuestBean offeredQuest = quests.FirstOrDefault(q => q.QuestState == QuestState.Abandoned);
+            if (!noAbandonedQuestInQuestGroup && offeredQuest != null)
             {
-                npcBean.AssignQuestName = questToAssign.Name;
+                npcBean.AssignQuestName = offeredQuest.Name;
             }
         };
     }

@@ -134,6 +134,7 @@ public class WorldTests
         Skip(24);
         Assert.Equal(QuestState.Abandoned, momDaily.QuestState);
         Assert.Equal(14, neng.FriendPoint);
+        Assert.Equal("quest_neng_1", neng.AssignQuestName);
     }
 
     [Fact]
