@@ -138,9 +138,9 @@ public class WeatherManager : MonoSingleton<WeatherManager>
             var weatherObject = Instantiate(weatherPrefab,
                 weatherPrefab.transform.position,
                 weatherPrefab.transform.rotation);
-            // Scale is set to (0, y of the position, 0), taking the object's spawned height as its
+            // Scale is set to (1, y of the position, 1), taking the object's spawned height as its
             // y scale.
-            weatherObject.transform.localScale = new Vector3(0, weatherObject.transform.position.y);
+            weatherObject.transform.localScale = new Vector3(1, weatherObject.transform.position.y, 1);
             // Parented to the locator so the effect follows the target it tracks.
             weatherObject.transform.parent = weatherLocator.transform;
         

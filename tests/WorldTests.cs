@@ -73,6 +73,9 @@ public class WorldTests
         FollowTarget locator = Main.WeatherManager.weatherLocator;
         Assert.Equal(Main.CharacterManager.PlayerMovement.gameObject, locator.target);
         Assert.Equal(1, locator.transform.childCount);
+        Vector3 rainScale = locator.transform.GetChild(0).localScale;
+        Assert.Equal(1f, rainScale.x);
+        Assert.Equal(1f, rainScale.z);
         Assert.Equal(0.8f, Main.WeatherManager.GetWeatherFactor(clock.TodayWeather));
 
         // Outdoors on the next day without rain, the effect is gone.
