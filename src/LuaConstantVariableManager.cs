@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -35,8 +36,8 @@ public class LuaConstantVariableManager : MonoBehaviour
         // KeyNotFoundException if its name is missing, so start-up stops at the first absent
         // constant.
         constantVariableDict = variables.ToDictionary(v => v.Name);
-        // int.Parse and float.Parse use the current culture and throw on text that does not parse;
-        // "1.5" can fail where the comma is the decimal separator.
+        // int.Parse uses the current culture and float.Parse the invariant one, since the database
+        // writes decimals with a dot; each throws on text that does not parse.
         maxEnergy = int.Parse(ConstantVariableDict["maxEnergy"].InitialValue);
         defaultEquipmentSet = ConstantVariableDict["defaultEquipmentSet"].InitialValue;
         maxSendGiftFriendPointPerDay = int.Parse(ConstantVariableDict["maxSendGiftFriendPointPerDay"].InitialValue);
@@ -44,6 +45,6 @@ public class LuaConstantVariableManager : MonoBehaviour
         favoriteSendGiftFriendPoint = int.Parse(ConstantVariableDict["favoriteSendGiftFriendPoint"].InitialValue);
         unlikeSendGiftFriendPoint = int.Parse(ConstantVariableDict["unlikeSendGiftFriendPoint"].InitialValue);
         playGameFriendPoint = int.Parse(ConstantVariableDict["playGameFriendPoint"].InitialValue);
-        playGameSkipTime = float.Parse(ConstantVariableDict["playGameSkipTime"].InitialValue);
+        playGameSkipTime = float.Parse(ConstantVariableDict["playGameSkipTime"].InitialValue, CultureInfo.InvariantCulture);
     }
 }

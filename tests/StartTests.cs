@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Xunit;
 
@@ -20,5 +21,21 @@ public class StartTests
         Assert.Equal(QuestType.Daily, Main.QuestManager.QuestPod.QuestBeanDict["quest_daily_bread"].QuestType);
         Assert.Contains("photo_1", Main.LocationManager.LocationPod.PhotoDict.Keys);
         Assert.Contains("column_1", Main.LocationManager.LocationPod.GlyphDict.Keys);
+    }
+
+    [Fact]
+    public void MainInitReadsTheDatabaseConstantsOnADeviceWithACommaDecimalSeparator()
+    {
+        CultureInfo deviceCulture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            Game.Boot();
+            Assert.Equal(1.5f, Main.LuaConstantVariableManager.PlayGameSkipTime);
+        }
+        finally
+        {
+            CultureInfo.CurrentCulture = deviceCulture;
+        }
     }
 }
