@@ -18,7 +18,7 @@ public class CharacterManager : MonoBehaviour
     /// </summary>
     public static string GenderSuffixShort = "dialogue_male";
     public static string GenderSuffixLong = "dialogue_male";
-    public static string GenderSelfSuffix = "dialogue_self_male";
+    public static string GenderSelfSuffix = "dialogue_male_self";
     #endregion
 
 
