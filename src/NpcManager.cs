@@ -97,8 +97,8 @@ public class NpcManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Clears the follow flag even if the NPC is not in this scene, then saves so the release
-    /// persists.
+    /// Clears the follow flag even if the NPC is not in this scene, takes it out of the scene only
+    /// if it follows here, then saves so the release persists.
     /// </summary>
     public void StopFollow(string npcName) {
         var npcBeanOfSelect = NpcPod.NpcBeanDict[npcName];
@@ -107,7 +107,7 @@ public class NpcManager : MonoBehaviour {
         // Matches on the GameObject name, which CreateNpc sets to the bean's Name.
         NpcController npcControllerToDestroy = NpcControllerInSceneList.Find(x => x.name == npcName);
 
-        if (npcControllerToDestroy) {
+        if (npcControllerToDestroy && NpcControllerOfFollowList.Contains(npcControllerToDestroy)) {
             NpcControllerOfFollowList.Remove(npcControllerToDestroy);
             NpcControllerInSceneList.Remove(npcControllerToDestroy);
             Destroy(npcControllerToDestroy.gameObject);
