@@ -27,11 +27,13 @@ public class RandomActiveNengItem : MonoBehaviour
         // The indexer throws if quest_neng_1 is missing.
         var isMoreActive = Main.QuestManager.QuestPod.QuestBeanDict["quest_neng_1"].QuestState == QuestState.Active;
         
+        // The chance is multiplied for this draw only, so a later enable does not compound it.
+        var chance = percent;
         if (isMoreActive)
         {
-            percent *= multiple;
+            chance *= multiple;
         }
         
-        targetObject.SetActive(RandomUtil.RandomPercent(percent));
+        targetObject.SetActive(RandomUtil.RandomPercent(chance));
     }
 }
