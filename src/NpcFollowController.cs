@@ -27,8 +27,8 @@ public class NpcFollowController : MonoBehaviour
         agent.updateRotation = false;
         agent.acceleration = 200;
         // Speed is a local reactive copy of the manager's movement speed, so later changes to it
-        // keep reaching agent.speed until this object is destroyed.
-        Speed = Main.CharacterManager.MovementSpeed.ToReactiveProperty();
+        // keep reaching agent.speed until this object is destroyed, which releases the copy too.
+        Speed = Main.CharacterManager.MovementSpeed.ToReactiveProperty().AddTo(this);
         Speed.Subscribe(speed => { agent.speed = speed; }).AddTo(this);
     }
 
