@@ -19,13 +19,15 @@ public class DialogueManagerSetup : MonoBehaviour
     NGUIDialogueUI GetDialogueRoot()
     {
         // Looks up an existing UI by the prefab's name first so that running this again does not
-        // create a second copy; the scene object has to keep that name.
+        // create a second copy; the scene object, and the copy made here, keep that name.
         GameObject obj = GameObject.Find(pref.name);
         if (obj != null)
         {
             return obj.GetComponent<NGUIDialogueUI>();
         }
 
-        return Instantiate(pref).GetComponent<NGUIDialogueUI>();
+        GameObject copy = Instantiate(pref);
+        copy.name = pref.name;
+        return copy.GetComponent<NGUIDialogueUI>();
     }
 }
