@@ -73,6 +73,9 @@ public class WorldTests
         FollowTarget locator = Main.WeatherManager.weatherLocator;
         Assert.Equal(Main.CharacterManager.PlayerMovement.gameObject, locator.target);
         Assert.Equal(1, locator.transform.childCount);
+        Vector3 rainScale = locator.transform.GetChild(0).localScale;
+        Assert.Equal(1f, rainScale.x);
+        Assert.Equal(1f, rainScale.z);
         Assert.Equal(0.8f, Main.WeatherManager.GetWeatherFactor(clock.TodayWeather));
 
         // Outdoors on the next day without rain, the effect is gone.
@@ -134,6 +137,7 @@ public class WorldTests
         Skip(24);
         Assert.Equal(QuestState.Abandoned, momDaily.QuestState);
         Assert.Equal(14, neng.FriendPoint);
+        Assert.Equal("quest_neng_1", neng.AssignQuestName);
     }
 
     [Fact]
