@@ -54,8 +54,8 @@ public class BuffBean
     {
         get
         {
-            // Parsed on every read, using the current culture's number format.
-            return float.Parse(valueStr);
+            // Parsed on every read; the constant is written with a dot, whatever the device's locale.
+            return float.Parse(valueStr, System.Globalization.CultureInfo.InvariantCulture);
         }
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -45,6 +46,8 @@ public class TradeTests
     [Fact]
     public void TheShopChargesTheDiscountedPriceWhileTheDiscountCardIsHeld()
     {
+        // On a device whose locale writes decimals with a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Game.Boot();
         NpcController neng = Game.Meet("PlayerHouse", "neng");
         Item("tool_item_discountcard").Amount = 1;
