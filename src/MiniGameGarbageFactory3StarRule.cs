@@ -8,10 +8,10 @@ public class MiniGameGarbageFactory3StarRule : IResultRule
     public int Star { get { return 3; } }
 
     /// <summary>
-    /// Three stars only at exactly 20; any score above 20 matches no rule and yields zero stars.
+    /// Three stars from 20 upward.
     /// </summary>
     public bool IsMatchCondition(float value)
     {
-        return value == 20;
+        return value >= 20;
     }
 }

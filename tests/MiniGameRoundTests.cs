@@ -121,6 +121,44 @@ public class MiniGameRoundTests
     }
 
     [Fact]
+    public void GarbageEveryPieceOfALongerRoundSortedEarnsThreeStars()
+    {
+        Game.Boot();
+        // This factory sends a piece every 0.3 s, more than 20 in the round, from a pool big enough.
+        System.Action<UnityEngine.SceneManagement.Scene> layOut = loaded =>
+        {
+            foreach (var (field, value) in new (string, object)[] { ("poolReservePerPrefab", 16), ("timePerEnqueueGarbage", 0.3f) })
+            {
+                typeof(MiniGameGarbageFactorySceneController).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .SetValue(MiniGameGarbageFactorySceneController.Instance, value);
+            }
+        };
+        Engine.SceneLoading += layOut;
+        Game.LoadScene("MiniGameGarbageFactory");
+        Engine.SceneLoading -= layOut;
+        MiniGameGarbageFactorySceneController scene = MiniGameGarbageFactorySceneController.Instance;
+        CloseTutorialAndGo();
+
+        var bins = scene.transform.Find("Bins").GetComponent<MiniGameGargabeFactoryEventController>();
+        for (int tick = 0; tick < 150 && !scene.IsGameOver; tick++)
+        {
+            // Each piece on the trough (a sorted one lies in its bin, out of reach) goes to its bin.
+            foreach (GarbageController piece in scene.GetComponentsInChildren<GarbageController>())
+            {
+                if (piece.GetComponent<Collider>().enabled)
+                {
+                    bins.OnPointerDown(PointerOn(piece.gameObject));
+                    bins.OnPointerUp(PointerOn(bins.transform.Find("Bin" + piece.GarbageType).gameObject));
+                }
+            }
+            Engine.Run(0.1f);
+        }
+        Engine.Step();
+        Assert.Equal(24, scene.CorrectScore);
+        Assert.True(scene.transform.Find("Result/Header/Star3").gameObject.activeSelf);
+    }
+
+    [Fact]
     public void GroceryCustomerGivenEverythingOnTheListLeavesHappyAndScores()
     {
         Game.Boot();
