@@ -55,14 +55,14 @@ public class BuyEquipmentController : BuyItemController
 
         var foundItem = destItems.Find(x => x.ItemBean.ID == itemTrade.ItemBean.ID);
 
-        // Moving an item merges into an existing stack on the other side; when one is found, the
-        // source item is not removed or decremented.
+        // Moving an item merges into an existing stack on the other side; either way the source
+        // item leaves its side.
         if (foundItem.IsNotNull()) foundItem.Amount += 1;
         else
         {
             destItems.Add(new ItemTradeBean(itemTrade.ItemBean, 1, !isPlayerItem));
-            sourceItems.Remove(itemTrade);
         }
+        sourceItems.Remove(itemTrade);
 
         OnChange();
 
