@@ -13,12 +13,11 @@ public class PlantStateNoSeed : PlantStateBase
 	{
 		base.Seed(seedBean);
 		PlantFieldBean data = context.Data;
-		// The seed is written and the view refreshed before the amount check. With zero seeds the
-		// field keeps the new data but stays in NoSeed.
-		data.SetNewSeed(seedBean);
-		context.PlantFieldController.UpdateView();
+		// With zero seeds nothing is written and the field stays in NoSeed.
 		if (seedBean.Amount > 0)
 		{
+			data.SetNewSeed(seedBean);
+			context.PlantFieldController.UpdateView();
 			// Uses one seed, then moves to Seed and refreshes that seed's count in the bag.
 			seedBean.Use(1);
 			new PlantStateSeed().DoState(context);
