@@ -37,10 +37,11 @@ public class NpcBuyShopBehaviour : NpcTradeItemBehaviour {
   }
 
   /// <summary>
-  /// Every configured item is listed; the equipment panel leaves out items the player already has.
+  /// The item shop lists the items whose unlock conditions hold; the equipment panel lists every
+  /// configured item, drawing the locked ones locked, and leaves out items the player already has.
   /// </summary>
   protected override TradePackageBean CreateCustomeTradePackage() {
-    var itemIDList = NpcBean.BuyShopBehaviour.items.Select(x => x.itemID)
+    var itemIDList = NpcBean.BuyShopBehaviour.items.Where(x => IsEquipmentPanel || UnlockFilter(x)).Select(x => x.itemID)
         .ToList();
     var itemTradeBeanList = Main.TradeManager.ConvertItemIDToItemTradeBeanList(itemIDList, AMOUNT);
 
