@@ -68,6 +68,13 @@ public class MiniGameNpcMovementQueueController : MonoBehaviour
 
     public void StopAll()
     {
+        // The running step is dropped too, so its end starts no further wait; a later NextAll
+        // starts again.
+        if (nextDispose.IsNotNull())
+        {
+            nextDispose.Dispose();
+            nextDispose = null;
+        }
         if (waitDispose.IsNotNull())
         {
             waitDispose.Dispose();
@@ -89,7 +96,7 @@ public class MiniGameNpcMovementQueueController : MonoBehaviour
     void RxWaitPerPoint()
     {
         // The timer loops back into RxNextAll, so the steps keep going until StopAll disposes the
-        // pending wait.
+        // running step or the pending wait.
         waitDispose = Observable
             .Timer(waitTimeSpan)
             .Subscribe(obj => RxNextAll())

@@ -93,6 +93,9 @@ public class MiniGameRoundTests
         Assert.Equal(MiniGameFoodState.Gameover, scene.foodState);
         Assert.Equal("1", scene.view.resultScoreLabel.text);
         Assert.True(scene.transform.Find("Result/Header/Star1").gameObject.activeSelf);
+        // The served group walks out; the round over, it does not come in again after the wait.
+        Engine.Run(31f);
+        Assert.Equal(new Vector3(5, 0, 1), scene.transform.Find("Queue/Group").position);
     }
 
     [Fact]
