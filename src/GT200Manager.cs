@@ -89,8 +89,12 @@ public class GT200Manager : MonoBehaviour
         }
         System.Func<IEnumerator> coroutine = () => LookAtNearest(nearestItemQuetController);
 
-        // Every call starts a new coroutine and overwrites the handle, so earlier loops still run
-        // until their exit condition fails.
+        // Every call stops the loop before it and starts a new one, so only one loop moves the
+        // arrow.
+        if (lookAtDispose.IsNotNull())
+        {
+            lookAtDispose.Dispose();
+        }
         lookAtDispose = Observable.FromMicroCoroutine(coroutine).Subscribe().AddTo(this);
     }
 

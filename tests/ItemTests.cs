@@ -79,6 +79,12 @@ public class ItemTests
         Engine.Run(3f);
         Vector3 toFar = far.transform.position - player.transform.position;
         Assert.Equal(Quaternion.LookRotation(new Vector3(toFar.x, 0, toFar.z)).eulerAngles.y, arrow.eulerAngles.y, 1);
+
+        // With nothing left to find, the arrow is hidden and parked, and no loop of an earlier search moves it.
+        far.OnPointerClick(new PointerEventData(null));
+        Engine.Run(4f);
+        Assert.False(arrow.gameObject.activeSelf);
+        Assert.Equal(Vector3.one * 999f, arrow.position);
     }
 
     [Fact]
