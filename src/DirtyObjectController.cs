@@ -101,7 +101,11 @@ public class DirtyObjectController : MonoBehaviour,IDragable
     private void SetDryDirty()
     {
         isReadyToWash = false;
-        dirtyObjectView.SetDryDirty(GetFirstMesh());
+        // The last layer can be washed off before the wet shake ends; then no layer is left to dry.
+        if (dirtyStateList.IsNotNullOrEmpty())
+        {
+            dirtyObjectView.SetDryDirty(GetFirstMesh());
+        }
     }
 
     private MeshRenderer GetFirstMesh()
