@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.Linq;
 using PixelCrushers.DialogueSystem;
 using UnityEngine;
@@ -44,6 +45,8 @@ public class MiniGameTests
     [Fact]
     public void ToiletWetEachStainThenScrubItAway()
     {
+        // On a device whose locale writes decimals with a comma.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Game.Boot();
         Game.LoadScene("MiniGameToilet");
         var scene = MonoInstance<MiniGameToiletController>.Instance;
