@@ -131,9 +131,8 @@ public class PlayGamePanelController : MonoBehaviour
         EventDelegate.Set(scissorsBtn.onClick, () => PlayerChooseAttack(PlayGameAttackType.Scissors));
         EventDelegate.Set(exitBtn.onClick, () => StopPlayGame());
 
-        // Handlers accumulate with +=, and onClose is never cleared, so each opening adds another
-        // call on close.
-        onClose += extendOnCloseButton;
+        // Set like the buttons, so a close runs only this opening's callback.
+        onClose = extendOnCloseButton;
     }
 
     public void PlayerChooseAttack(PlayGameAttackType attackType)
