@@ -24,8 +24,9 @@ public class MiniGameToiletToolController : MonoBehaviour
         layerMaskBitwise = 1 << LayerMask.NameToLayer("ToiletToolLocator");
         MoveOutScreen();
         
-        // Runs once per frame; the coroutine ends when the loop sees IsGameOver.
-        Observable.FromMicroCoroutine(UpdateTransform).Subscribe();
+        // Runs once per frame; the coroutine ends when the loop sees IsGameOver or this object is
+        // destroyed.
+        Observable.FromMicroCoroutine(UpdateTransform).Subscribe().AddTo(this);
     }
 
     private IEnumerator UpdateTransform()
