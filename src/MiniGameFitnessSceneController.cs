@@ -61,6 +61,9 @@ public class MiniGameFitnessSceneController : IndoorMiniGameSceneInstance<MiniGa
         miniGameReadySetGo.OnGo += ChangeToTrainerState;
         timeController.OnTimeUp += () =>
         {
+            // Like a wrong click, the miss breaks the combo.
+            comboCount = 0;
+            UpdateView();
             Main.JallalixSoundManager.PlaySound(audioWrong);
             ChangeToTrainerState();
         };
