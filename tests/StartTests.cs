@@ -26,16 +26,9 @@ public class StartTests
     [Fact]
     public void MainInitReadsTheDatabaseConstantsOnADeviceWithACommaDecimalSeparator()
     {
-        CultureInfo deviceCulture = CultureInfo.CurrentCulture;
+        // On a device whose locale writes decimals with a comma.
         CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
-        {
-            Game.Boot();
-            Assert.Equal(1.5f, Main.LuaConstantVariableManager.PlayGameSkipTime);
-        }
-        finally
-        {
-            CultureInfo.CurrentCulture = deviceCulture;
-        }
+        Game.Boot();
+        Assert.Equal(1.5f, Main.LuaConstantVariableManager.PlayGameSkipTime);
     }
 }
