@@ -253,8 +253,8 @@ public class ClockManager : MonoBehaviour
                 // The day check also refreshes the season and weather before day actions run, so
                 // those actions see the new day's values.
                 CheckIsChangeDayAndCallDayActions();
-                CheckIsChangeToMorningAndCallDayActions();
-                CheckIsChangeToNightAndCallDayActions();
+                CheckIsChangeToMorningAndCallMorningActions();
+                CheckIsChangeToNightAndCallNightActions();
                 // Must follow all checks, because each check compares CurrentTime against the
                 // previous tick's time.
                 UpdateOldTime();
@@ -292,13 +292,13 @@ public class ClockManager : MonoBehaviour
         }
     }
 
-    private void CheckIsChangeToMorningAndCallDayActions()
+    private void CheckIsChangeToMorningAndCallMorningActions()
     {
         var isChangeToMorning = IsChangeToMorning(CurrentTime, OldTime);
         if (isChangeToMorning) { CallMorningActions(CurrentTime, OldTime); }
     }
 
-    private void CheckIsChangeToNightAndCallDayActions()
+    private void CheckIsChangeToNightAndCallNightActions()
     {
         var isChangeToNight = IsChangeToNight(CurrentTime, OldTime);
         if (isChangeToNight) { CallNightActions(CurrentTime, OldTime); }
