@@ -182,9 +182,8 @@ public class ConserveManager : MonoBehaviour
 
     void RegisterDayClock()
     {
-        // The parameter names suggest scenes, but the clock passes two DateTime values. Neither is
-        // read here.
-        System.Action<System.DateTime, System.DateTime> setAllConserve = (oldScene, newScene) =>
+        // The clock passes its current and old times. Neither is read here.
+        System.Action<System.DateTime, System.DateTime> setAllConserve = (currentTime, oldTime) =>
         {
             // Every item is reset to not collected before any are spawned. If the order were
             // swapped, the reset would wipe out the day's spawns.

@@ -47,9 +47,8 @@ public class GhostManager : MonoBehaviour
 
     private void RegisterDayClock()
     {
-        // The parameters are the clock's current and old times; the names say scenes but the
-        // values are DateTimes.
-        System.Action<DateTime, DateTime> onClockEvent = (oldScene, newScene) =>
+        // The parameters are the clock's current and old times.
+        System.Action<DateTime, DateTime> onClockEvent = (currentTime, oldTime) =>
         {
             this.ResetPlayerSpeed();
             ghostController.ResetPositionToWorldPointSpawnPosition();
