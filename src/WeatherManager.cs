@@ -88,12 +88,12 @@ public class WeatherManager : MonoSingleton<WeatherManager>
     private void InitData()
     {
         seasonData = new Dictionary<Season, SeasonBean>();
-        var winter = new SeasonBean(Season.Spring,
+        var spring = new SeasonBean(Season.Spring,
             new List<WeatherBean>()
             {
                 new(Weather.Clear, 65), new(Weather.Cloud, 25), new(Weather.Rain, 10)
             });
-        seasonData.Add(Season.Spring, winter);
+        seasonData.Add(Season.Spring, spring);
         
         var summer = new SeasonBean(Season.Summer,
             new List<WeatherBean>()
@@ -110,12 +110,12 @@ public class WeatherManager : MonoSingleton<WeatherManager>
             });
         seasonData.Add(Season.Autumn, autumn);
         
-        var spring = new SeasonBean(Season.Winter,
+        var winter = new SeasonBean(Season.Winter,
             new List<WeatherBean>()
             {
                 new(Weather.Clear, 40), new(Weather.Cloud, 60)
             });
-        seasonData.Add(Season.Winter, spring);
+        seasonData.Add(Season.Winter, winter);
     }
     
     private void SpawnWeatherLocator()
