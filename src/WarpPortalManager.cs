@@ -22,10 +22,9 @@ public class WarpPortalManager : MonoBehaviour
         var goName = go.name;
         var isHasBusStop = goName.Contains("BusStop");
         var isMiniGame = goName.Contains("MiniGame");
-        var isNotPortalPlayerHouse = goName.Contains("PortalPlayerHouse");
-        var isNotWarpPortalExcept = !(isHasBusStop || isNotPortalPlayerHouse || isMiniGame);
+        var isPortalPlayerHouse = goName.Contains("PortalPlayerHouse");
 
-        return isNotWarpPortalExcept;
+        return !(isHasBusStop || isPortalPlayerHouse || isMiniGame);
     }
 
     public GameObject GetRandomPortalWithoutExceptList(List<GameObject> ignoreWarpPortalListParam = null)
