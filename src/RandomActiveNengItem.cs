@@ -25,11 +25,11 @@ public class RandomActiveNengItem : MonoBehaviour
     private void Init()
     {
         // The indexer throws if quest_neng_1 is missing.
-        var isMoreActive = Main.QuestManager.QuestPod.QuestBeanDict["quest_neng_1"].QuestState == QuestState.Active;
+        var isQuestActive = Main.QuestManager.QuestPod.QuestBeanDict["quest_neng_1"].QuestState == QuestState.Active;
         
         // The chance is multiplied for this draw only, so a later enable does not compound it.
         var chance = percent;
-        if (isMoreActive)
+        if (isQuestActive)
         {
             chance *= multiple;
         }
