@@ -44,8 +44,8 @@ public class CarManager : MonoBehaviour
         // With every car already active, the request is dropped with no error.
         if (isExistsCar)
         {
-            var carFactory = leftCarList.First();
-            carFactory.Init(start, end);
+            var car = leftCarList.First();
+            car.Init(start, end);
         }
     }
 
