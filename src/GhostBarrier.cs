@@ -63,10 +63,10 @@ public class GhostBarrier : MonoBehaviour
         // Waits until Main finishes setup before it looks for the ghost.
         Main.WaitSetupFinishObservable().Subscribe(_ =>
         {
-            var ghostController = GameObject.FindGameObjectWithTag("Ghost");
-            if (ghostController != null)
+            var ghostObject = GameObject.FindGameObjectWithTag("Ghost");
+            if (ghostObject != null)
             {
-                var ghostCtr = ghostController.GetComponent<GhostController>();
+                var ghostCtr = ghostObject.GetComponent<GhostController>();
                 ghostCtr.stop = false;
                 ghostCtr.ToggleActive();
             }
