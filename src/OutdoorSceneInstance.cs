@@ -41,9 +41,9 @@ public class OutdoorSceneInstance<T> : SceneInstance<T>, ISceneLight where T : M
         CheckDayNight(Main.ClockManager.CurrentTime);
 
         // Both intervals share one handler that reads only the new time.
-        Action<DateTime, DateTime> doChangeFromMorning = (currentTime, oldTime) => { CheckDayNight(currentTime); };
-        checkMorningActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Morning, true);
-        checkNightActionClockBean = new ActionClockBean(doChangeFromMorning, TimeIntervalType.Night, true);
+        Action<DateTime, DateTime> checkDayNightAction = (currentTime, oldTime) => { CheckDayNight(currentTime); };
+        checkMorningActionClockBean = new ActionClockBean(checkDayNightAction, TimeIntervalType.Morning, true);
+        checkNightActionClockBean = new ActionClockBean(checkDayNightAction, TimeIntervalType.Night, true);
 
         Main.ClockManager.AddActionClock(checkMorningActionClockBean);
         Main.ClockManager.AddActionClock(checkNightActionClockBean);
