@@ -88,9 +88,9 @@ public class CreateCharacterSceneController : SceneInstance<CreateCharacterScene
     /// </summary>
     public char OnValidation(string text, int charIndex, char addedChar)
     {
-        var regex = new Regex("[!'#$%&()*+,./:;<=>?@''^`{|}~\\[\\]-]");
-        var regex2 = new Regex(@"\s");
-        if (regex.IsMatch(char.ToString(addedChar)) || regex2.IsMatch(char.ToString(addedChar)))
+        var punctuationRegex = new Regex("[!'#$%&()*+,./:;<=>?@''^`{|}~\\[\\]-]");
+        var whitespaceRegex = new Regex(@"\s");
+        if (punctuationRegex.IsMatch(char.ToString(addedChar)) || whitespaceRegex.IsMatch(char.ToString(addedChar)))
             return '\0';
         return addedChar;
     }
