@@ -42,9 +42,7 @@ public class DailyRoutineManager : MonoBehaviour
                 npcBean.IncreaseDayNoInteract();
             };
 
-            ActionClockBean dayActionClockBean = new ActionClockBean(action, TimeIntervalType.Day, false, false);
-
-            return dayActionClockBean;
+            return new ActionClockBean(action, TimeIntervalType.Day, false, false);
         });
     }
 
@@ -57,9 +55,7 @@ public class DailyRoutineManager : MonoBehaviour
                 npcBean.SendGiftFriendPointAtDay = 0;
             };
 
-            ActionClockBean dayActionClockBean = new ActionClockBean(action, TimeIntervalType.Day, false, false);
-
-            return dayActionClockBean;
+            return new ActionClockBean(action, TimeIntervalType.Day, false, false);
         });
     }
 
@@ -76,9 +72,7 @@ public class DailyRoutineManager : MonoBehaviour
                 if (questBean.QuestState == QuestState.Success)
                     questBean.QuestState = QuestState.Unassigned;
             };
-            ActionClockBean dayActionClockBean = new ActionClockBean(action, TimeIntervalType.Day, false, false);
-
-            return dayActionClockBean;
+            return new ActionClockBean(action, TimeIntervalType.Day, false, false);
         });
     }
 
@@ -103,9 +97,7 @@ public class DailyRoutineManager : MonoBehaviour
 
                              ClockSubscriber getAssignedQuestActionClockBeanAction = GetAssignedQuestAction(npcBean, questBeansFromNpc, normalQuestFromNpc, dailyQuestFromNpc);
 
-                             ActionClockBean dayActionClockBean = new ActionClockBean(getAssignedQuestActionClockBeanAction, TimeIntervalType.Day, false, false);
-
-                             return dayActionClockBean;
+                             return new ActionClockBean(getAssignedQuestActionClockBeanAction, TimeIntervalType.Day, false, false);
                          });
     }
 
