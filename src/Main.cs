@@ -296,8 +296,7 @@ public class Main : MainBase
         // Splash, login, character creation and any scene whose name contains "MiniGame" get no
         // player or NPC spawn.
         bool isInvalidScene = isSplashScene || isLoginScene || isCreateCharacterScene || isMiniGameScene;
-        bool isSpawnCharacter = !isInvalidScene;
-        return isSpawnCharacter;
+        return !isInvalidScene;
     }
 
     private static void Patch()

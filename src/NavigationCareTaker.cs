@@ -43,9 +43,7 @@ public class NavigationCareTaker
 
         // Returns the entry just before the first occurrence of the last item; for example, [A, B,
         // C] gives B. A single-entry history gives null.
-        NavigationMemento lastElement = mementoList.TakeWhile(item => item != lastItem).LastOrDefault();
-
-        return lastElement;
+        return mementoList.TakeWhile(item => item != lastItem).LastOrDefault();
     }
 
     public void Clear() {

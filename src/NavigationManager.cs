@@ -29,8 +29,7 @@ public class NavigationManager : MonoBehaviour
         }
         set
         {
-            var sceneType = value;
-            DialogueLua.SetVariable(SAVE_SCENE_KEY, (int)sceneType);
+            DialogueLua.SetVariable(SAVE_SCENE_KEY, (int)value);
         }
     }
 
@@ -146,14 +145,12 @@ public class NavigationManager : MonoBehaviour
     public SceneType GetActiveScene()
     {
         var sceneName = SceneManager.GetActiveScene().name;
-        SceneType sceneType = EnumUtil.ConvertToEnum<SceneType>(sceneName);
-        return sceneType;
+        return EnumUtil.ConvertToEnum<SceneType>(sceneName);
     }
 
     public GameObject GetActiveSceneController()
     {
-        var result = GetSceneController(SceneManager.GetActiveScene());
-        return result;
+        return GetSceneController(SceneManager.GetActiveScene());
     }
 
     public void PreviousScene()
@@ -225,9 +222,7 @@ public class NavigationManager : MonoBehaviour
     {
         List<GameObject> rootObjects = new List<GameObject>(scene.GetRootGameObjects());
         // Only root objects are searched, and the first one tagged "SceneController" wins.
-        GameObject result = rootObjects.Find(findSceneController);
-
-        return result;
+        return rootObjects.Find(findSceneController);
     }
 
     private IEnumerator DoLoadScene(string sceneName)
