@@ -71,8 +71,7 @@ public static class ItemBeanFactory
     static ItemType GetItemType(Dictionary<string, Field> fieldDict)
     {
         var itemType = int.Parse(fieldDict["itemType"].value);
-        var convertedItemType = EnumUtil.ConvertToEnum<ItemType>(itemType);
-        return convertedItemType;
+        return EnumUtil.ConvertToEnum<ItemType>(itemType);
     }
 
     static ItemUseableType GetItemUseableType(Dictionary<string, Field> fieldDict)
@@ -85,8 +84,7 @@ public static class ItemBeanFactory
     {
         int buyPrice = int.Parse(fieldDict["buyPrice"].value);
         int salePrice = int.Parse(fieldDict["salePrice"].value);
-        var priceBean = new PriceBean(buyPrice, salePrice);
-        return priceBean;
+        return new PriceBean(buyPrice, salePrice);
     }
 
 }

@@ -66,8 +66,7 @@ public class ItemPod
 
     List<T> SeperateItemBeanListByType<T>(List<ItemBean> itemList) where T : ItemBean
     {
-        List<T> seperatedItemList = itemList.FindAll(x => x.IsTypeof<T>()).Select(castItem => (T) castItem).ToList();
-        return seperatedItemList;
+        return itemList.FindAll(x => x.IsTypeof<T>()).Select(castItem => (T) castItem).ToList();
     }
 
     public static List<EquipmentBean> SeperateEquipmentListByType<T>(List<EquipmentBean> equipmentBeanList) where T : EquipmentBean

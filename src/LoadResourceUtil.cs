@@ -11,16 +11,12 @@ public class LoadResourceUtil : MonoSingleton<LoadResourceUtil>
 {
     public T LoadResource<T>(string path) where T : UnityEngine.Object
     {
-        var resource = Resources.Load<T>(path);
-
-        return resource;
+        return Resources.Load<T>(path);
     }
 
     public List<T> LoadResourceAll<T>(string path) where T : UnityEngine.Object
     {
-        var resourceArray = Resources.LoadAll<T>(path)
+        return Resources.LoadAll<T>(path)
             .ToList();
-
-        return resourceArray;
     }
 }
