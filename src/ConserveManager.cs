@@ -114,8 +114,7 @@ public class ConserveManager : MonoBehaviour
         if (!result.HasReturnValue)
             DialogueLua.SetVariable(TURTLE_COLLECT_KEY + numberTurtle, false);
 
-        bool hasTurtleUncollect = DialogueLua.GetVariable(TURTLE_COLLECT_KEY + numberTurtle).AsBool;
-        return hasTurtleUncollect;
+        return DialogueLua.GetVariable(TURTLE_COLLECT_KEY + numberTurtle).AsBool;
     }
 
     /// <summary>
@@ -171,8 +170,7 @@ public class ConserveManager : MonoBehaviour
         if (!result.HasReturnValue)
             DialogueLua.SetVariable(POT_COLLECT_KEY + numberPot, false);
 
-        bool hasPotUncollect = DialogueLua.GetVariable(POT_COLLECT_KEY + numberPot).AsBool;
-        return hasPotUncollect;
+        return DialogueLua.GetVariable(POT_COLLECT_KEY + numberPot).AsBool;
     }
 
     public void SetPotCollect(int numberPot, bool value)

@@ -99,8 +99,7 @@ public class CrossRoadController : MonoBehaviour
     {
         var isPlayer = layer == LayerMask.NameToLayer("Player");
         var isNpc = layer == LayerMask.NameToLayer("Npc");
-        var result = isPlayer || isNpc;
-        return result;
+        return isPlayer || isNpc;
     }
 
     private bool IsCar(Collider col)

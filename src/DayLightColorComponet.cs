@@ -12,7 +12,6 @@ public class DayLightColorComponet : MonoBehaviour
     /// </summary>
     public bool CheckAvailable(DateTime currentTime)
     {
-        var result = (currentTime.Hour >= fromHour) && (currentTime.Hour <= toHour);
-        return result;
+        return (currentTime.Hour >= fromHour) && (currentTime.Hour <= toHour);
     }
 }

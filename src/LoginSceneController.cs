@@ -47,8 +47,7 @@ public class LoginSceneController : SceneInstance<LoginSceneController>
     public SystemLanguage ChangeLanguage()
     {
         // Gives the other language to offer, so the button toggles between the two.
-        var language = isThai ? SystemLanguage.English : SystemLanguage.Thai;
-        return language;
+        return isThai ? SystemLanguage.English : SystemLanguage.Thai;
     }
 
     public void UpdateViewLanguage()

@@ -42,8 +42,7 @@ public class PlayerBean : CharacterBean
         // 130 stores 100 and setting -5 stores 0. Raising MaxEnergy later does not raise Energy.
         set
         {
-            var minMaxClamp = Mathf.Clamp(value, 0, MaxEnergy);
-            DialogueLua.SetVariable(ENERGY_KEY, minMaxClamp);
+            DialogueLua.SetVariable(ENERGY_KEY, Mathf.Clamp(value, 0, MaxEnergy));
         }
     }
 

@@ -27,8 +27,6 @@ public class SeasonBean
         });
 
         var randomIndex = UnityEngine.Random.Range(0, weatherPool.Count);
-        var weather = weatherPool[randomIndex].weather;
-
-        return weather;
+        return weatherPool[randomIndex].weather;
     }
 }
