@@ -29,7 +29,7 @@ public class ClockManager : MonoBehaviour
 
     public Season CurrentSeason { get; private set; }
     public Weather TodayWeather { get; private set; }
-    Coroutine routine;
+    Coroutine tickRoutine;
 
     /// <summary>
     /// Uses CurrentTime's time of day. Morning and night transitions use the same range.
@@ -234,8 +234,8 @@ public class ClockManager : MonoBehaviour
     private void BeginTick()
     {
         // Stops any earlier loop so that only one tick coroutine advances time.
-        if (routine.IsNotNull()) { StopCoroutine(routine); }
-        routine = StartCoroutine(RunTimeTick());
+        if (tickRoutine.IsNotNull()) { StopCoroutine(tickRoutine); }
+        tickRoutine = StartCoroutine(RunTimeTick());
     }
 
     private IEnumerator RunTimeTick()
