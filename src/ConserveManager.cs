@@ -114,8 +114,7 @@ public class ConserveManager : MonoBehaviour
         if (!result.HasReturnValue)
             DialogueLua.SetVariable(TURTLE_COLLECT_KEY + numberTurtle, false);
 
-        bool hasTurtleUncollect = DialogueLua.GetVariable(TURTLE_COLLECT_KEY + numberTurtle).AsBool;
-        return hasTurtleUncollect;
+        return DialogueLua.GetVariable(TURTLE_COLLECT_KEY + numberTurtle).AsBool;
     }
 
     /// <summary>
@@ -171,8 +170,7 @@ public class ConserveManager : MonoBehaviour
         if (!result.HasReturnValue)
             DialogueLua.SetVariable(POT_COLLECT_KEY + numberPot, false);
 
-        bool hasPotUncollect = DialogueLua.GetVariable(POT_COLLECT_KEY + numberPot).AsBool;
-        return hasPotUncollect;
+        return DialogueLua.GetVariable(POT_COLLECT_KEY + numberPot).AsBool;
     }
 
     public void SetPotCollect(int numberPot, bool value)
@@ -182,9 +180,8 @@ public class ConserveManager : MonoBehaviour
 
     void RegisterDayClock()
     {
-        // The parameter names suggest scenes, but the clock passes two DateTime values. Neither is
-        // read here.
-        System.Action<System.DateTime, System.DateTime> setAllConserve = (oldScene, newScene) =>
+        // The clock passes its current and old times. Neither is read here.
+        System.Action<System.DateTime, System.DateTime> setAllConserve = (currentTime, oldTime) =>
         {
             // Every item is reset to not collected before any are spawned. If the order were
             // swapped, the reset would wipe out the day's spawns.
