@@ -130,14 +130,12 @@ public class JallalixCustomLuaTemplate : MonoBehaviour
 
     ItemBean GetItemBean(string itemName)
     {
-        var itemBean = Main.ItemManager.ItemPod.ItemBeanDict[itemName];
-        return itemBean;
+        return Main.ItemManager.ItemPod.ItemBeanDict[itemName];
     } 
     
     LocationBean GetColumnBean(string columnName)
     {
-        var columnBean = Main.LocationManager.LocationPod.LocationDict[columnName];
-        return columnBean;
+        return Main.LocationManager.LocationPod.LocationDict[columnName];
     }
 
     void StartQuest(string questName)
@@ -192,14 +190,12 @@ public class JallalixCustomLuaTemplate : MonoBehaviour
     bool IsQuestInTime(string questName)
     {
         var questBean = GetQuestBean(questName);
-        var isQuestInTime = questBean.IsQuestInTime;
-        return isQuestInTime;
+        return questBean.IsQuestInTime;
     }
 
     QuestBean GetQuestBean(string questName)
     {
-        var questBean = Main.QuestManager.QuestPod.QuestBeanDict[questName];
-        return questBean;
+        return Main.QuestManager.QuestPod.QuestBeanDict[questName];
     }
 
     void SetFriendPoint(double fpVal)
