@@ -217,13 +217,11 @@ public class NpcManager : MonoBehaviour {
         var playerRot = playerTransform.rotation;
 
         // The location name is empty, so this location never equals sceneName in IsSameLocaiton.
-        MapLocationBean mapLocationBean = new MapLocationBean(
+        return new MapLocationBean(
             string.Empty,
             oldPos, 
             playerRot
         );
-
-        return mapLocationBean;
     }
 
     public NpcPod NpcPod { get; private set; }
@@ -315,9 +313,7 @@ public class NpcManager : MonoBehaviour {
                 var npcBeanListOfSpawned = NpcControllerInSceneList.Select(npcController => npcController.NpcBean).ToList();
         // Except compares beans by equality, so a bean already backing a scene controller is
         // skipped.
-        var npcBeanOfNotSpawnList = NpcPod.NpcBeanList.Except(npcBeanListOfSpawned).ToList();
-
-        return npcBeanOfNotSpawnList;
+        return NpcPod.NpcBeanList.Except(npcBeanListOfSpawned).ToList();
     }
 
     /// <summary>
@@ -343,8 +339,7 @@ public class NpcManager : MonoBehaviour {
     }
 
     private NpcController InstantiateNpc(MapLocationBean mapLocationBean) {
-        NpcController npcController = Instantiate(npcPrefab, mapLocationBean.Position, mapLocationBean.Rotation);
-        return npcController;
+        return Instantiate(npcPrefab, mapLocationBean.Position, mapLocationBean.Rotation);
     }
 
     private void AddNpcAppearanceToChild(NpcController npcController, string npcName) {
@@ -523,11 +518,10 @@ public class NpcManager : MonoBehaviour {
         // NPCs scheduled anywhere in this scene are excluded, so nobody appears both as a resident
         // and as a passer-by.
         var npcBeanSelectedToSpawn = NpcPod.NpcBeanList.FindAll(npcBean => npcBean.MapLocationConditionBeanList.Any(x => x.MapLocationBean.Location == currentLocationSceneName));
-        var npcNameSelectedToSpawn = npcNameList;
         // Walkers are the npcNameList entries present in NpcPod minus those scheduled here.
         // Example: 15 names with 2 scheduled here gives 13 walkers.
         walkableNpcWalkControllerList = NpcPod.NpcBeanList
-            .FindAll(npcBean => npcNameSelectedToSpawn.Any(npcBean.Name.Equals))
+            .FindAll(npcBean => npcNameList.Any(npcBean.Name.Equals))
             .Except(npcBeanSelectedToSpawn)
             .Select(npcBean => {
                 return CreateNpcWalking(npcBean, mapLocationConditionBean);
@@ -569,8 +563,7 @@ public class NpcManager : MonoBehaviour {
     }
 
     private NpcWalkController InstantiateNpcWalkingObject(NpcBean npcBean, MapLocationBean mapLocationBean){
-        string resourcePath = $"{NPCWALKING_RESOURCE_PATH}";
-        NpcWalkController prefab = Resources.Load<NpcWalkController>(resourcePath);
+        NpcWalkController prefab = Resources.Load<NpcWalkController>(NPCWALKING_RESOURCE_PATH);
 
         NpcWalkController npc = Instantiate(prefab, mapLocationBean.Position, mapLocationBean.Rotation);
 
