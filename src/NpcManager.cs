@@ -34,7 +34,7 @@ public class NpcManager : MonoBehaviour {
 
     public void RegisterClockCheckQuestFollow() {
         // Runs once a day; the clock's two time arguments are not used.
-        Action<DateTime, DateTime> checkToRemoveFollower = (oldScene, newScene) => {
+        Action<DateTime, DateTime> checkToRemoveFollower = (currentTime, oldTime) => {
             CheckAndStopFollower();
         };
 
@@ -55,11 +55,11 @@ public class NpcManager : MonoBehaviour {
         npcFollowingQuests.ToList().ForEach(npcKvp => {
             // Find returns null when no listed quest is Active, and the null/empty check below
             // then releases the companion.
-            string isFollowQuest = npcKvp.Value.Find(questName => {
+            string activeFollowQuest = npcKvp.Value.Find(questName => {
                 return questBeanDict[questName].QuestState == QuestState.Active;
             });
 
-            if (isFollowQuest.IsNullOrEmpty()) {
+            if (activeFollowQuest.IsNullOrEmpty()) {
                 StopFollow(npcKvp.Key);
             }
         });
@@ -213,13 +213,13 @@ public class NpcManager : MonoBehaviour {
     private MapLocationBean GetPlayerToMapLocationBean() {
         var player = Main.CharacterManager.PlayerMovement;
         var playerTransform = player.transform;
-        var oldPos = playerTransform.position;
+        var playerPos = playerTransform.position;
         var playerRot = playerTransform.rotation;
 
         // The location name is empty, so this location never equals sceneName in IsSameLocaiton.
         return new MapLocationBean(
             string.Empty,
-            oldPos, 
+            playerPos, 
             playerRot
         );
     }
@@ -517,12 +517,12 @@ public class NpcManager : MonoBehaviour {
         string currentLocationSceneName = currentLocationSceneType.ToString();
         // NPCs scheduled anywhere in this scene are excluded, so nobody appears both as a resident
         // and as a passer-by.
-        var npcBeanSelectedToSpawn = NpcPod.NpcBeanList.FindAll(npcBean => npcBean.MapLocationConditionBeanList.Any(x => x.MapLocationBean.Location == currentLocationSceneName));
+        var npcBeanScheduledInScene = NpcPod.NpcBeanList.FindAll(npcBean => npcBean.MapLocationConditionBeanList.Any(x => x.MapLocationBean.Location == currentLocationSceneName));
         // Walkers are the npcNameList entries present in NpcPod minus those scheduled here.
         // Example: 15 names with 2 scheduled here gives 13 walkers.
         walkableNpcWalkControllerList = NpcPod.NpcBeanList
             .FindAll(npcBean => npcNameList.Any(npcBean.Name.Equals))
-            .Except(npcBeanSelectedToSpawn)
+            .Except(npcBeanScheduledInScene)
             .Select(npcBean => {
                 return CreateNpcWalking(npcBean, mapLocationConditionBean);
             })
