@@ -72,8 +72,7 @@ public class CharacterManager : MonoBehaviour
             var filterList = NpcControllerOfFollowList.FindAll(x => x.NpcBean.FollowBean.followerExceptionScenes.All(y => y != activeScene));
             // The cast to float? makes Min return null on an empty list instead of throwing, so
             // with no followers the multiplier is 1. Example: followers at 0.8 and 0.6 give 0.6.
-            var multiplyValue = filterList.Min(npcController => (float?)npcController.NpcBean.FollowBean.playerSpeed) ?? 1f;
-            return multiplyValue;
+            return filterList.Min(npcController => (float?)npcController.NpcBean.FollowBean.playerSpeed) ?? 1f;
         }
     }
     #endregion

@@ -11,8 +11,7 @@ public class CharacterModelHelper : MonoInstance<CharacterModelHelper>
 
     public Mesh GetMeshFromPath(string path)
     {
-        var mesh = Resources.Load<Mesh>("Model/"+path);
-        return mesh;
+        return Resources.Load<Mesh>("Model/"+path);
     }
 
     /// <summary>

@@ -269,12 +269,11 @@ public class NpcBean {
 
     private MapLocationConditionBean GetMapLocationQuestCondition() {
         var locationQuestConditions = NpcManager.FindAllIsQuestCondition(this);
-        var result = locationQuestConditions.Find(mapLocationConditionBean => {
+        return locationQuestConditions.Find(mapLocationConditionBean => {
             // Every entry from FindAllIsQuestCondition must hold a QuestCondition, or this cast
             // throws. The first match wins.
             return ((QuestCondition)mapLocationConditionBean.Condition).IsQuestMatchCondition();
         });
-        return result;
     }
 
     private MapLocationConditionBean GetDefaultMapLocationCondition(IToCheckConditionBean toCheckConditionBean) {

@@ -129,7 +129,6 @@ public static class NpcBeanFactory {
 
     var condition = ConditionFactory.Create(locationConditionParserBean);
 
-    var mapLocationCondition = new MapLocationConditionBean(mapLocationBean, condition, locationConditionParserBean.timeRange);
-    return mapLocationCondition;
+    return new MapLocationConditionBean(mapLocationBean, condition, locationConditionParserBean.timeRange);
   }
 }

@@ -67,8 +67,7 @@ public class NpcFollowController : MonoBehaviour
         var normalized = (agent.transform.position - targetPosition).normalized;
         var onSidePosition = Vector3.Cross(normalized, Vector3.right);
         var middlePosition = (agent.transform.position + targetPosition) / 2;
-        var dest = middlePosition + onSidePosition * 0.2f;
-        destinationPosition = dest;
+        destinationPosition = middlePosition + onSidePosition * 0.2f;
         agent.SetDestination(destinationPosition);
     }
 
