@@ -9,9 +9,9 @@ public class FriendPointSliderController : MonoBehaviour {
     /// </summary>
     public void Init(int friendPoint) {
         if (friendPoint >= 0) {
-            view.DrawPositiveBar((float)friendPoint / 100);
+            view.DrawPositiveBar((float)friendPoint / MirynConstants.MAX_FRIEND_POINT);
         } else {
-            view.DrawNegativeBar((float)friendPoint / -100);
+            view.DrawNegativeBar((float)friendPoint / MirynConstants.MIN_FRIEND_POINT);
         }
     }
 }
