@@ -63,8 +63,8 @@ public class JallalixQuestTemplate : MonoBehaviour
             // Completed quests are dropped from the tracked list when their entry is shown.
             if (isTrack && quest.QuestState == QuestState.Success)
             {
-                QuestLogBean newBool = qlc.trackedQuest.Find(x => x.id == questData.id);
-                qlc.trackedQuest.Remove(newBool) ;
+                QuestLogBean trackedQuestLog = qlc.trackedQuest.Find(x => x.id == questData.id);
+                qlc.trackedQuest.Remove(trackedQuestLog) ;
                 isTrack = false;
             }
             questHeader.sprite2D = isTrack ? trackedHeader : normalHeader;
