@@ -92,8 +92,8 @@ public class NpcController : InteractableObject {
 
     var playerPos = playerTransform.position;
     // Uses the character's own height so it turns only around the vertical axis.
-    var npcPos = new Vector3(playerPos.x, transform.position.y, playerPos.z);
-    transform.LookAt(npcPos);
+    var lookPos = new Vector3(playerPos.x, transform.position.y, playerPos.z);
+    transform.LookAt(lookPos);
 
     if (animationController) {
       animationController.PlayAnimationTalking();
