@@ -67,13 +67,13 @@ public class BuyItemController : TradeItemController
 	{
 		this.notEnoughLabel.enabled = false;
 
-		var buyShopCommand = Main.BuffManager.BuffBeanDict[BuffType.Discount];
+		var discountBuff = Main.BuffManager.BuffBeanDict[BuffType.Discount];
 		// The crossed-out total and the arrow appear only while the discount buff is held.
 		// Example: 120 -> 96.
-		var finalPriceText = !buyShopCommand.IsHave ? string.Empty : GetSumBuyPrice().ToCurrency() + " -> ";
+		var basePriceText = !discountBuff.IsHave ? string.Empty : GetSumBuyPrice().ToCurrency() + " -> ";
 
-		var buyPriceText = this.GetSumFinalBuyPrice().ToCurrency();
-		this.priceLabel.text = finalPriceText + buyPriceText;
+		var finalPriceText = this.GetSumFinalBuyPrice().ToCurrency();
+		this.priceLabel.text = basePriceText + finalPriceText;
 	}
 
 	private int GetSumBuyPrice()

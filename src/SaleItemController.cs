@@ -42,13 +42,13 @@ public class SaleItemController : TradeItemController
 
 	protected override void OnChange()
 	{
-		var buyShopCommand = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
+		var overchargeBuff = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
 		// The "before -> after" text is shown only while the overcharge buff is held. Otherwise
 		// only the final total appears.
-		var finalPriceText = !buyShopCommand.IsHave ? string.Empty : GetSumSalePrice().ToCurrency() + " -> ";
+		var basePriceText = !overchargeBuff.IsHave ? string.Empty : GetSumSalePrice().ToCurrency() + " -> ";
 
-		var buyPriceText = GetSumFinalSalePrice().ToCurrency();
-		this.priceLabel.text = finalPriceText + buyPriceText;
+		var finalPriceText = GetSumFinalSalePrice().ToCurrency();
+		this.priceLabel.text = basePriceText + finalPriceText;
 	}
 
 	private int GetSumSalePrice()
