@@ -51,9 +51,9 @@ public class PlayGamePanelController : MonoBehaviour
     {
         get
         {
-            Result num = DialogueLua.GetVariable("WinStreak");
+            Result winStreakValue = DialogueLua.GetVariable("WinStreak");
             // Seeds the variable with 0 the first time it is read.
-            if (!num.HasReturnValue)
+            if (!winStreakValue.HasReturnValue)
             {
                 DialogueLua.SetVariable("WinStreak", 0);
             }
@@ -69,8 +69,8 @@ public class PlayGamePanelController : MonoBehaviour
     {
         get
         {
-            Result num = DialogueLua.GetVariable("MaxWinStreak");
-            if (!num.HasReturnValue)
+            Result maxWinStreakValue = DialogueLua.GetVariable("MaxWinStreak");
+            if (!maxWinStreakValue.HasReturnValue)
             {
                 DialogueLua.SetVariable("MaxWinStreak", 0);
             }
