@@ -79,16 +79,12 @@ public class BuyItemController : TradeItemController
 	private int GetSumBuyPrice()
 	{
 		var calculator = new BuyItemPriceCalculator();
-		var sum = calculator.CalculateBuyPrice(this.playerItemList);
-
-		return sum;
+		return calculator.CalculateBuyPrice(this.playerItemList);
 	}
 
 	private int GetSumFinalBuyPrice()
 	{
 		var calculator = new BuyItemPriceCalculator();
-		var sum = calculator.CalculateFinalBuyPrice(this.playerItemList);
-
-		return sum;
+		return calculator.CalculateFinalBuyPrice(this.playerItemList);
 	}
 }

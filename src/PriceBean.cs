@@ -18,9 +18,7 @@ public class PriceBean
             // becomes 90.
             BuffBean buff = Main.BuffManager.BuffBeanDict[BuffType.Discount];
             float discountBuffValue = 1 - (!buff.IsHave ? 0 : buff.GetValueAsFloat);
-            int finalBuyPrice = Mathf.CeilToInt(BuyPrice * discountBuffValue);
-
-            return finalBuyPrice;
+            return Mathf.CeilToInt(BuyPrice * discountBuffValue);
         }
     }
 
@@ -32,9 +30,7 @@ public class PriceBean
             // which becomes 108.
             BuffBean buff = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
             float overchargeBuffValue = 1 + (!buff.IsHave ? 0 : buff.GetValueAsFloat);
-            int finalSalePrice = Mathf.FloorToInt(SalePrice * overchargeBuffValue);
-
-            return finalSalePrice;
+            return Mathf.FloorToInt(SalePrice * overchargeBuffValue);
         }
     }
 }

@@ -54,16 +54,12 @@ public class SaleItemController : TradeItemController
 	private int GetSumSalePrice()
 	{
 		var calculator = new SaleItemPriceCalculator();
-		var sum = calculator.CalculateSalePrice(this.npcItemList);
-
-		return sum;
+		return calculator.CalculateSalePrice(this.npcItemList);
 	}
 	
 	private int GetSumFinalSalePrice()
 	{
 		var calculator = new SaleItemPriceCalculator();
-		var sum = calculator.CalculateFinalSalePrice(this.npcItemList);
-
-		return sum;
+		return calculator.CalculateFinalSalePrice(this.npcItemList);
 	}
 }
