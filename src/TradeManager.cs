@@ -11,16 +11,12 @@ public class TradeManager : MonoBehaviour
 
 	public List<ItemTradeBean> ConvertPlayerItemBeanToItemTradeBeanList(List<ItemBean> itemList)
 	{
-		var itemTradeBeanList = itemList.Select(itemBean => new ItemTradeBean(itemBean, amount: itemBean.Amount, isPlayerItem: true)).ToList();
-
-		return itemTradeBeanList;
+		return itemList.Select(itemBean => new ItemTradeBean(itemBean, amount: itemBean.Amount, isPlayerItem: true)).ToList();
 	}
 
 	public List<ItemTradeBean> ConvertItemIDToItemTradeBeanList(List<int> itemIDs, int amountOfAll = 1)
 	{
-		var itemTradeBeanList = itemIDs.Select(id => ItemTradeBean.CreateTradeBeanFromID(id, amountOfAll)).ToList();
-
-		return itemTradeBeanList;
+		return itemIDs.Select(id => ItemTradeBean.CreateTradeBeanFromID(id, amountOfAll)).ToList();
 	}
 
 	public void AddItemTrade(List<ItemTradeBean> itemTradeBeanList)
