@@ -52,20 +52,16 @@ public class SendGiftFriendPointCalculator
 	{
 		// This is an inner join by ID. If the find list holds the same ID twice, the trade bean is
 		// returned twice and its amount counts twice.
-		var itemTradeBeanList = remainItemTradeBeanList.Join(
+		return remainItemTradeBeanList.Join(
 			itemToFindList,
 			itemTrade => itemTrade.ItemBean.ID,
 			item => item.ID,
 			(itemTrade, favoriteItem) => itemTrade).ToList();
-
-		return itemTradeBeanList;
 	}
 	
 	int SumAmountToFriendPoint(List<ItemTradeBean> itemTradeBeanList, int sendGfitFriendPoint)
 	{
 		var sumAmount = itemTradeBeanList.Aggregate(0, (sum, itemTrade) => sum + itemTrade.Amount);
-		var friendPoint = sumAmount * sendGfitFriendPoint;
-
-		return friendPoint;
+		return sumAmount * sendGfitFriendPoint;
 	}
 }
