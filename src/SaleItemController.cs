@@ -42,28 +42,24 @@ public class SaleItemController : TradeItemController
 
 	protected override void OnChange()
 	{
-		var buyShopCommand = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
+		var overchargeBuff = Main.BuffManager.BuffBeanDict[BuffType.OverCharge];
 		// The "before -> after" text is shown only while the overcharge buff is held. Otherwise
 		// only the final total appears.
-		var finalPriceText = !buyShopCommand.IsHave ? string.Empty : GetSumSalePrice().ToCurrency() + " -> ";
+		var basePriceText = !overchargeBuff.IsHave ? string.Empty : GetSumSalePrice().ToCurrency() + " -> ";
 
-		var buyPriceText = GetSumFinalSalePrice().ToCurrency();
-		this.priceLabel.text = finalPriceText + buyPriceText;
+		var finalPriceText = GetSumFinalSalePrice().ToCurrency();
+		this.priceLabel.text = basePriceText + finalPriceText;
 	}
 
 	private int GetSumSalePrice()
 	{
 		var calculator = new SaleItemPriceCalculator();
-		var sum = calculator.CalculateSalePrice(this.npcItemList);
-
-		return sum;
+		return calculator.CalculateSalePrice(this.npcItemList);
 	}
 	
 	private int GetSumFinalSalePrice()
 	{
 		var calculator = new SaleItemPriceCalculator();
-		var sum = calculator.CalculateFinalSalePrice(this.npcItemList);
-
-		return sum;
+		return calculator.CalculateFinalSalePrice(this.npcItemList);
 	}
 }
