@@ -77,11 +77,11 @@ public class PlantFieldView : MonoBehaviour
 
     private void ChangeLayerToDefault()
     {
-        fieldMesh.gameObject.layer = 0;
+        fieldMesh.gameObject.layer = MirynConstants.LAYER_DEFAULT;
     }
 
     private void ChangeLayerToPlantField()
     {
-        fieldMesh.gameObject.layer = 11;
+        fieldMesh.gameObject.layer = MirynConstants.LAYER_PLANT_FIELD;
     }
 }
