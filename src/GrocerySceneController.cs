@@ -92,6 +92,6 @@ public class GrocerySceneController : IndoorMiniGameSceneInstance<GrocerySceneCo
         currentScore++;
         // Divides by 15 to match maxScore. For example, 6 points gives a 0.4 bar. It can go past 1
         // when the score is over 15.
-        scoreSlider.BarValue = currentScore / 15f;
+        scoreSlider.BarValue = (float)currentScore / maxScore;
     }
 }
