@@ -49,8 +49,8 @@ public class PlantFieldBean
 
     public PlantFieldState PlantFieldState
     {
-        get { int var = DialogueLua.GetVariable(GetSelfStateKey()).AsInt; return var.ConvertToEnum<PlantFieldState>(); }
-        set { var plantFieldState = value; DialogueLua.SetVariable(GetSelfStateKey(), (int)plantFieldState); }
+        get { int stateValue = DialogueLua.GetVariable(GetSelfStateKey()).AsInt; return stateValue.ConvertToEnum<PlantFieldState>(); }
+        set { DialogueLua.SetVariable(GetSelfStateKey(), (int)value); }
     }
 
     public int PlantLv
