@@ -149,13 +149,13 @@ public class MiniGameToiletController : IndoorMiniGameSceneInstance<MiniGameToil
             Quaternion quaternion = gameZone.gameObject.transform.rotation;
              
         
-            GameObject gg = GameObjectUtil.Instance.AddChild(gameZone.gameObject.transform.parent.gameObject, dirty);
-            gg.transform.localPosition = randomPointOnMesh;
-            gg.transform.rotation = quaternion;
+            GameObject dirtyObject = GameObjectUtil.Instance.AddChild(gameZone.gameObject.transform.parent.gameObject, dirty);
+            dirtyObject.transform.localPosition = randomPointOnMesh;
+            dirtyObject.transform.rotation = quaternion;
 
             // Scales x and y equally between 0.9 and 1.7; z stays 1, so depth is unchanged.
-            float rt = Random.Range(0.9f, 1.7f);
-            gg.transform.localScale = new Vector3(rt, rt, 1);
+            float scale = Random.Range(0.9f, 1.7f);
+            dirtyObject.transform.localScale = new Vector3(scale, scale, 1);
         }
     }
 
