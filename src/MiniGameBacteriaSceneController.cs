@@ -113,11 +113,11 @@ public class MiniGameBacteriaSceneController : OutdoorMiniGameSceneInstance<Mini
         var listItemReceive = GetListItemReceive();
         UpdateItemReceive(listItemReceive);
         var resultCalculator = new MiniGameBacteriaResultCalculator();
-        var resultScore = resultCalculator.CalculateResult(score);
+        var star = resultCalculator.CalculateResult(score);
 
-        SetFriendPointReceivedFromStar(resultScore);
+        SetFriendPointReceivedFromStar(star);
 
-        resultController.Open(true, resultScore, listItemReceive);
+        resultController.Open(true, star, listItemReceive);
         resultScoreLabel.text = score.ToString();
     }
 

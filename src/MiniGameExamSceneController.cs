@@ -210,11 +210,11 @@ public class MiniGameExamSceneController : IndoorMiniGameSceneInstance<MiniGameE
         var listItemReceive = GetListItemReceive();
         UpdateItemReceive(listItemReceive);
         var resultCalculator = new MiniGameExamResultCalculator();
-        var resultScore = resultCalculator.CalculateResult(score);
+        var star = resultCalculator.CalculateResult(score);
         
-        SetFriendPointReceivedFromStar(resultScore);
+        SetFriendPointReceivedFromStar(star);
         
-        resultController.Open(true, resultScore, listItemReceive);
+        resultController.Open(true, star, listItemReceive);
         resultScoreLabel.text = score.ToString();
     }
 }
