@@ -127,10 +127,10 @@ public class MiniGameBacteriaSceneController : OutdoorMiniGameSceneInstance<Mini
         Vector3 outScreenPosition = Vector3.one * 9999;
 
         bacteriaPool = bacteriaPrefabList.Aggregate(new List<BacteriaController>(),
-            (list, BacteriaControllerPrefab) => {
+            (list, bacteriaPrefab) => {
                 for (int i = 0; i < poolReservePerPrefab; i++)
                 {
-                    BacteriaController bc = Instantiate(BacteriaControllerPrefab, outScreenPosition, Quaternion.identity);
+                    BacteriaController bc = Instantiate(bacteriaPrefab, outScreenPosition, Quaternion.identity);
                     list.Add(bc);
                 }
                 return list;

@@ -110,11 +110,11 @@ public class MiniGameExamSceneController : IndoorMiniGameSceneInstance<MiniGameE
 
     public void SetUpPool()
     {
-        paperPrefabList.ForEach(PaperPool => {
-            for (int i = 0; i < PaperPool.numInPool; i++)
+        paperPrefabList.ForEach(paperPool => {
+            for (int i = 0; i < paperPool.numInPool; i++)
             {
                 Quaternion rotation = Quaternion.Euler(PAPER_X_DEGREE, UnityEngine.Random.Range(-PAPER_RANDOM_Y_DEGREE, PAPER_RANDOM_Y_DEGREE), 0);
-                ExamPaperComponent examPaperComponent = Instantiate(PaperPool.paperComponent, poolTransform.position, rotation);
+                ExamPaperComponent examPaperComponent = Instantiate(paperPool.paperComponent, poolTransform.position, rotation);
                 examPaperComponent.transform.parent = poolTransform;
                 paperPoolList.Add(examPaperComponent);
             }
