@@ -94,9 +94,9 @@ public class MiniGameFitnessSceneController : IndoorMiniGameSceneInstance<MiniGa
         // Kept separately from the list given to the trainer, so each player click can be checked
         // against the move in the same position.
         trainerRandomQueue = new Queue<TrainerType>(trainerTypeList);
-        var type = trainerTypeList.Aggregate(string.Empty,
+        var sequence = trainerTypeList.Aggregate(string.Empty,
             (sum, x) => sum + x + string.Empty);
-        Debug.Log(type);
+        Debug.Log(sequence);
     }
 
     public List<TrainerType> RandomList(int round)
@@ -141,12 +141,12 @@ public class MiniGameFitnessSceneController : IndoorMiniGameSceneInstance<MiniGa
         var isCorrect = playerClickTrainerType == trainerClickTrainerType;
         // True once the final expected move has been dequeued; a correct last move counts as
         // Perfect.
-        var isNull = trainerRandomQueue.IsNullOrEmpty();
+        var isLastMove = trainerRandomQueue.IsNullOrEmpty();
 
         var result = MiniGameFitnessResultType.Good;
         if (isCorrect)
         {
-            result = isNull ? MiniGameFitnessResultType.Perfect : MiniGameFitnessResultType.Good;
+            result = isLastMove ? MiniGameFitnessResultType.Perfect : MiniGameFitnessResultType.Good;
             comboCount++;
             correctCount++;
 
@@ -163,7 +163,7 @@ public class MiniGameFitnessSceneController : IndoorMiniGameSceneInstance<MiniGa
         fitnessView.SpawnPartical(result);
         UpdateView();
 
-        if (!isCorrect || isNull)
+        if (!isCorrect || isLastMove)
         {
             timeController.StopCountDownTime();
             ChangeToTrainerState();
