@@ -43,7 +43,7 @@ public class MiniGameFlowerCustomerController : MonoBehaviour
     /// <summary>
     /// With a tween, the callback runs when the fade finishes; without one, it runs synchronously.
     /// </summary>
-    public void ClearColorToWhite(bool isTween, Action isColorWhite)
+    public void ClearColorToWhite(bool isTween, Action onColorWhite)
     {
         if (isTween)
         {
@@ -51,13 +51,13 @@ public class MiniGameFlowerCustomerController : MonoBehaviour
             flowerCustomerView.ClearColor(() =>
             {
                 isTweenWhite = false;
-                isColorWhite();
+                onColorWhite();
             });
         }
         else
         {
             flowerCustomerView.SetColorToWhite();
-            isColorWhite();
+            onColorWhite();
         }
     }
 }
