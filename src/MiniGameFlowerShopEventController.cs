@@ -45,9 +45,9 @@ IPointerDownHandler, IPointerUpHandler
         if (flowerController)
         {
             RaycastResult raycastResult = eventData.pointerCurrentRaycast;
-            // The name reads the opposite way: this is true when the ray did hit an object.
-            bool isNull = raycastResult.gameObject;
-            if (isNull)
+            // True when the ray did hit an object.
+            bool isHit = raycastResult.gameObject;
+            if (isHit)
             {
                 flowerShopCustomerController = eventData.pointerCurrentRaycast.gameObject.GetComponent<FlowerShopCustomerController>();
 
