@@ -11,8 +11,8 @@ public class MiniGameFoodEventController : MonoBehaviour
     public MiniGameFoodController currentFood;
     public void OnClickTray(MiniGameFoodController food)
     {
-        MiniGameFoodSceneController foodController = MonoInstance<MiniGameFoodSceneController>.Instance;
-        if (foodController.foodState != MiniGameFoodState.Serve)
+        MiniGameFoodSceneController sceneController = MonoInstance<MiniGameFoodSceneController>.Instance;
+        if (sceneController.foodState != MiniGameFoodState.Serve)
         {
             return;
         }
@@ -44,8 +44,8 @@ public class MiniGameFoodEventController : MonoBehaviour
             return;
         }
 
-        MiniGameFoodSceneController foodController = MonoInstance<MiniGameFoodSceneController>.Instance;
-        if (foodController.foodState != MiniGameFoodState.Serve)
+        MiniGameFoodSceneController sceneController = MonoInstance<MiniGameFoodSceneController>.Instance;
+        if (sceneController.foodState != MiniGameFoodState.Serve)
         {
             return;
         }
