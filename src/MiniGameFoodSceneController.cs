@@ -96,8 +96,8 @@ public class MiniGameFoodSceneController : OutdoorMiniGameSceneInstance<MiniGame
         // indexCustomer must be in range for the group that has arrived, or this throws.
         MiniGameFoodShopNpcCustomerController customer = npcQueueController.currentGroupCustomer[indexCustomer];
         customer.SetActiveBubble(true);
-        bool check = customer.requireFoodType == foodType;
-        if (check)
+        bool isCorrect = customer.requireFoodType == foodType;
+        if (isCorrect)
         {
             customer.CorrectBubble();
             score++;
