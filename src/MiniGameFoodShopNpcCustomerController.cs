@@ -40,8 +40,7 @@ public class MiniGameFoodShopNpcCustomerController : MiniGameNpcController
         requireFoodType = EnumUtil.GetRandom<MiniGameFoodType>();
 
         MiniGameFoodTypeMapBean bean = MonoInstance<MiniGameFoodSceneController>.Instance.foodTypeMapBeanPod.foodTypeMapBeanDict[requireFoodType];
-        MiniGameNpcBubbleViewBean barkBean = new MiniGameNpcBubbleViewBean(bean.sprite, 0);
-        CreateBubbleTemplate(barkBean);
+        CreateBubbleTemplate(new MiniGameNpcBubbleViewBean(bean.sprite, 0));
     }
 
     public void CreateBubbleTemplate(MiniGameNpcBubbleViewBean miniGameNpcBubbleViewBean)
@@ -52,9 +51,9 @@ public class MiniGameFoodShopNpcCustomerController : MiniGameNpcController
             MonoInstance<MiniGameFoodSceneController>.Instance.view.barkPanel.gameObject, bubbleTemplate);
 
         miniGameNpcBubbleViewController.Draw(new List<MiniGameNpcBubbleViewBean> { miniGameNpcBubbleViewBean });
-        var minigameTarget = miniGameNpcBubbleViewController.GetComponent<NGUIFollowTarget>();
-        minigameTarget.target = bubbleLocator;
-        minigameTarget.enabled = true;
+        var followTarget = miniGameNpcBubbleViewController.GetComponent<NGUIFollowTarget>();
+        followTarget.target = bubbleLocator;
+        followTarget.enabled = true;
     }
 
     public void CloseBubble()
