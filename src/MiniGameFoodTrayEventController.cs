@@ -23,11 +23,11 @@ public class MiniGameFoodTrayEventController : MonoBehaviour, IPointerDownHandle
         var miniGameFoodTray = gameObject.GetComponent<MiniGameFoodTrayComponent>();
         if (miniGameFoodTray)
         {
-            var foodPool = MonoInstance<MiniGameFoodSceneController>.Instance.getFoodPool();
+            var food = MonoInstance<MiniGameFoodSceneController>.Instance.getFoodPool();
             // The pooled item takes its food type from the tray before the event controller
             // receives it.
-            foodPool.FoodType = miniGameFoodTray.foodType;
-            eventController.OnClickTray(foodPool);
+            food.FoodType = miniGameFoodTray.foodType;
+            eventController.OnClickTray(food);
         }
     }
 
