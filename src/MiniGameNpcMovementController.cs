@@ -31,7 +31,7 @@ public class MiniGameNpcMovementController : MonoBehaviour
 
     IEnumerable<Tweener> GetTweenerWays(IEnumerable<Vector3> movePaths, float durationPerMove, Action<MiniGameNpcMovementController> onAllMoveComplete = null, Action<MiniGameNpcMovementController> onAllMoveStart = null)
     {
-        Action<int> checkIsFirstIndexToCallComplete = i =>
+        Action<int> checkIsFirstIndexToCallStart = i =>
         {
             // Only the first waypoint of a path triggers the start callback, and only when a
             // callback was given.
@@ -54,15 +54,15 @@ public class MiniGameNpcMovementController : MonoBehaviour
             }
         };
 
-        var tweenerWays = movePaths
+        return movePaths
             .Select((pos, i) =>
             {
-                var tweener = transform
+                return transform
                     .DOMove(pos, durationPerMove)
                     .Pause()
                     .OnStart(() =>
                     {
-                        checkIsFirstIndexToCallComplete(i);
+                        checkIsFirstIndexToCallStart(i);
                         // The NPC turns to face each target in 0.1 s while it moves.
                         transform.DOLookAt(pos, 0.1f);
                     })
@@ -70,11 +70,7 @@ public class MiniGameNpcMovementController : MonoBehaviour
                     {
                         checkIsLastIndexToCallComplete(i);
                     });
-
-                return tweener;
             });
-
-        return tweenerWays;
     }
 
     public IEnumerator Next()
