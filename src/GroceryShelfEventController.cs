@@ -20,9 +20,7 @@ public class GroceryShelfEventController : MonoBehaviour, IPointerDownHandler, I
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        GameObject gameObject;
-        RaycastResult component = eventData.pointerCurrentRaycast;
-        gameObject = component.gameObject;
+        GameObject gameObject = eventData.pointerCurrentRaycast.gameObject;
         // The hit object may carry no shelf component. Then nothing is selected and any earlier
         // pick stays.
         GroceryShelfComponent shelf = gameObject.GetComponent<GroceryShelfComponent>();
