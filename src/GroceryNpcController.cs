@@ -45,8 +45,7 @@ public class GroceryNpcController : MiniGameNpcController
                     : EnumUtil.GetRandomExcept(oldType);
                 oldType = itemType;
                 int value = Random.Range(1, 3);
-                GroceryRequreItemBean requireItem = new GroceryRequreItemBean(itemType, value);
-                return requireItem;
+                return new GroceryRequreItemBean(itemType, value);
             })
             .ToList();
         SetNpcActive(true);
