@@ -14,10 +14,10 @@ public class LocalizationManager : MonoBehaviour
     {
         get
         {
-            Lua.Result LANGUAGE = DialogueLua.GetVariable(LANGUAGE_KEY);
+            Lua.Result storedLanguage = DialogueLua.GetVariable(LANGUAGE_KEY);
             // An unset Lua variable reads as the string "nil"; the first read then picks a
             // language and stores it, so later reads find a value.
-            if (LANGUAGE.AsString == "nil")
+            if (storedLanguage.AsString == "nil")
             {
                 SetToSystemLanguage();
             }
