@@ -13,11 +13,11 @@ public class UILabelOpenURL : MonoBehaviour
 	{
 		// The link text under the last touch or click position. It is empty or null when the click
 		// misses a link.
-		string text = label.GetUrlAtPosition(UICamera.lastWorldPosition);
-		Debug.Log("open url: " + text);
-        if (text.IsNotNullOrEmpty())
+		string url = label.GetUrlAtPosition(UICamera.lastWorldPosition);
+		Debug.Log("open url: " + url);
+        if (url.IsNotNullOrEmpty())
 		{
-			Application.OpenURL(text);
+			Application.OpenURL(url);
         }
 	}
 }
