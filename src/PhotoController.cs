@@ -76,10 +76,10 @@ public class PhotoController : MonoBehaviour
     {
         if (!isDraw) Init();
         // Matches by Name, so photo names are expected to be unique within the grid.
-        Transform transform = grid.GetChildList().Find(x => x.GetComponent<PhotoCell>().photoData.Name == photoData.Name);
-        if (transform)
+        Transform cellTransform = grid.GetChildList().Find(x => x.GetComponent<PhotoCell>().photoData.Name == photoData.Name);
+        if (cellTransform)
         {
-            bigPhotoCtrl.Show(transform.GetComponent<PhotoCell>().photoData, true);
+            bigPhotoCtrl.Show(cellTransform.GetComponent<PhotoCell>().photoData, true);
         }
     }
 }
