@@ -134,9 +134,9 @@ public class PreviewCharacterController : MonoBehaviour,
     }
 
     private void SetPriviewCamera(Vector3 localPosition, Quaternion rotation, int fieldOfView) {
-        var transform = previewCamera.transform;
-        transform.localPosition = localPosition;
-        transform.localRotation = rotation;
+        var cameraTransform = previewCamera.transform;
+        cameraTransform.localPosition = localPosition;
+        cameraTransform.localRotation = rotation;
         previewCamera.fieldOfView = fieldOfView;
     }
 
