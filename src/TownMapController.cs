@@ -62,14 +62,14 @@ public class TownMapController : MonoBehaviour
     private void SetLocator(NpcBean npcBean)
     {
         var currentSceneType = Main.NavigationManager.GetActiveScene();
-        var currentLocation = locationButtonList.Find(x => x.TargetScene == currentSceneType);
-        if (currentLocation)
+        var currentLocationButton = locationButtonList.Find(x => x.TargetScene == currentSceneType);
+        if (currentLocationButton)
         {
             // Reparenting alone does not lay the marker out; Reposition on the grid is what places
             // it among the other entries.
-            CurrentLocation.transform.parent = currentLocation.Grid.transform;
+            CurrentLocation.transform.parent = currentLocationButton.Grid.transform;
             CurrentLocation.transform.localScale = Vector3.one;
-            currentLocation.Grid.Reposition();
+            currentLocationButton.Grid.Reposition();
         }
 
         // A null npcBean is allowed and simply hides the icon; the short-circuit keeps the
