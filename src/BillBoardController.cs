@@ -32,8 +32,7 @@ public class BillBoardController : MonoBehaviour
         }
         else {
             GalleryBean bean = Main.NewsManager.GetRandomDefaultBillboard();
-            Texture2D t = bean.texture2D;
-            SetTexture(t);
+            SetTexture(bean.texture2D);
         }
     }
 

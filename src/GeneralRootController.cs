@@ -22,8 +22,7 @@ public class GeneralRootController : MonoBehaviour {
 
     public void SetBagPanel(bool isActive) {
         // Opening the bag pauses the game, and closing it sets time back to 1.
-        int state = isActive ? 0 : 1;
-        UnityEngine.Time.timeScale = state;
+        UnityEngine.Time.timeScale = isActive ? 0 : 1;
         bagController.gameObject.SetActive(isActive);
         if (isActive) { bagController.Init(); }
     }

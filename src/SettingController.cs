@@ -240,8 +240,7 @@ public class SettingController : MonoBehaviour
     private void SetActivePanel(bool isActive)
     {
         // Open pauses (0) and close resumes (1), overriding any pause set by another panel.
-        int timeScale = isActive ? 0 : 1;
-        Time.timeScale = timeScale;
+        Time.timeScale = isActive ? 0 : 1;
 
         container.SetActive(isActive);
     }
