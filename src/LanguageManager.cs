@@ -60,8 +60,6 @@ public class LanguageManager : Singleton<LanguageManager>
         LanguagePod pod = LanguagePod.CreateFromJSON(locales.text);
 
         // ToDictionary throws if two entries share a name.
-        Dictionary<string, LanguageBean> dict = pod.languages.ToDictionary(x => x.name, x => x);
-        
-        return dict;
+        return pod.languages.ToDictionary(x => x.name, x => x);
     }
 }

@@ -13,8 +13,7 @@ public class LocalizeDataPaser
     {
         TextAsset locales = Resources.Load("Data/Localize/Locale") as TextAsset;
         LanguagePod pod = LanguagePod.CreateFromJSON(locales.text);
-        Dictionary<string, LanguageBean> dict = pod.languages.ToDictionary(x => x.name, x => x);
-        return dict;
+        return pod.languages.ToDictionary(x => x.name, x => x);
     }
 
 }

@@ -57,10 +57,8 @@ public class PlayerCostume : MonoBehaviour
         // Every fit adds a new instance of the prefab under the fitting controller.
         var fittingObject = GetFittingObject(equipped.Path);
 
-        var model = MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(fittingObject, meshName)
+        return MonoSingleton<GameObjectUtil>.Instance.FindChildGameObject(fittingObject, meshName)
             .GetComponent<SkinnedMeshRenderer>();
-
-        return model;
     }
 
     private GameObject GetFittingObject(string equipmentPath)

@@ -83,8 +83,7 @@ public class SpriteSheetManager : MonoInstance<SpriteSheetManager>
         
         Debug.LogWarning($"Not found sprite with name: {name}.");
         // A missing name gives a new blank 2x2 sprite on every call rather than null.
-        var defaultSprite = Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
-        return defaultSprite;
+        return Sprite.Create(new Texture2D(2, 2), new Rect(0, 0, 2, 2), Vector2.zero);
     }
 
     public Sprite ConvertTextureToSprite(Texture2D myTexture)
@@ -92,9 +91,7 @@ public class SpriteSheetManager : MonoInstance<SpriteSheetManager>
         var size = new Rect(0, 0, myTexture.width, myTexture.height);
         // Pivot at bottom-left with 1 pixel per unit, so a 64x32 texture becomes 64x32 world
         // units.
-        Sprite newSprite = Sprite.Create(myTexture, size, new Vector2(0, 0), 1.0f);
-
-        return newSprite;
+        return Sprite.Create(myTexture, size, new Vector2(0, 0), 1.0f);
     }
 
     public Texture2D ConvertSpriteToTexture(Sprite sprite)
