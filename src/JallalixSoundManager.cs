@@ -97,7 +97,7 @@ public class JallalixSoundManager : MonoBehaviour
 
     int PlayMusicWithConfig(AudioClip clip, float volume, bool isPersist, bool isLoop = true)
     {
-        int id = SoundManager.PlayMusic(clip, volume, isLoop, isPersist, 1f, 1, 1);
+        int id = SoundManager.PlayMusic(clip, volume, isLoop, isPersist, FADE_IN_SEC, FADE_OUT_SEC, CURRENT_MUSIC_FADE_OUT_SEC);
         return id;
     }
 
