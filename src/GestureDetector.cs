@@ -151,10 +151,7 @@ public class GestureDetector : MonoBehaviour
 
 	private float GetDeltaPosition()
 	{
-		float distance = 0;
-		distance = Vector3.Distance(oldMousePos, InputUtil.MousePosition());
-
-		return distance;
+		return Vector3.Distance(oldMousePos, InputUtil.MousePosition());
 	}
 
 	private void ClearFlag()

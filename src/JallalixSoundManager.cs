@@ -97,8 +97,7 @@ public class JallalixSoundManager : MonoBehaviour
 
     int PlayMusicWithConfig(AudioClip clip, float volume, bool isPersist, bool isLoop = true)
     {
-        int id = SoundManager.PlayMusic(clip, volume, isLoop, isPersist, FADE_IN_SEC, FADE_OUT_SEC, CURRENT_MUSIC_FADE_OUT_SEC);
-        return id;
+        return SoundManager.PlayMusic(clip, volume, isLoop, isPersist, FADE_IN_SEC, FADE_OUT_SEC, CURRENT_MUSIC_FADE_OUT_SEC);
     }
 
     public void PlaySound(AudioClip clip)

@@ -8,6 +8,6 @@ public class TweenAlphaOnEnable : MonoBehaviour
     {
         // Resets alpha so the fade from 0 to 1 replays on every enable.
         widget.alpha = 0;
-        var tween = TweenAlpha.Begin(gameObject, duration, 1, 0);
+        TweenAlpha.Begin(gameObject, duration, 1, 0);
     }
 }
