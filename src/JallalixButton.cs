@@ -131,10 +131,10 @@ public class JallalixButton : UIButton
 		SetLabelColor(state);
 
 		Collider collider = GetComponent<Collider>();
-		bool flag = (state != State.Disabled);
+		bool isEnabled = (state != State.Disabled);
 		if (collider.IsNotNull())
 		{
-			collider.enabled = flag;
+			collider.enabled = isEnabled;
 		}
 	}
 
