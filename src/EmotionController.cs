@@ -57,10 +57,10 @@ public class EmotionController : MonoBehaviour {
             return;
         }
 
-        GenerateFriendPointList();
+        ShowNextEmotion();
     }
 
-    private void GenerateFriendPointList() {
+    private void ShowNextEmotion() {
         if (friendPointQueue.Count > 0) {
             SetEmotion(friendPointQueue.Dequeue());
         }
@@ -105,7 +105,7 @@ public class EmotionController : MonoBehaviour {
     private IEnumerator DoShowEmoticon(ParticleSystem particle) {
         particle.Play();
         yield return new WaitForSeconds(3);
-        GenerateFriendPointList();
+        ShowNextEmotion();
     }
 
     private ParticleSystem SetParticlePositive(int emitteVal, int subEmitterVal, Material material) {
