@@ -90,8 +90,8 @@ public class GrocerySceneController : IndoorMiniGameSceneInstance<GrocerySceneCo
     public void UpdateScore()
     {
         currentScore++;
-        // Divides by 15 to match maxScore. For example, 6 points gives a 0.4 bar. It can go past 1
-        // when the score is over 15.
+        // For example, 6 points of maxScore's 15 give a 0.4 bar. It can go past 1 when the score is
+        // over maxScore.
         scoreSlider.BarValue = (float)currentScore / maxScore;
     }
 }
